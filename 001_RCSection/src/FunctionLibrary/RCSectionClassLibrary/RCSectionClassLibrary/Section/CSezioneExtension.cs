@@ -1,0 +1,48 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using GeometryClassLibrary;
+
+namespace RCSection.Classi
+{
+    public partial class CSezione
+    {
+        #region metodiXRevit
+        public void addArmaturaPerimetrale(double Diam, double dist)
+        {
+            //aggiungo l'armatura periferica
+            IList<Polygon> pathCopriferro = getPolygoniCopriferro();
+            foreach (Polygon path in pathCopriferro)
+            {
+                addArmaturaPerimetraleSezioneGenerica(path,  Diam,  dist);
+            }
+         }
+
+        /// <summary>
+        /// Crea armatura copriferro per tipologia sezione generica
+        /// </summary>
+        /// <param name="pathCopriferro">poligono del copriferro</param>
+        /// <param name="Diam">diametro armatura</param>
+        /// <param name="dist"></param>
+        public void addArmaturaPerimetraleSezioneGenerica(Polygon pathCopriferro, double Diam, double dist)
+        {
+            foreach (var segment in pathCopriferro.LineSegments)
+            {
+                var len = segment.Length.ValueInMillimeters;
+                if (len < dist)
+                    continue;
+                int numPasso = (int)Math.Ceiling(len / dist);               
+                var var_At = 1.0/numPasso;
+                var dx = segment.EndPoint.X.ValueInMillimeters - segment.BasePoint.X.ValueInMillimeters;
+                var dy = segment.EndPoint.Y.ValueInMillimeters - segment.BasePoint.Y.ValueInMillimeters;
+
+                for (int j = 0; j < numPasso; j++)
+                    armature.addTondino(
+                            segment.BasePoint.X.ValueInMillimeters + j * var_At * dx , 
+                            segment.BasePoint.Y.ValueInMillimeters + j * var_At * dy , Diam);
+            }
+            
+        }
+        #endregion
+    }
+}

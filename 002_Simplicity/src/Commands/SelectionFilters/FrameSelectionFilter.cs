@@ -1,0 +1,23 @@
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI.Selection;
+
+namespace Simplicity
+{
+    public class FrameSelectionFilter : ISelectionFilter
+    {
+        #region Properties
+        public bool AllowElement(Autodesk.Revit.DB.Element element)
+        {
+            if (element.Category.Id.IntegerValue.Equals((int)BuiltInCategory.OST_StructuralFraming))
+                return true;
+
+            return false;
+        }
+
+        public bool AllowReference(Reference refer, XYZ point)
+        {
+            return false;
+        }
+        #endregion
+    }
+}

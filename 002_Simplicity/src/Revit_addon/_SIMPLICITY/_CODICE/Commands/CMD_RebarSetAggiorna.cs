@@ -1,0 +1,70 @@
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
+using Autodesk.Revit.UI;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace Simplicity
+{
+    [Autodesk.Revit.Attributes.Transaction(Autodesk.Revit.Attributes.TransactionMode.Manual)]
+    class CMD_RebarSetAggiorna : IExternalCommand
+    {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            if (!CS_Variabili.licence.CheckLicenceAndInteragisci("RebarSetAggiorna")) { return Result.Failed; }
+            CS_ModuloComandi comandi = new CS_ModuloComandi();
+            //Revit Document
+            Document doc = commandData.Application.ActiveUIDocument.Document;
+            UIDocument uiDoc = commandData.Application.ActiveUIDocument;
+
+            IList<ElementId> lista = uiDoc.Selection.GetElementIds().ToList();
+            IList<Rebar> barreSelected = new List<Rebar>();
+
+            if (lista.Count == 0)
+            {
+                if (TaskDialog.Show(Cs_PannelloSimplicity.rm.GetString("MESSAGE_Warning", Cs_PannelloSimplicity.cI), Cs_PannelloSimplicity.rm.GetString("MESSAGE_ConfermaAggiornaTutto", Cs_PannelloSimplicity.cI) ,
+                    TaskDialogCommonButtons.Ok | TaskDialogCommonButtons.Cancel) == TaskDialogResult.Cancel)
+                {
+                    return Result.Cancelled;
+                }
+                barreSelected = new List<Rebar>(new FilteredElementCollector(doc)
+                .OfClass(typeof(Rebar))
+                .Cast<Rebar>()).ToList();
+
+                barreSelected = barreSelected.Where(r_ => r_.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET_StepRef).AsInteger() == 1).ToList();
+            }
+            else
+            {
+                lista = lista.Where(r => doc.GetElement(r).GetType() == typeof(Rebar)).ToList();
+
+                foreach (ElementId id in lista)
+                    barreSelected.Add(doc.GetElement(id) as Rebar);
+            }
+
+            IList<IGrouping<int, Rebar>> RebarSets = Cs_Filtri.getAllRebarset(doc, barreSelected);
+
+            //unsubscribe all active updaters
+            comandi.UnregisterUpdater(doc);
+
+            using (Transaction trans = new Transaction(doc))
+            {
+                TransactionStatus status = trans.Start("rebarSet");
+
+                if (status == TransactionStatus.Started)
+                {
+                    foreach (IGrouping<int, Rebar> rebarSet in RebarSets)
+                        comandi.AggiornaRebarSet(rebarSet.ElementAt(0), doc);
+
+                    trans.Commit();
+                }
+            }
+
+            comandi.RegisterUpdater(doc.Application.ActiveAddInId);
+
+            return Result.Succeeded;
+        }
+    }
+}
