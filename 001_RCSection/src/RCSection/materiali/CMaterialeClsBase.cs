@@ -1,0 +1,9 @@
+using System;
+
+namespace RCSection.Materiali
+{
+    [Serializable]
+    public class CMaterialeCls
+    {
+    }
+}
