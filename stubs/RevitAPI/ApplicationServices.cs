@@ -1,0 +1,32 @@
+// Stand-in for Autodesk Revit's API (RevitAPI.dll): the application. Only what Simplicity calls.
+using System;
+using Autodesk.Revit.DB;
+
+namespace Autodesk.Revit.ApplicationServices
+{
+    public partial class Application
+    {
+        public Creation.Application Create { get; } = new Creation.Application();
+        public string SharedParametersFilename { get; set; } = "";
+        public string VersionNumber => "2022";
+        public string Username { get; set; } = Environment.UserName;
+
+        /// <summary>The add-in whose code is running; the host sets it before it calls the add-in.</summary>
+        public AddInId ActiveAddInId { get; set; }
+
+        public DefinitionFile OpenSharedParameterFile() => DefinitionFile.Open(SharedParametersFilename);
+    }
+
+    public partial class ControlledApplication
+    {
+        public ControlledApplication(Application application) { Application = application; }
+        internal Application Application { get; }
+        public AddInId ActiveAddInId => Application.ActiveAddInId;
+        public string VersionNumber => Application.VersionNumber;
+        public string SharedParametersFilename
+        {
+            get => Application.SharedParametersFilename;
+            set => Application.SharedParametersFilename = value;
+        }
+    }
+}
