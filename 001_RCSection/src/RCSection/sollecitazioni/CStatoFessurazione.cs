@@ -17,10 +17,10 @@ namespace RCSection.Sollecitazioni
         private double copriferro { get; set; }
         private double Dsmax { get; set; }
         private double esm { get; set; }
-        private double wd { get; set; }
+        public double wd { get; private set; }
         private CStatoSollecitazione sol { get; set; }
 
-        private string stato { get; set; } = "Fessurato";
+        public string stato { get; private set; } = "Fessurato";
 
         public CStatoFessurazione(CStatoSollecitazione sol, string stato)
         {

@@ -264,7 +264,7 @@ namespace RCSection.Classi
             double chi = (eg - e1) / (xg - xmin_s);
             double egc = eg + chi * (xmax_c - xg);
             if (egc > calcestruzzo.ecu)
-                chi = (egc - eg) / (xmax_c - xg);
+                chi = (calcestruzzo.ecu - eg) / (xmax_c - xg);
             return chi;
         }
 
@@ -578,7 +578,7 @@ namespace RCSection.Classi
         private double getfN(double eg, double chid, double alfa, double Next)
         {
             double Ninterne = getNinterne(eg, chid, alfa);
-            return (Ninterne + Next );
+            return (-Ninterne + Next );
         }
 
         private double[] getVettoreSigmaAcciaio(double[] epsilon)
@@ -1106,8 +1106,8 @@ namespace RCSection.Classi
             var ro = asl / (bwmin * d);
             var Ac = getAc();
             var sigCp = 1000 * N / Ac;
-            var Vrdc = (0.18 * kd * Math.Pow(1040 * ro * fctd, 1.0 / 3.0) / gammac + 0.15 * sigCp) * bwmin * d;
-            Vrdc = Math.Min(Vrdc, (vmin + 0.15 * sigCp) * bwmin * d);
+            var Vrdc = (0.18 * kd * Math.Pow(100 * ro * fck, 1.0 / 3.0) / gammac + 0.15 * sigCp) * bwmin * d;
+            Vrdc = Math.Max(Vrdc, (vmin + 0.15 * sigCp) * bwmin * d);
             var cotA =1.0/Math.Tan(this.alfaW);
             var cotB =1.0/Math.Tan( tetaW);
 
@@ -1127,7 +1127,7 @@ namespace RCSection.Classi
             var N = az.N;
             var Mx=az.Mx;
             var My=az.My;
-            var sigCmin = this.getSigmaMinSezioneOmogeneizzata(N, Mx, My);
+            var sigCmin = this.getSigmaMinSezioneOmogeneizzata(N * 1e3, Mx * 1e6, My * 1e6);
             var fcm = calcestruzzo.getFctm();
             if (sigCmin > 0)
             {
@@ -1219,7 +1219,7 @@ namespace RCSection.Classi
         {
             var h = getH(alfa);
             var d = getd(alfa);
-            double hcef =Math.Min( 2.5 * h - d, (h - xd) / 3);
+            double hcef =Math.Min( 2.5 * (h - d), (h - xd) / 3);
             hcef = Math.Min(hcef, h / 2);
             return hcef;
         }
@@ -1231,14 +1231,14 @@ namespace RCSection.Classi
         {
             var epsMax = sol.getEpsilonMax();
             var epsMin = sol.getEpsilonMin();
-            double val = (epsMax + epsMin) / (2 * epsMax);
+            double val = (Math.Min(epsMax, 0) + epsMin) / (2 * epsMin);
             return val;
         }
 
         private double getSigmaMinSezioneOmogeneizzata(double N,double Mx,double My)
         {
             var Ast = this.getAcOmogeneizzata();
-            var alfa = Math.Atan2(My, Mx);
+            var alfa = getAlfa(Mx, My);
             var Mdir = Math.Pow(Mx * Mx + My * My, 0.5);
             double Jst = getJcOmogeneizzata(alfa);
             var xg = getXg(alfa);
