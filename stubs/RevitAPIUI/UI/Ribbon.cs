@@ -212,3 +212,19 @@ namespace Autodesk.Revit.UI
         internal ComboBox(RibbonPanel panel, RibbonItemData data) : base(panel, data) { }
     }
 }
+
+namespace Autodesk.Revit.UI
+{
+    public partial class TextBoxData : RibbonItemData
+    {
+        public TextBoxData(string name) : base(name) { }
+        internal override RibbonItem Create(RibbonPanel panel) => new TextBox(panel, this);
+    }
+
+    public partial class TextBox : RibbonItem
+    {
+        internal TextBox(RibbonPanel panel, TextBoxData data) : base(panel, data) { }
+        public object Value { get; set; }
+        public string PromptText { get; set; }
+    }
+}

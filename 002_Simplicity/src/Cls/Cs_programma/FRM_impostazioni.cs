@@ -192,7 +192,7 @@ namespace Simplicity
 			{
 				base.Dispose();
 			}
-			CS_FileUtility.WriteParameter(text, Cs_Costanti.RebarLengthUnitTypeId, CS_Variabili.RebarLengthUnitTypeId.ToString());
+			CS_FileUtility.WriteParameter(text, Cs_Costanti.RebarLengthUnitTypeId, CS_Variabili.RebarLengthUnitTypeId.TypeId);
 			CS_FileUtility.WriteParameter(text, Cs_Costanti.RebarNumberDecimalPlace, CS_Variabili.RebarLengthDecimalPlace.ToString());
 			CS_FileUtility.WriteParameter(text, Cs_Costanti.RebarSymbolType, this.txtUnitSymbol.Text);
 			CS_FileUtility.WriteParameter(text, Cs_Costanti.RebarPrefixVaryingLength, CS_Variabili.PrefissoVariableLength);

@@ -317,6 +317,7 @@ namespace Simplicity
         public static int SegmentDimensionMidPlane = 0;
         public static int SegmentDimensionExternal = 1;
         internal static string rebarSegmentDimensionType = "rebarSegmentDimensionType";
+        internal static string licenceServer = "Licence server";
         #endregion
 
         #region element type
