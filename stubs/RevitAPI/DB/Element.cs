@@ -73,7 +73,7 @@ namespace Autodesk.Revit.DB
 
         public virtual BoundingBoxXYZ get_BoundingBox(View view)
         {
-            if (Solid != null) return Solid.GetBoundingBox();
+            if (Solid != null) return BoundingBoxXYZ.Around(Solid.BoundingPoints());
             if (Location is LocationPoint lp)
                 return new BoundingBoxXYZ { Min = lp.Point, Max = lp.Point };
             if (Location is LocationCurve lc)
@@ -89,7 +89,7 @@ namespace Autodesk.Revit.DB
         }
 
         public virtual GeometryElement get_Geometry(Options options) =>
-            Solid == null ? null : new GeometryElement(new GeometryObject[] { Solid });
+            Solid == null ? null : GeometryElement.Create(new GeometryObject[] { Solid });
 
         /// <summary>Stand-in's own: gives the element a parameter, as a family or the project would.</summary>
         public Parameter AddParameter(Definition definition, object value = null)

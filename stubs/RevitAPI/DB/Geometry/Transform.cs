@@ -32,6 +32,23 @@ namespace Autodesk.Revit.DB
             BasisX = BasisX * scale, BasisY = BasisY * scale, BasisZ = BasisZ * scale
         };
 
+        public static Transform CreateTranslation(XYZ vector)
+        {
+            Transform t = Identity;
+            t.Origin = vector;
+            return t;
+        }
+
+        /// <summary>A rotation by <paramref name="angle"/> (counter-clockwise) about an axis through a point.</summary>
+        public static Transform CreateRotationAtPoint(XYZ axis, double angle, XYZ origin)
+        {
+            XYZ k = axis.Normalize();
+            XYZ Rotate(XYZ v) => v * System.Math.Cos(angle) + k.CrossProduct(v) * System.Math.Sin(angle) + k * (k.DotProduct(v) * (1 - System.Math.Cos(angle)));
+            Transform t = new Transform { BasisX = Rotate(XYZ.BasisX), BasisY = Rotate(XYZ.BasisY), BasisZ = Rotate(XYZ.BasisZ) };
+            t.Origin = origin - t.OfVector(origin);
+            return t;
+        }
+
         internal XYZ OfVector(XYZ v) => BasisX * v.X + BasisY * v.Y + BasisZ * v.Z;
 
         internal XYZ OfPoint(XYZ p) => Origin + OfVector(p);
