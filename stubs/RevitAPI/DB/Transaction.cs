@@ -1,6 +1,7 @@
 // Stand-in for Autodesk Revit's API (RevitAPI.dll): transactions keep their status; a rollback restores
 // which elements exist and what their parameters and locations hold. Only what Simplicity calls.
 using System;
+using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
 {
@@ -183,6 +184,7 @@ namespace Autodesk.Revit.DB
     {
         public FailureSeverity GetSeverity() => FailureSeverity.Warning;
         public string GetDescriptionText() => "";
+        public ICollection<ElementId> GetFailingElementIds() => new List<ElementId>();
     }
 
     public enum FailureSeverity { None, Warning, Error, DocumentCorruption }
