@@ -22,7 +22,7 @@ namespace Simplicity
     /// suoi pannelli e registra l'updater delle barre; quando Revit è inattivo porta a termine ciò che
     /// l'updater ha lasciato in sospeso (cloni, rebar set, script).
     /// </summary>
-    public class Cs_PannelloSimplicity : IExternalApplication
+    public partial class Cs_PannelloSimplicity : IExternalApplication
     {
         internal const string Tab = "Simplicity";
         internal const string SplitCheck = "splitChek";
@@ -36,7 +36,9 @@ namespace Simplicity
         private PushButton bottoneScript;
         private PushButton bottoneStepRef;
         private Autodesk.Revit.UI.TextBox filtroParametro;
-        private ExternalEvent eventoFiltra;
+
+        partial void RegistraAggiornamenti(UIControlledApplication application);
+        partial void CancellaAggiornamenti(UIControlledApplication application);
 
         public Result OnStartup(UIControlledApplication application)
         {
@@ -46,17 +48,13 @@ namespace Simplicity
             CS_Variabili.licence = new CS_Licenza();
 
             CreaRibbon(application);
-            CS_ModuloComandi.Instance().RegisterUpdater(application.ActiveAddInId);
-            application.Idling += Idling;
+            RegistraAggiornamenti(application);
             return Result.Succeeded;
         }
 
         public Result OnShutdown(UIControlledApplication application)
         {
-            application.Idling -= Idling;
-            if (CS_ModuloComandi.updater != null)
-                UpdaterRegistry.UnregisterUpdater(CS_ModuloComandi.updater.GetUpdaterId());
-            eventoFiltra?.Dispose();
+            CancellaAggiornamenti(application);
             return Result.Succeeded;
         }
 
@@ -67,63 +65,63 @@ namespace Simplicity
             application.CreateRibbonTab(Tab);
 
             RibbonPanel dettagli = application.CreateRibbonPanel(Tab, "Rebar details");
-            Bottone(dettagli, "Add all", nameof(CMD_AddAll), Resources.ico_AddAll);
-            Bottone(dettagli, "Update selected", nameof(CMD_AggiornaSelected), Resources.Reload_32x32);
-            Bottone(dettagli, "Move details", nameof(CMD_ReorderDetails), Resources.reorder32x32);
-            Bottone(dettagli, "Reorder one touch", nameof(CMD_ReorderDetail_OneTouch), Resources.reorder16x16);
-            Bottone(dettagli, "Reorder all", nameof(CMD_ReorderDetail_TheBigBang), Resources.reorder32x32);
-            Bottone(dettagli, "Select linked detail", nameof(CMD_SelectLinkedDetail), Resources.SelctLinkedDet);
-            Bottone(dettagli, "Select linked rebar", nameof(CMD_SelectLinkedReb), Resources.SelctLinkedReb);
+            Bottone(dettagli, "Add all", "CMD_AddAll", Resources.ico_AddAll);
+            Bottone(dettagli, "Update selected", "CMD_AggiornaSelected", Resources.Reload_32x32);
+            Bottone(dettagli, "Move details", "CMD_ReorderDetails", Resources.reorder32x32);
+            Bottone(dettagli, "Reorder one touch", "CMD_ReorderDetail_OneTouch", Resources.reorder16x16);
+            Bottone(dettagli, "Reorder all", "CMD_ReorderDetail_TheBigBang", Resources.reorder32x32);
+            Bottone(dettagli, "Select linked detail", "CMD_SelectLinkedDetail", Resources.SelctLinkedDet);
+            Bottone(dettagli, "Select linked rebar", "CMD_SelectLinkedReb", Resources.SelctLinkedReb);
 
             RibbonPanel controlli = application.CreateRibbonPanel(Tab, rm.GetString("RibPanel_Check", cI));
             SplitButton split = (SplitButton)controlli.AddItem(new SplitButtonData(SplitCheck, rm.GetString("RibPanel_Check", cI)));
-            Bottone(split, rm.GetString("BottonName_CheckRelease", cI), nameof(CMD_CheckDetailsRelease), Resources.Check_32x32);
-            Bottone(split, "Check shape parameters", nameof(CMD_CheckShapeParameter), Resources.Check_32x32);
-            Bottone(split, "Error list", nameof(CMD_CheskErrorMessage), Resources.ErrorMessage_32x32);
+            Bottone(split, rm.GetString("BottonName_CheckRelease", cI), "CMD_CheckDetailsRelease", Resources.Check_32x32);
+            Bottone(split, "Check shape parameters", "CMD_CheckShapeParameter", Resources.Check_32x32);
+            Bottone(split, "Error list", "CMD_CheskErrorMessage", Resources.ErrorMessage_32x32);
 
             RibbonPanel rebarSet = application.CreateRibbonPanel(Tab, "Rebar set");
-            Bottone(rebarSet, "Rebar set", nameof(CMD_RebarSet), Resources.RebarSet_32x32);
-            Bottone(rebarSet, "Update rebar set", nameof(CMD_RebarSetAggiorna), Resources.Reload_32x32);
-            Bottone(rebarSet, "Rebuild rebar set", nameof(CMD_RebarSetRebuild), Resources.Reload_24x24);
-            Bottone(rebarSet, "Copy rebar set", nameof(CMD_RebarSetCopy), Resources.copy_16x16);
-            Bottone(rebarSet, "Select rebar set", nameof(CMD_RebarSetSelect), Resources.HandPointer_16x16);
-            Bottone(rebarSet, "Explode rebar set", nameof(CMD_RebarSetExplode), Resources.RebarSetExplosion_16x16);
-            Bottone(rebarSet, "Control bars", nameof(CMD_RebarSetAddRemoveControl), Resources.ControlBar_16x16);
-            bottoneStepRef = Bottone(rebarSet, "Show control bars", nameof(CMD_RebarSetShowStepRefOnly), Resources.LightON_16x16);
+            Bottone(rebarSet, "Rebar set", "CMD_RebarSet", Resources.RebarSet_32x32);
+            Bottone(rebarSet, "Update rebar set", "CMD_RebarSetAggiorna", Resources.Reload_32x32);
+            Bottone(rebarSet, "Rebuild rebar set", "CMD_RebarSetRebuild", Resources.Reload_24x24);
+            Bottone(rebarSet, "Copy rebar set", "CMD_RebarSetCopy", Resources.copy_16x16);
+            Bottone(rebarSet, "Select rebar set", "CMD_RebarSetSelect", Resources.HandPointer_16x16);
+            Bottone(rebarSet, "Explode rebar set", "CMD_RebarSetExplode", Resources.RebarSetExplosion_16x16);
+            Bottone(rebarSet, "Control bars", "CMD_RebarSetAddRemoveControl", Resources.ControlBar_16x16);
+            bottoneStepRef = Bottone(rebarSet, "Show control bars", "CMD_RebarSetShowStepRefOnly", Resources.LightON_16x16);
 
             RibbonPanel barre = application.CreateRibbonPanel(Tab, "Rebar");
-            Bottone(barre, "Clone", nameof(CMD_RebarCreateClone), Resources.copy_16x16);
-            Bottone(barre, "Freeze", nameof(CMD_RebarFreez), Resources.Lock_32x32);
-            Bottone(barre, "Solid view", nameof(CMD_RebarSoildOscured), Resources.Solid_16x16);
-            Bottone(barre, "Filter", nameof(CMD_Filter3DRebar), Resources.Filter_32x32);
-            Bottone(barre, "Select by parameter", nameof(CMD_Filter3DRebarPick), Resources.HandPointer_16x16);
-            Bottone(barre, "Select and align", nameof(CMD_Filter3DRebarPickAndAlign), Resources.Align_16x16);
+            Bottone(barre, "Clone", "CMD_RebarCreateClone", Resources.copy_16x16);
+            Bottone(barre, "Freeze", "CMD_RebarFreez", Resources.Lock_32x32);
+            Bottone(barre, "Solid view", "CMD_RebarSoildOscured", Resources.Solid_16x16);
+            Bottone(barre, "Filter", "CMD_Filter3DRebar", Resources.Filter_32x32);
+            Bottone(barre, "Select by parameter", "CMD_Filter3DRebarPick", Resources.HandPointer_16x16);
+            Bottone(barre, "Select and align", "CMD_Filter3DRebarPickAndAlign", Resources.Align_16x16);
             filtroParametro = (Autodesk.Revit.UI.TextBox)barre.AddItem(new TextBoxData("SharedParameterFilter") { ToolTip = "Shared parameter that selects the rebars" });
 
             RibbonPanel script = application.CreateRibbonPanel(Tab, "Script");
-            Bottone(script, "Parameter script", nameof(CMD_ParameterScript), Resources.Script_16x16);
-            Bottone(script, "Run scripts", nameof(CMD_ScriptSetAggiorna), Resources.Reload_16x16);
-            bottoneScript = Bottone(script, "Automatic scripts", nameof(CMD_AttivaModificaDinamicaScript), Resources.Switch_off_32x32);
+            Bottone(script, "Parameter script", "CMD_ParameterScript", Resources.Script_16x16);
+            Bottone(script, "Run scripts", "CMD_ScriptSetAggiorna", Resources.Reload_16x16);
+            bottoneScript = Bottone(script, "Automatic scripts", "CMD_AttivaModificaDinamicaScript", Resources.Switch_off_32x32);
 
             RibbonPanel rebar3D = application.CreateRibbonPanel(Tab, "3D rebar");
-            Bottone(rebar3D, "Beams", nameof(CMD_AddFrameRebars), Resources.Framerebar_32x32);
-            Bottone(rebar3D, "Columns", nameof(CMD_AddColumRebars), Resources.ColumReb_32x32);
-            Bottone(rebar3D, "Foundations", nameof(CMD_AddFoundationRebars), Resources._3DBarFonda);
-            Bottone(rebar3D, "Videos", nameof(CMD_Video), Resources.video_32x32);
+            Bottone(rebar3D, "Beams", "CMD_AddFrameRebars", Resources.Framerebar_32x32);
+            Bottone(rebar3D, "Columns", "CMD_AddColumRebars", Resources.ColumReb_32x32);
+            Bottone(rebar3D, "Foundations", "CMD_AddFoundationRebars", Resources._3DBarFonda);
+            Bottone(rebar3D, "Videos", "CMD_Video", Resources.video_32x32);
 
             RibbonPanel viste = application.CreateRibbonPanel(Tab, "Views");
-            Bottone(viste, "Sections", nameof(CMD_CreateSection), Resources.Seziona_32x32);
-            Bottone(viste, "Elements tree", nameof(CMD_ElementsTree), Resources.Tree_32x32);
-            Bottone(viste, "RC Section", nameof(CMD_RCSection), Resources.RCSec_64x64);
+            Bottone(viste, "Sections", "CMD_CreateSection", Resources.Seziona_32x32);
+            Bottone(viste, "Elements tree", "CMD_ElementsTree", Resources.Tree_32x32);
+            Bottone(viste, "RC Section", "CMD_RCSection", Resources.RCSec_64x64);
 
             RibbonPanel esporta = application.CreateRibbonPanel(Tab, "Export");
-            Bottone(esporta, "Schedule to Word", nameof(CMD_ExportSchedule), Resources.Word32x32_);
-            Bottone(esporta, "Schedule to text", nameof(CMD_ExportExcelSchedule), Resources.Excel_icon_32X32);
-            Bottone(esporta, "FEM from Robot", nameof(CMD_EsportFEMFromRobot), Resources.transfer_icon_32x32);
+            Bottone(esporta, "Schedule to Word", "CMD_ExportSchedule", Resources.Word32x32_);
+            Bottone(esporta, "Schedule to text", "CMD_ExportExcelSchedule", Resources.Excel_icon_32X32);
+            Bottone(esporta, "FEM from Robot", "CMD_EsportFEMFromRobot", Resources.transfer_icon_32x32);
 
             RibbonPanel info = application.CreateRibbonPanel(Tab, "Info");
-            Bottone(info, "New release", nameof(CMD_VerificaNewRelease), Resources.NewRelease32x32);
-            Bottone(info, "Forms", nameof(CMD_Forms), Resources.Help_32x32);
+            Bottone(info, "New release", "CMD_VerificaNewRelease", Resources.NewRelease32x32);
+            Bottone(info, "Forms", "CMD_Forms", Resources.Help_32x32);
         }
 
         private static PushButtonData Dati(string nome, string testo, string classe, Bitmap immagine)
@@ -191,62 +189,6 @@ namespace Simplicity
             if (bottoneStepRef != null)
                 Immagine(bottoneStepRef, CS_Variabili.HideNotStepRef == 2 ? Resources.LightOFF_16x16_Hide
                     : CS_Variabili.HideNotStepRef == 1 ? Resources.LightOFF_16x16 : Resources.LightON_16x16);
-        }
-
-        internal void ShowFormFiltra(UIApplication app)
-        {
-            if (eventoFiltra == null) eventoFiltra = ExternalEvent.Create(new ExternalEventFiltraHandler());
-            FRM_FiltraRebar form = new FRM_FiltraRebar(app.ActiveUIDocument, eventoFiltra);
-            form.Show();
-        }
-
-        #endregion
-
-        #region aggiornamenti in sospeso
-
-        private void Idling(object sender, IdlingEventArgs e)
-        {
-            Document doc = (sender as UIApplication)?.ActiveUIDocument?.Document;
-            if (doc != null) AggiornaInSospeso(doc);
-        }
-
-        /// <summary>Porta le modifiche delle barre ai loro cloni, ricostruisce i rebar set e ricalcola gli script.</summary>
-        internal static void AggiornaInSospeso(Document doc)
-        {
-            List<ElementId> cloni = CS_Variabili.pendingModifiedClonedRebar.ToList();
-            List<ElementId> rebarSet = CS_Variabili.pendingModifiedRebarSet.ToList();
-            List<ElementId> script = CS_Variabili.pendingModifiedRebar.ToList();
-            CS_Variabili.pendingModifiedClonedRebar.Clear();
-            CS_Variabili.pendingModifiedRebarSet.Clear();
-            CS_Variabili.pendingModifiedRebar.Clear();
-            if (cloni.Count + rebarSet.Count + script.Count == 0) return;
-
-            CS_ModuloComandi c = CS_ModuloComandi.Instance();
-            c.UnregisterUpdater(doc);
-            try
-            {
-                using (Transaction t = new Transaction(doc, "Simplicity"))
-                {
-                    t.Start();
-                    foreach (Rebar modello in cloni.Select(doc.GetElement).OfType<Rebar>())
-                    {
-                        int clone = modello.get_Parameter(Cs_Costanti.GUIDE_CloneId).AsInteger();
-                        RebarShape forma = doc.GetElement(modello.GetShapeId()) as RebarShape;
-                        foreach (Rebar copia in Cs_Filtri.getAllRebar(doc).Where(r => r.Id != modello.Id
-                            && r.get_Parameter(Cs_Costanti.GUIDE_CloneId)?.AsInteger() == clone && r.GetShapeId() == modello.GetShapeId()))
-                            CS_ModuloComandi.CloneRebar(copia, modello, forma);
-                    }
-                    foreach (Rebar barra in rebarSet.Select(doc.GetElement).OfType<Rebar>())
-                        c.AggiornaRebarSet(barra, doc);
-                    foreach (Rebar barra in script.Select(doc.GetElement).OfType<Rebar>())
-                        c.AggiornaScript(barra, doc);
-                    t.Commit();
-                }
-            }
-            finally
-            {
-                c.RegisterUpdater(doc.Application.ActiveAddInId);
-            }
         }
 
         #endregion
