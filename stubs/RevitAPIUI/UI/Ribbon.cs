@@ -13,8 +13,14 @@ namespace Autodesk.Revit.UI
 {
     public partial class UIControlledApplication
     {
-        /// <summary>Stand-in's own: what Revit hands the add-in at start-up.</summary>
-        public UIControlledApplication(ControlledApplication application) { ControlledApplication = application; }
+        private readonly Ribbon ribbon = new Ribbon();
+
+        /// <summary>Stand-in's own: what Revit hands the add-in at start-up; each one is a new Revit session.</summary>
+        public UIControlledApplication(ControlledApplication application)
+        {
+            ControlledApplication = application;
+            Ribbon.Current = ribbon;
+        }
 
         public ControlledApplication ControlledApplication { get; }
         public AddInId ActiveAddInId => ControlledApplication.ActiveAddInId;
@@ -23,13 +29,13 @@ namespace Autodesk.Revit.UI
 
         public void CreateRibbonTab(string tabName)
         {
-            if (Ribbon.Tabs.ContainsKey(tabName)) throw new ArgumentException("A tab with this name already exists.");
-            Ribbon.Tabs[tabName] = new List<RibbonPanel>();
+            if (ribbon.Tabs.ContainsKey(tabName)) throw new ArgumentException("A tab with this name already exists.");
+            ribbon.Tabs[tabName] = new List<RibbonPanel>();
         }
 
         public RibbonPanel CreateRibbonPanel(string tabName, string panelName)
         {
-            if (!Ribbon.Tabs.TryGetValue(tabName, out List<RibbonPanel> panels))
+            if (!ribbon.Tabs.TryGetValue(tabName, out List<RibbonPanel> panels))
                 throw new ArgumentException("There is no tab with this name.");
             if (panels.Any(p => p.Name == panelName)) throw new ArgumentException("A panel with this name already exists.");
             var panel = new RibbonPanel(tabName, panelName);
@@ -40,10 +46,10 @@ namespace Autodesk.Revit.UI
         public RibbonPanel CreateRibbonPanel(string panelName) => CreateRibbonPanel(Ribbon.AddInsTab, panelName);
 
         public List<RibbonPanel> GetRibbonPanels(string tabName) =>
-            Ribbon.Tabs.TryGetValue(tabName, out List<RibbonPanel> panels) ? panels.ToList() : throw new ArgumentException("There is no tab with this name.");
+            ribbon.Tabs.TryGetValue(tabName, out List<RibbonPanel> panels) ? panels.ToList() : throw new ArgumentException("There is no tab with this name.");
 
         /// <summary>Stand-in's own: the names of the tabs, as the user sees them.</summary>
-        public IList<string> GetRibbonTabNames() => Ribbon.Tabs.Keys.ToList();
+        public IList<string> GetRibbonTabNames() => ribbon.Tabs.Keys.ToList();
 
         /// <summary>Stand-in's own: Revit raises Idling when it has nothing to do; the host calls this then.</summary>
         public void RaiseIdling(UIApplication application) => Idling?.Invoke(application, new IdlingEventArgs());
@@ -52,14 +58,15 @@ namespace Autodesk.Revit.UI
         public bool HasIdlingHandlers => Idling != null;
     }
 
-    /// <summary>The one ribbon of the Revit session.</summary>
-    internal static class Ribbon
+    /// <summary>The ribbon of a Revit session.</summary>
+    internal class Ribbon
     {
         internal const string AddInsTab = "Add-Ins";
-        internal static readonly Dictionary<string, List<RibbonPanel>> Tabs = new Dictionary<string, List<RibbonPanel>> { { AddInsTab, new List<RibbonPanel>() } };
+        internal static Ribbon Current = new Ribbon();
+        internal readonly Dictionary<string, List<RibbonPanel>> Tabs = new Dictionary<string, List<RibbonPanel>> { { AddInsTab, new List<RibbonPanel>() } };
 
         internal static bool HasCommand(string name) =>
-            Tabs.SelectMany(t => t.Value).SelectMany(p => p.GetItems()).Any(i => i.CommandNames().Contains(name));
+            Current.Tabs.SelectMany(t => t.Value).SelectMany(p => p.GetItems()).Any(i => i.CommandNames().Contains(name));
     }
 
     public partial class RibbonPanel
@@ -103,7 +110,8 @@ namespace Autodesk.Revit.UI
 
     public abstract partial class ButtonData : RibbonItemData
     {
-        private object image, largeImage;
+        // held as object: an ImageSource needs WPF, which loads only where the image is used
+        internal object image, largeImage;
         protected ButtonData(string name, string text) : base(name) { Text = text; }
         public string Text { get; set; }
         public ImageSource Image { get => (ImageSource)image; set => image = value; }
@@ -163,8 +171,8 @@ namespace Autodesk.Revit.UI
             ItemText = data.Text;
             AssemblyName = data.AssemblyName;
             ClassName = data.ClassName;
-            Image = data.Image;
-            LargeImage = data.LargeImage;
+            image = data.image;
+            largeImage = data.largeImage;
             Group = group;
         }
 

@@ -127,7 +127,7 @@ namespace Simplicity
         private static PushButtonData Dati(string nome, string testo, string classe, Bitmap immagine)
         {
             PushButtonData dati = new PushButtonData(nome, testo, Assembly.GetExecutingAssembly().Location, typeof(Cs_PannelloSimplicity).Namespace + "." + classe);
-            Immagine(dati, immagine);
+            Immagine(() => dati.LargeImage = ImmagineWpf(immagine));
             return dati;
         }
 
@@ -139,22 +139,11 @@ namespace Simplicity
             gruppo.AddPushButton(Dati(testo, testo, classe, immagine));
 
         /// <summary>Le icone della ribbon sono immagini WPF; dove WPF manca (Mono) i bottoni restano senza.</summary>
-        private static void Immagine(ButtonData dati, Bitmap immagine)
+        private static void Immagine(Action imposta)
         {
             try
             {
-                dati.LargeImage = ImmagineWpf(immagine);
-            }
-            catch (Exception)
-            {
-            }
-        }
-
-        private static void Immagine(PushButton bottone, Bitmap immagine)
-        {
-            try
-            {
-                bottone.LargeImage = ImmagineWpf(immagine);
+                imposta();
             }
             catch (Exception)
             {
@@ -179,7 +168,7 @@ namespace Simplicity
         {
             CS_Variabili.dynamicScriptRefreshActivated = !CS_Variabili.dynamicScriptRefreshActivated;
             if (bottoneScript != null)
-                Immagine(bottoneScript, CS_Variabili.dynamicScriptRefreshActivated ? Resources.Switch_on_32x32 : Resources.Switch_off_32x32);
+                Immagine(() => bottoneScript.LargeImage = ImmagineWpf(CS_Variabili.dynamicScriptRefreshActivated ? Resources.Switch_on_32x32 : Resources.Switch_off_32x32));
         }
 
         /// <summary>Barre intermedie dei rebar set: visibili (0), in mezzatinta (1), nascoste (2).</summary>
@@ -187,8 +176,8 @@ namespace Simplicity
         {
             CS_Variabili.HideNotStepRef = (CS_Variabili.HideNotStepRef + 1) % 3;
             if (bottoneStepRef != null)
-                Immagine(bottoneStepRef, CS_Variabili.HideNotStepRef == 2 ? Resources.LightOFF_16x16_Hide
-                    : CS_Variabili.HideNotStepRef == 1 ? Resources.LightOFF_16x16 : Resources.LightON_16x16);
+                Immagine(() => bottoneStepRef.LargeImage = ImmagineWpf(CS_Variabili.HideNotStepRef == 2 ? Resources.LightOFF_16x16_Hide
+                    : CS_Variabili.HideNotStepRef == 1 ? Resources.LightOFF_16x16 : Resources.LightON_16x16));
         }
 
         #endregion

@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Xunit;
+
+namespace Simplicity.Tests
+{
+    public class AddInStartTests
+    {
+        [Fact]
+        public void Setting_WrittenByTheSettingsDialog_IsReadBackAtTheNextStart()
+        {
+            File.Delete(CS_FileUtility.GetSettingsFile());
+            try
+            {
+                using (new RevitSession())
+                using (var dialog = new FRM_impostazioni())
+                {
+                    RevitSession.Field<System.Windows.Forms.ComboBox>(dialog, "cmbUnit").SelectedItem = "Millimeters";
+                    RevitSession.Field<System.Windows.Forms.TextBox>(dialog, "txtVariableLength").Text = "L=";
+                    RevitSession.Field<CheckBox>(dialog, "ckAngoloHook").Checked = true;
+                    RevitSession.Invoke(dialog, "button1_Click");
+                }
+                CS_Variabili.RebarLengthUnitTypeId = UnitTypeId.Feet;
+                CS_Variabili.PrefissoVariableLength = "";
+                CS_Variabili.hookAngleShow = false;
+
+                using (new RevitSession())
+                {
+                    Assert.Equal(UnitTypeId.Millimeters, CS_Variabili.RebarLengthUnitTypeId);
+                    Assert.Equal("L=", CS_Variabili.PrefissoVariableLength);
+                    Assert.True(CS_Variabili.hookAngleShow);
+                }
+            }
+            finally
+            {
+                File.Delete(CS_FileUtility.GetSettingsFile());
+            }
+        }
+
+        [Fact]
+        public void Licence_WithoutFile_RefusesAndActivationAnswersTheServersRefusal()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            using (var server = new LicenceServer.LicenceServer(port))
+            using (new RevitSession())
+            {
+                CS_Variabili.licenceServer = server.Url;
+                Assert.False(CS_Variabili.licence.CheckLicenceAndInteragisci("addAll"));
+
+                string output;
+                using (var form = new FRM_AttivaLicenza())
+                {
+                    RevitSession.Field<System.Windows.Forms.TextBox>(form, "txtCode").Text = "ABC-123";
+                    output = RevitSession.Output(() => RevitSession.Invoke(form, "ok_btn_Click_1"));
+                }
+
+                Assert.Contains(Cs_PannelloSimplicity.rm.GetString("MESSAGE_NotValidCode"), output);
+                Assert.False(File.Exists(CS_Licenza.GetLicenceFile()));
+                Assert.False(CS_Variabili.licence.isLocalRegistered);
+            }
+        }
+    }
+}
