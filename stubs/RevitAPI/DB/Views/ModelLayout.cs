@@ -16,21 +16,14 @@ namespace Autodesk.Revit.DB
     {
         /// <summary>A drafting view (looking down, right X, up Y).</summary>
         public static View CreateDraftingView(Document document, string name) =>
-            Layout(document, new View(ViewType.DraftingView, XYZ.Zero, XYZ.BasisX, XYZ.BasisY, XYZ.BasisZ), name);
-
-        internal static T Layout<T>(Document document, T view, string name) where T : View
-        {
-            view.Category = document.Settings.Categories.get_Item(BuiltInCategory.OST_Views);
-            view.Name = name;
-            return document.AddElement(view);
-        }
+            AddView(document, new View(ViewType.DraftingView, XYZ.Zero, XYZ.BasisX, XYZ.BasisY, XYZ.BasisZ), name);
     }
 
     public partial class ViewPlan
     {
         /// <summary>A floor plan of a level (looking down, right X, up Y), its origin at the given elevation.</summary>
         public static ViewPlan CreateFloorPlan(Document document, string name, ElementId levelId = null, double elevation = 0) =>
-            View.Layout(document, new ViewPlan(ViewType.FloorPlan, new XYZ(0, 0, elevation)) { LevelId = levelId ?? ElementId.InvalidElementId }, name);
+            AddView(document, new ViewPlan(ViewType.FloorPlan, new XYZ(0, 0, elevation)) { LevelId = levelId ?? ElementId.InvalidElementId }, name);
     }
 
     public partial class View3D
@@ -42,7 +35,7 @@ namespace Autodesk.Revit.DB
             XYZ d = viewDirection.Normalize();
             XYZ up = (XYZ.BasisZ - d * d.Z).Normalize();
             if (up.IsZeroLength()) up = XYZ.BasisY;
-            return View.Layout(document, new View3D(XYZ.Zero, up.CrossProduct(d), up, d), name);
+            return AddView(document, new View3D(XYZ.Zero, up.CrossProduct(d), up, d), name);
         }
     }
 

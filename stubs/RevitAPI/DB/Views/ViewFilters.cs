@@ -119,6 +119,14 @@ namespace Autodesk.Revit.DB
             return prefix + " " + n;
         }
 
+        /// <summary>Puts a new view (category Views) into the document under the name.</summary>
+        internal static T AddView<T>(Document document, T view, string name) where T : View
+        {
+            view.Category = document.Settings.Categories.get_Item(BuiltInCategory.OST_Views);
+            view.Name = name;
+            return document.AddElement(view);
+        }
+
         internal static bool IsViewNameUsed(Document document, string name) => document.AllElements.OfType<View>().Any(v => v.Name == name);
 
         internal override object SaveState() =>

@@ -37,9 +37,7 @@ namespace Autodesk.Revit.DB
         internal static ViewSection Place(Document document, ViewSection view, ViewFamilyType type)
         {
             view.typeId = type?.Id ?? ElementId.InvalidElementId;
-            view.Category = document.Settings.Categories.get_Item(BuiltInCategory.OST_Views);
-            view.Name = FreeViewName(document, view.ViewType == ViewType.Detail ? "Detail" : "Section");
-            return document.AddElement(view);
+            return AddView(document, view, FreeViewName(document, view.ViewType == ViewType.Detail ? "Detail" : "Section"));
         }
 
         /// <summary>Revit wants an orthonormal right-handed transform and a box of positive size.</summary>
