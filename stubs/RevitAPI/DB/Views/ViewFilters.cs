@@ -156,7 +156,6 @@ namespace Autodesk.Revit.DB
     public partial class OverrideGraphicSettings
     {
         public OverrideGraphicSettings() { }
-        public OverrideGraphicSettings(OverrideGraphicSettings other) { Halftone = other.Halftone; }
 
         public bool Halftone { get; private set; }
 
