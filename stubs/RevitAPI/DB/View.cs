@@ -57,12 +57,13 @@ namespace Autodesk.Revit.DB
             if (mode == TemporaryViewMode.TemporaryHideIsolate) temporarilyHidden.Clear();
         }
 
-        /// <summary>True when the view shows the element: its own annotations and the visible model elements.</summary>
+        /// <summary>True when the view shows the element: its own annotations and the model elements that neither a
+        /// temporary hide nor a filter set invisible hides.</summary>
         internal virtual bool Shows(Element element)
         {
             if (temporarilyHidden.Contains(element.Id) || element is ElementType || element is View) return false;
             if (element.ViewSpecific) return element.OwnerViewId == Id;
-            return element.Category != null && element.Category.CategoryType == CategoryType.Model;
+            return element.Category != null && element.Category.CategoryType == CategoryType.Model && !HiddenByFilters(element);
         }
     }
 }

@@ -52,7 +52,6 @@ namespace Autodesk.Revit.DB
                 throw new Exceptions.ArgumentException("The section box is empty.");
         }
 
-        internal override bool Shows(Element element) => base.Shows(element) && !HiddenByFilters(element);
         internal override View NewCopy() => new ViewSection(ViewType, CropBox);
     }
 
@@ -67,7 +66,6 @@ namespace Autodesk.Revit.DB
         internal View3D(XYZ origin, XYZ rightDirection, XYZ upDirection, XYZ viewDirection)
             : base(ViewType.ThreeD, origin, rightDirection, upDirection, viewDirection) { }
 
-        internal override bool Shows(Element element) => base.Shows(element) && !HiddenByFilters(element);
         internal override View NewCopy() => new View3D(Origin, RightDirection, UpDirection, ViewDirection);
     }
 
@@ -76,7 +74,6 @@ namespace Autodesk.Revit.DB
         internal ViewPlan(ViewType viewType, XYZ origin)
             : base(viewType, origin, XYZ.BasisX, XYZ.BasisY, XYZ.BasisZ) { }
 
-        internal override bool Shows(Element element) => base.Shows(element) && !HiddenByFilters(element);
         internal override View NewCopy() => new ViewPlan(ViewType, Origin) { LevelId = LevelId };
     }
 }
