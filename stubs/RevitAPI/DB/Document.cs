@@ -96,7 +96,7 @@ namespace Autodesk.Revit.DB
         internal void MaterializeBoundParameters(Element element)
         {
             foreach (var (definition, binding) in ParameterBindings.Entries)
-                if (definition is ExternalDefinition ext && binding.Applies(element) && !element.parameters.Any(p => p.Definition == definition))
+                if (definition is ExternalDefinition ext && binding.Applies(element) && !element.parameters.Any(p => p.IsShared && p.GUID == ext.GUID))
                     element.AddParameter(definition);
         }
 
