@@ -79,7 +79,7 @@ namespace Simplicity
 
                     form.Size = new System.Drawing.Size(400, 150);
 
-                    ComboBox cb = new ComboBox();
+                    System.Windows.Forms.ComboBox cb = new System.Windows.Forms.ComboBox();
                     Button ok = new Button();
                     ok.Text = "OK";
                     ok.Size = new System.Drawing.Size(100, 20);

@@ -72,12 +72,26 @@ namespace Simplicity
             Bottone(dettagli, "Reorder all", "CMD_ReorderDetail_TheBigBang", Resources.reorder32x32);
             Bottone(dettagli, "Select linked detail", "CMD_SelectLinkedDetail", Resources.SelctLinkedDet);
             Bottone(dettagli, "Select linked rebar", "CMD_SelectLinkedReb", Resources.SelctLinkedReb);
+            Bottone(dettagli, "Link detail", "CMD_CollegaDettaglio", Resources.ReLink_32x32);
+            Bottone(dettagli, "Update all", "CMD_AggiornaTuttiDettaglibarre", Resources.Reload_32x32);
+            Bottone(dettagli, "Update images", "CMD_AggiornaImmagini", Resources.Reload_16x16_Image);
+            Bottone(dettagli, "Reduce details", "CMD_AggiornaDettaglibarreRiduciDimensioni", Resources.Rubber_16x16);
+            Bottone(dettagli, "Remove all links", "CMD_RimuoviTuttiLink", Resources.RemoveLink_32x32);
+            Bottone(dettagli, "Remove all details", "CMD_RimuoviTutto", Resources.Delete_32x32);
+            Bottone(dettagli, "Details schedule", "CMD_AddSchedule", Resources.tables_icon_32x32);
+
+            RibbonPanel etichette = application.CreateRibbonPanel(Tab, "Tags");
+            Bottone(etichette, "Tag all", "CMD_TagAll", Resources.TagAll_32x32);
+            Bottone(etichette, "Add tag", "CMD_AddTag", Resources.AddTag_32x32);
+            Bottone(etichette, "Remove all tags", "CMD_RimuoviTutteEtichette", Resources.RemoveAllTag_32x32);
 
             RibbonPanel controlli = application.CreateRibbonPanel(Tab, rm.GetString("RibPanel_Check", cI));
             SplitButton split = (SplitButton)controlli.AddItem(new SplitButtonData(SplitCheck, rm.GetString("RibPanel_Check", cI)));
             Bottone(split, rm.GetString("BottonName_CheckRelease", cI), "CMD_CheckDetailsRelease", Resources.Check_32x32);
             Bottone(split, "Check shape parameters", "CMD_CheckShapeParameter", Resources.Check_32x32);
             Bottone(split, "Error list", "CMD_CheskErrorMessage", Resources.ErrorMessage_32x32);
+            Bottone(split, "Unlinked details", "CMD_CheckUnLinked", Resources.Check_32x32);
+            Bottone(split, "Rebars without detail", "CMD_CheckUnDetailed", Resources.Check_32x32);
 
             RibbonPanel rebarSet = application.CreateRibbonPanel(Tab, "Rebar set");
             Bottone(rebarSet, "Rebar set", "CMD_RebarSet", Resources.RebarSet_32x32);
@@ -88,6 +102,7 @@ namespace Simplicity
             Bottone(rebarSet, "Explode rebar set", "CMD_RebarSetExplode", Resources.RebarSetExplosion_16x16);
             Bottone(rebarSet, "Control bars", "CMD_RebarSetAddRemoveControl", Resources.ControlBar_16x16);
             bottoneStepRef = Bottone(rebarSet, "Show control bars", "CMD_RebarSetShowStepRefOnly", Resources.LightON_16x16);
+            Bottone(rebarSet, "Update all rebar sets", "CMD_AggiornaTuttiRebarset", Resources.Reload_16x16_World);
 
             RibbonPanel barre = application.CreateRibbonPanel(Tab, "Rebar");
             Bottone(barre, "Clone", "CMD_RebarCreateClone", Resources.copy_16x16);
@@ -122,6 +137,15 @@ namespace Simplicity
             RibbonPanel info = application.CreateRibbonPanel(Tab, "Info");
             Bottone(info, "New release", "CMD_VerificaNewRelease", Resources.NewRelease32x32);
             Bottone(info, "Forms", "CMD_Forms", Resources.Help_32x32);
+
+            RibbonPanel impostazioni = application.CreateRibbonPanel(Tab, "Settings");
+            Bottone(impostazioni, "Settings", "CMD_Impostazioni", Resources.Impostazioni_16x16);
+            Bottone(impostazioni, "Load families", "CMD_LoadFamilies", Resources.Load_32x32);
+
+            RibbonPanel licenza = application.CreateRibbonPanel(Tab, "Licence");
+            Bottone(licenza, "Activate licence", "CMD_AttivaLicenza", Resources.Key_32x32);
+            Bottone(licenza, "Request offline", "CMD_RichiediOffLine", Resources.RichiediOffLine_32x32);
+            Bottone(licenza, "Licence details", "CMD_DettagliLicenza", Resources.Key_16x16);
         }
 
         private static PushButtonData Dati(string nome, string testo, string classe, Bitmap immagine)

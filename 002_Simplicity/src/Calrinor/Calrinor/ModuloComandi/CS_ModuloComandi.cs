@@ -1883,7 +1883,7 @@ namespace Simplicity
 
                                 }
                             }
-                            IList<FamilyInstance> ff = Cs_Filtri.getAllRebarDetailFromLinkedID(doc, rr.Id);
+                            IList<FamilyInstance> ff = Cs_Filtri.getAllRebarDetailFromLinkedID(doc, rr.Id).Cast<FamilyInstance>().ToList();
                             foreach (FamilyInstance detail in ff)
                             {
                                 Parameter parIMG = detail.get_Parameter(OA.BuiltInParameter.ALL_MODEL_IMAGE);
