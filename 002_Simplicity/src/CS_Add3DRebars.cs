@@ -9,9 +9,7 @@ using Autodesk.Revit.DB.Structure;
 using System.Windows.Controls;
 using System.Windows.Forms;
 using Autodesk.Revit.UI.Events;
-using Autodesk.Revit.DB.Events;
 using System.CodeDom;
-using Autodesk.Revit.DB.Visual;
 using System.Windows.Media.Media3D;
 using WF = System.Windows.Forms;
 #endregion

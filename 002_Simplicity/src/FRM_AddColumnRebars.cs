@@ -10,7 +10,6 @@ using Autodesk.Revit.DB.Structure;
 using System.Linq;
 using System.Security.Cryptography;
 using Z.Expressions;
-using Autodesk.Revit.DB.ExtensibleStorage;
 using Color = System.Drawing.Color;
 #endregion
 

@@ -13,7 +13,6 @@ using System.Resources;
 using System.Drawing;
 using Z.Expressions;
 using static System.Math;
-using RC_Section;
 using System.Linq.Expressions;
 using Autodesk.Revit.UI;
 using Color = System.Drawing.Color;

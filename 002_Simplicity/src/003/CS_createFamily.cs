@@ -9,7 +9,6 @@ using System.Windows;
 using dbg=System.Diagnostics.Debug;
 using c = System.Console;
 using Autodesk.Revit.Attributes;
-using Autodesk.Revit.DB.Events;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 
@@ -25,17 +24,12 @@ using System;
 
 using System.Collections.Concurrent;
 using Microsoft.Win32;
-using Autodesk.Revit.DB.ExtensibleStorage;
-using Autodesk.Revit.DB.Mechanical;
 using Document = Autodesk.Revit.DB.Document;
-using Autodesk.Revit.DB.Visual;
 using DI = Autodesk.Revit.DB.DirectShape;
 using static System.Net.Mime.MediaTypeNames;
 using Application = Autodesk.Revit.ApplicationServices.Application;
 using System.Windows.Forms;
 using Autodesk.Revit.Creation;
-using Autodesk.Revit.DB.Plumbing;
-using Autodesk.Revit.DB.Electrical;
 using BuiltInCategory = Autodesk.Revit.DB.BuiltInCategory;
 
 using System.Windows.Media.Media3D;

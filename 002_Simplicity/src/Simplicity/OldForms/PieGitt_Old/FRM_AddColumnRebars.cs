@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.ApplicationServices;
-using Autodesk.Revit.DB.Events;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using Autodesk.Revit.DB.Architecture;
 using RCSection;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI.Selection;
