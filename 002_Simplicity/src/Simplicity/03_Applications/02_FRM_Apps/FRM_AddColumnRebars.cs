@@ -2,7 +2,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
-using Simplicity.Cs_Selezioni;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -59,7 +58,7 @@ namespace Simplicity
                 foreach (Autodesk.Revit.DB.Line l in copriferro)
                     buffer2d.DrawLine(pen1, (float)(l.GetEndPoint(0).X / f), (float)(l.GetEndPoint(0).Y / f), (float)(l.GetEndPoint(1).X / f), (float)(l.GetEndPoint(1).Y / f));
 
-                buffer2d.DrawRectangle(new Pen(Color.DarkGray, 3), new System.Drawing.RectangleF((float)(-4 * Ll / 2 / f), (float)((HlevelMin - HFondaFittizia - coprifStart) / f), (float)(8 * Ll / 2 / f), (float)((HFondaFittizia + coprifStart) / f)));
+                buffer2d.DrawRectangle(new Pen(Color.DarkGray, 3), System.Drawing.Rectangle.Round(new System.Drawing.RectangleF((float)(-4 * Ll / 2 / f), (float)((HlevelMin - HFondaFittizia - coprifStart) / f), (float)(8 * Ll / 2 / f), (float)((HFondaFittizia + coprifStart) / f))));
                 IList<Curve> staffe = getCurveCopriferroAndLevels(false, Ll, HpilastroFittizio, HlevelMin, new double[] { coprifTopBottom, coprifTopBottom, coprifCurr }, HFondaFittizia);
                 float r = 2;
                 foreach (Autodesk.Revit.DB.Line l in staffe)

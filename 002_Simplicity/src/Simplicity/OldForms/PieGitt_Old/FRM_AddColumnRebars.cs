@@ -9,7 +9,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using System.IO;
 using static System.Net.Mime.MediaTypeNames;
-using AdWin;
 using System.Collections;
 using Application = Autodesk.Revit.ApplicationServices.Application;
 
