@@ -41,7 +41,11 @@ namespace Autodesk.Revit.DB
 
         public Units GetUnits() => units;
         public void SetUnits(Units units) { CheckModifiable(); this.units = units; }
-        public void Regenerate() => CheckModifiable();
+        public void Regenerate()
+        {
+            CheckModifiable();
+            foreach (Element e in elements.Values) e.Regenerate();
+        }
 
         public Element GetElement(ElementId id) => id != null && elements.TryGetValue(id.IntegerValue, out Element e) ? e : null;
         public Element GetElement(Reference reference) => reference == null ? null : GetElement(reference.ElementId);

@@ -8,7 +8,7 @@ namespace Autodesk.Revit.DB
 {
     public partial class Element
     {
-        internal readonly List<Parameter> parameters = new List<Parameter>();
+        internal List<Parameter> parameters = new List<Parameter>();
         private string name = "";
 
         public Document Document { get; internal set; }
@@ -106,6 +106,9 @@ namespace Autodesk.Revit.DB
 
         /// <summary>True when deleting <paramref name="id"/> deletes this element too.</summary>
         internal virtual bool DependsOn(ElementId id) => OwnerViewId == id;
+
+        /// <summary>Brings what the element computes from its own data up to date, as Document.Regenerate does.</summary>
+        internal virtual void Regenerate() { }
 
         /// <summary>What a transaction's rollback restores besides parameters and location.</summary>
         internal virtual object SaveState() => null;
@@ -218,6 +221,7 @@ namespace Autodesk.Revit.DB
     {
         public abstract bool Move(XYZ translation);
         public abstract bool Rotate(Line axis, double angle);
+        internal Location Copy() => (Location)MemberwiseClone();
     }
 
     public partial class LocationPoint : Location

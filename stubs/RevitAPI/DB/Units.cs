@@ -17,7 +17,8 @@ namespace Autodesk.Revit.DB
 
         public bool Equals(ForgeTypeId other) => other is object && other.TypeId == TypeId;
         public override bool Equals(object obj) => Equals(obj as ForgeTypeId);
-        public override int GetHashCode() => TypeId.GetHashCode();
+        /// <summary>For the units that had one, the number of Revit's former DisplayUnitType, which callers index by.</summary>
+        public override int GetHashCode() => UnitTable.Legacy(this) ?? TypeId.GetHashCode();
         public static bool operator ==(ForgeTypeId a, ForgeTypeId b) => a is null ? b is null : a.Equals(b);
         public static bool operator !=(ForgeTypeId a, ForgeTypeId b) => !(a == b);
     }
@@ -63,7 +64,6 @@ namespace Autodesk.Revit.DB
         public static ForgeTypeId Feet => new ForgeTypeId("autodesk.unit.unit:feet-1.0.1");
         public static ForgeTypeId Inches => new ForgeTypeId("autodesk.unit.unit:inches-1.0.1");
         public static ForgeTypeId Meters => new ForgeTypeId("autodesk.unit.unit:meters-1.0.1");
-        public static ForgeTypeId Decimeters => new ForgeTypeId("autodesk.unit.unit:decimeters-1.0.1");
         public static ForgeTypeId Centimeters => new ForgeTypeId("autodesk.unit.unit:centimeters-1.0.1");
         public static ForgeTypeId Millimeters => new ForgeTypeId("autodesk.unit.unit:millimeters-1.0.1");
         public static ForgeTypeId Radians => new ForgeTypeId("autodesk.unit.unit:radians-1.0.1");
@@ -79,13 +79,17 @@ namespace Autodesk.Revit.DB
             (UnitTypeId.Feet, "Feet", 1.0, true),
             (UnitTypeId.Inches, "Inches", 12.0, true),
             (UnitTypeId.Meters, "Meters", 0.3048, true),
-            (UnitTypeId.Decimeters, "Decimeters", 3.048, true),
             (UnitTypeId.Centimeters, "Centimeters", 30.48, true),
             (UnitTypeId.Millimeters, "Millimeters", 304.8, true),
             (UnitTypeId.Radians, "Radians", 1.0, false),
             (UnitTypeId.Degrees, "Degrees", 180.0 / Math.PI, false),
             (UnitTypeId.General, "General", 1.0, false),
         };
+
+        internal static int? Legacy(ForgeTypeId unit) =>
+            unit.TypeId == UnitTypeId.Meters.TypeId ? 0 : unit.TypeId == UnitTypeId.Centimeters.TypeId ? 1
+            : unit.TypeId == UnitTypeId.Millimeters.TypeId ? 2 : unit.TypeId == UnitTypeId.Feet.TypeId ? 3
+            : unit.TypeId == UnitTypeId.Inches.TypeId ? 6 : unit.TypeId == UnitTypeId.Degrees.TypeId ? 15 : (int?)null;
 
         internal static double PerInternal(ForgeTypeId unit)
         {

@@ -1,6 +1,5 @@
 // Stand-in for Autodesk Revit's API (RevitAPI.dll): copying elements. Only what Simplicity calls.
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace Autodesk.Revit.DB
 {
@@ -12,6 +11,7 @@ namespace Autodesk.Revit.DB
             document.CheckModifiable();
             Element source = document.GetElement(elementToCopy)
                 ?? throw new Exceptions.ArgumentException("The element to copy is not in the document.");
+            if (source is Structure.Rebar rebar) return new List<ElementId> { rebar.CopyMoved(translation).Id };
             Element copy = document.AddElement(source.CopyForTransform());
             copy.Location?.Move(translation);
             if (copy.Solid != null) copy.Solid = (Solid)copy.Solid.TransformedObject(Transform.CreateTranslation(translation));
@@ -22,21 +22,18 @@ namespace Autodesk.Revit.DB
     public partial class Element
     {
         /// <summary>The copy that ElementTransformUtils.CopyElement puts into the model: a member-wise copy
-        /// with parameters of its own (same values) and a location of its own. An element that holds
-        /// changeable state of its own (lists, a location that refers back to it) overrides this.</summary>
-        private static readonly MethodInfo memberwiseClone = typeof(object).GetMethod(nameof(MemberwiseClone), BindingFlags.Instance | BindingFlags.NonPublic);
-
-        internal virtual Element CopyForTransform()
+        /// with parameters of its own (same values) and a location of its own (a rebar copies itself).</summary>
+        internal Element CopyForTransform()
         {
             var copy = (Element)MemberwiseClone();
-            typeof(Element).GetField(nameof(parameters), BindingFlags.Instance | BindingFlags.NonPublic).SetValue(copy, new List<Parameter>());
+            copy.parameters = new List<Parameter>();
             foreach (Parameter p in parameters)
             {
                 Parameter q = copy.AddParameter(p.Definition, p.HasValue ? p.value : null);
                 q.value = p.value;
                 q.IsReadOnly = p.IsReadOnly;
             }
-            copy.Location = Location == null ? null : (Location)memberwiseClone.Invoke(Location, null);
+            copy.Location = Location?.Copy();
             return copy;
         }
     }

@@ -10,9 +10,6 @@ namespace Autodesk.Revit.DB.Structure
 {
     public partial class Rebar : Element
     {
-        // Revit's partition and rebar number, which Simplicity also reads by these numbers.
-        private const BuiltInParameter PartitionById = (BuiltInParameter)(-1154614), NumberById = (BuiltInParameter)(-1154616);
-
         internal RebarState state;
         private ElementId hostId, shapeId;
 
@@ -100,10 +97,6 @@ namespace Autodesk.Revit.DB.Structure
             rebar.AddParameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS, "Comments", StorageType.String, "");
             rebar.AddParameter(BuiltInParameter.NUMBER_PARTITION_PARAM, "Partition", StorageType.String, "");
             rebar.AddParameter(BuiltInParameter.REBAR_NUMBER, "Rebar Number", StorageType.String, number.ToString());
-            if (PartitionById != BuiltInParameter.NUMBER_PARTITION_PARAM)
-                rebar.AddParameter(PartitionById, "Partition", StorageType.String, "").IsReadOnly = true;
-            if (NumberById != BuiltInParameter.REBAR_NUMBER)
-                rebar.AddParameter(NumberById, "Rebar Number", StorageType.String, number.ToString()).IsReadOnly = true;
             rebar.AddParameter(BuiltInParameter.REBAR_ELEM_LENGTH, "Bar Length", StorageType.Double, 0.0).IsReadOnly = true;
             rebar.AddParameter(BuiltInParameter.REBAR_MIN_LENGTH, "Minimum Bar Length", StorageType.Double, 0.0).IsReadOnly = true;
             rebar.AddParameter(BuiltInParameter.REBAR_MAX_LENGTH, "Maximum Bar Length", StorageType.Double, 0.0).IsReadOnly = true;
@@ -230,6 +223,8 @@ namespace Autodesk.Revit.DB.Structure
             Refresh();
         }
 
+        internal override void Regenerate() => Refresh();
+
         /// <summary>Brings the computed parameters up to date with the geometry and the layout.</summary>
         internal void Refresh()
         {
@@ -239,8 +234,6 @@ namespace Autodesk.Revit.DB.Structure
                 get_Parameter(id).Init(length);
             get_Parameter(BuiltInParameter.REBAR_ELEM_QUANTITY_OF_BARS).Init(Quantity);
             get_Parameter(BuiltInParameter.REBAR_ELEM_BAR_SPACING).Init(state.Count > 1 ? state.Spacing : 0.0);
-            get_Parameter(PartitionById).Init(get_Parameter(BuiltInParameter.NUMBER_PARTITION_PARAM).AsString());
-            get_Parameter(NumberById).Init(get_Parameter(BuiltInParameter.REBAR_NUMBER).AsString());
         }
     }
 
