@@ -100,6 +100,12 @@ namespace Autodesk.Revit.DB
             return status = TransactionStatus.Started;
         }
 
+        public TransactionStatus Start(string name)
+        {
+            Name = name;
+            return Start();
+        }
+
         public TransactionStatus Commit() => status = TransactionStatus.Committed;
         public TransactionStatus Assimilate() => status = TransactionStatus.Committed;
 
