@@ -47,7 +47,7 @@ namespace RCSection.Revit_Interop
 
                 // calcola la proiezione della loop sulla sezione
                 Plane plane = Plane.CreateByNormalAndOrigin(viewSection.ViewDirection, viewSection.Origin);
-                IList<CurveLoop> loops = CS_GraphicUtility_Solid.getSectionLoop(uidoc.Document, selectedDBElement, plane);
+                IList<CurveLoop> loops = CS_GraphicUtility_Solid.GetSectionLoop(selectedDBElement, plane);
 
                 //estrae i tondini
                 var rebars = Cs_Filtri.getAllRebar(uidoc.Document);
@@ -119,7 +119,7 @@ namespace RCSection.Revit_Interop
                             var x = xy.DotProduct(xVec);
                             var y = xy.DotProduct(yVec);
 
-                            arm.addTondino(new RCSection.FormClass.PointDouble(x, y), 20);
+                            arm.addTondino(new RCSection.FormClass.PointDouble(new UnitClassLibrary.DistanceUnit.Distance(x, CVariabili.distanceUnitFeet).ValueInMillimeters, new UnitClassLibrary.DistanceUnit.Distance(y, CVariabili.distanceUnitFeet).ValueInMillimeters), 20);
                         }
                     }
                 }

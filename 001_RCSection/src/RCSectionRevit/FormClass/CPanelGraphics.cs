@@ -301,7 +301,7 @@ namespace RCSection.FormClass
             pen.Width = 2;
             if (tmpBars != null)
             {
-                foreach (Rectangle r in tmpBars)
+                foreach (Rectangle r in tmpBars.Cast<RectangleDouble>().Select(rd => new Rectangle(toWindowCoordinate(rd.getXCenter(), rd.getYCenter()) - new Size((int)(rd.Width / 2), (int)(rd.Height / 2)), new Size((int)rd.Width, (int)rd.Height))))
                 {
                     g2d.FillEllipse(
                         new SolidBrush(Color.FromArgb(0, Color.Yellow)),
@@ -429,10 +429,9 @@ namespace RCSection.FormClass
         ArrayList FromElipseToPointRealCoordinate(ArrayList ellissi)
         {
             ArrayList listaPoint = new ArrayList();
-            foreach (Rectangle r in ellissi)
+            foreach (RectangleDouble r in ellissi)
             {
-                System.Drawing.Point p = new System.Drawing.Point(r.X + r.Width / 2, r.Y + r.Height / 2);
-                PointDouble pointReal = toRealCoordinate(p);
+                PointDouble pointReal = new PointDouble(r.getXCenter(), r.getYCenter());
                 listaPoint.Add(pointReal);
             }
 
@@ -544,9 +543,9 @@ namespace RCSection.FormClass
             ya = 50;
             string l = $"N = {String.Format("{0:0.0 kN}", mr.azioniNMV.N)}";
             g2d.DrawString(l, font1, brushLightGray, (int)xa, (int)ya);
-            l = $"MxRd = {String.Format("{0:0.0 kNm}", mr.Mrdx / 1e6)}";
+            l = $"MxRd = {String.Format("{0:0.0 kNm}", mr.Mrdx)}";
             g2d.DrawString(l, font1, brushLightGray, (int)xa, (int)(ya + size));
-            l = $"MyRd = {String.Format("{0:0.0 kNm}", mr.Mrdy / 1e6)}";
+            l = $"MyRd = {String.Format("{0:0.0 kNm}", mr.Mrdy)}";
             g2d.DrawString(l, font1, brushLightGray, (int)xa, (int)(ya + 2 * size));
             g2d.Transform = _originalMatrix;
         }
@@ -694,8 +693,7 @@ namespace RCSection.FormClass
                 PointDouble snappedPoint = snapToPolygon(poligoniCopriferro, p);
                 int diam = (int)(currentDiameter * fscale / 2);
                 double length = snappedPoint.distance(firstPick);
-                length /= fscale;
-                double dist = length / fscale;
+                double dist = length;
                 int barNumber = (int)Math.Ceiling(dist / currentBarSpacing);
                 if (barNumber == 0) barNumber++;
 

@@ -43,6 +43,24 @@ namespace RCSection.Classi
             }
             
         }
+
+        /// <summary>
+        /// sposta la barra barIndex nella nuova posizione (mm), con lo stesso diametro
+        /// </summary>
+        public void MoveBar(int barIndex, FormClass.PointDouble newPos)
+        {
+            IList<Ctondino> tondini = armature.getArmatura();
+            tondini[barIndex] = new Ctondino(newPos.x0, newPos.y0, tondini[barIndex].diam);
+        }
+
+        /// <summary>
+        /// aggiunge una barra di diametro diam in ogni punto (PointDouble, mm)
+        /// </summary>
+        public void AddBars(ArrayList points, double diam)
+        {
+            foreach (FormClass.PointDouble p in points)
+                armature.addTondino(p, diam);
+        }
         #endregion
     }
 }
