@@ -11,6 +11,37 @@ namespace Simplicity.Tests
     public class AddInStartTests
     {
         [Fact]
+        public void OnStartup_BuildsAButtonForEveryCommandClass()
+        {
+            using (var session = new RevitSession())
+            {
+                var classes = session.Controlled.GetRibbonPanels(Cs_PannelloSimplicity.Tab)
+                    .SelectMany(p => p.GetItems())
+                    .SelectMany(i => i is PulldownButton group ? group.GetItems().Cast<RibbonItem>() : new[] { i })
+                    .OfType<PushButton>().Select(b => b.ClassName).ToList();
+                var commands = RevitSession.AddIn.GetTypes()
+                    .Where(t => typeof(IExternalCommand).IsAssignableFrom(t)).Select(t => t.FullName).OrderBy(n => n);
+
+                Assert.All(classes, c => Assert.True(typeof(IExternalCommand).IsAssignableFrom(RevitSession.AddIn.GetType(c)), c));
+                Assert.Equal(commands, classes.Distinct().OrderBy(n => n));
+            }
+        }
+
+        [Fact]
+        public void Command_WithoutLicence_EndsAtTheLicenceCheck()
+        {
+            using (var session = new RevitSession())
+            {
+                Assert.False(CS_Variabili.licence.isLocalRegistered);
+                Result result = Result.Succeeded;
+                string output = RevitSession.Output(() => result = session.Run("CMD_AddAll"));
+
+                Assert.Equal(Result.Failed, result);
+                Assert.Contains(Cs_PannelloSimplicity.rm.GetString("MESSAGE_LicenceNotValid"), output);
+            }
+        }
+
+        [Fact]
         public void Setting_WrittenByTheSettingsDialog_IsReadBackAtTheNextStart()
         {
             File.Delete(CS_FileUtility.GetSettingsFile());

@@ -22,7 +22,7 @@ namespace Simplicity
     /// suoi pannelli e registra l'updater delle barre; quando Revit è inattivo porta a termine ciò che
     /// l'updater ha lasciato in sospeso (cloni, rebar set, script).
     /// </summary>
-    public partial class Cs_PannelloSimplicity : IExternalApplication
+    public class Cs_PannelloSimplicity : IExternalApplication
     {
         internal const string Tab = "Simplicity";
         internal const string SplitCheck = "splitChek";
@@ -36,9 +36,7 @@ namespace Simplicity
         private PushButton bottoneScript;
         private PushButton bottoneStepRef;
         private Autodesk.Revit.UI.TextBox filtroParametro;
-
-        partial void RegistraAggiornamenti(UIControlledApplication application);
-        partial void CancellaAggiornamenti(UIControlledApplication application);
+        private ExternalEvent eventoFiltra;
 
         public Result OnStartup(UIControlledApplication application)
         {
@@ -48,13 +46,17 @@ namespace Simplicity
             CS_Variabili.licence = new CS_Licenza();
 
             CreaRibbon(application);
-            RegistraAggiornamenti(application);
+            CS_ModuloComandi.Instance().RegisterUpdater(application.ActiveAddInId);
+            application.Idling += Idling;
             return Result.Succeeded;
         }
 
         public Result OnShutdown(UIControlledApplication application)
         {
-            CancellaAggiornamenti(application);
+            application.Idling -= Idling;
+            if (CS_ModuloComandi.updater != null)
+                UpdaterRegistry.UnregisterUpdater(CS_ModuloComandi.updater.GetUpdaterId());
+            eventoFiltra?.Dispose();
             return Result.Succeeded;
         }
 
@@ -163,15 +165,11 @@ namespace Simplicity
             gruppo.AddPushButton(Dati(testo, testo, classe, immagine));
 
         /// <summary>Le icone della ribbon sono immagini WPF; dove WPF manca (Mono) i bottoni restano senza.</summary>
+        private static readonly bool wpf = Type.GetType("System.Windows.Media.ImageSource, PresentationCore, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35") != null;
+
         private static void Immagine(Action imposta)
         {
-            try
-            {
-                imposta();
-            }
-            catch (Exception)
-            {
-            }
+            if (wpf) imposta();
         }
 
         private static ImageSource ImmagineWpf(Bitmap immagine)
@@ -202,6 +200,62 @@ namespace Simplicity
             if (bottoneStepRef != null)
                 Immagine(() => bottoneStepRef.LargeImage = ImmagineWpf(CS_Variabili.HideNotStepRef == 2 ? Resources.LightOFF_16x16_Hide
                     : CS_Variabili.HideNotStepRef == 1 ? Resources.LightOFF_16x16 : Resources.LightON_16x16));
+        }
+
+        internal void ShowFormFiltra(UIApplication app)
+        {
+            if (eventoFiltra == null) eventoFiltra = ExternalEvent.Create(new ExternalEventFiltraHandler());
+            FRM_FiltraRebar form = new FRM_FiltraRebar(app.ActiveUIDocument, eventoFiltra);
+            form.Show();
+        }
+
+        #endregion
+
+        #region aggiornamenti in sospeso
+
+        private void Idling(object sender, IdlingEventArgs e)
+        {
+            Document doc = (sender as UIApplication)?.ActiveUIDocument?.Document;
+            if (doc != null) AggiornaInSospeso(doc);
+        }
+
+        /// <summary>Porta le modifiche delle barre ai loro cloni, ricostruisce i rebar set e ricalcola gli script.</summary>
+        internal static void AggiornaInSospeso(Document doc)
+        {
+            List<ElementId> cloni = CS_Variabili.pendingModifiedClonedRebar.ToList();
+            List<ElementId> rebarSet = CS_Variabili.pendingModifiedRebarSet.ToList();
+            List<ElementId> script = CS_Variabili.pendingModifiedRebar.ToList();
+            CS_Variabili.pendingModifiedClonedRebar.Clear();
+            CS_Variabili.pendingModifiedRebarSet.Clear();
+            CS_Variabili.pendingModifiedRebar.Clear();
+            if (cloni.Count + rebarSet.Count + script.Count == 0) return;
+
+            CS_ModuloComandi c = CS_ModuloComandi.Instance();
+            c.UnregisterUpdater(doc);
+            try
+            {
+                using (Transaction t = new Transaction(doc, "Simplicity"))
+                {
+                    t.Start();
+                    foreach (Rebar modello in cloni.Select(doc.GetElement).OfType<Rebar>())
+                    {
+                        int clone = modello.get_Parameter(Cs_Costanti.GUIDE_CloneId).AsInteger();
+                        RebarShape forma = doc.GetElement(modello.GetShapeId()) as RebarShape;
+                        foreach (Rebar copia in Cs_Filtri.getAllRebar(doc).Where(r => r.Id != modello.Id
+                            && r.get_Parameter(Cs_Costanti.GUIDE_CloneId)?.AsInteger() == clone && r.GetShapeId() == modello.GetShapeId()))
+                            CS_ModuloComandi.CloneRebar(copia, modello, forma);
+                    }
+                    foreach (Rebar barra in rebarSet.Select(doc.GetElement).OfType<Rebar>())
+                        c.AggiornaRebarSet(barra, doc);
+                    foreach (Rebar barra in script.Select(doc.GetElement).OfType<Rebar>())
+                        c.AggiornaScript(barra, doc);
+                    t.Commit();
+                }
+            }
+            finally
+            {
+                c.RegisterUpdater(doc.Application.ActiveAddInId);
+            }
         }
 
         #endregion
