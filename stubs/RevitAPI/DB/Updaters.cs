@@ -1,5 +1,6 @@
 // Stand-in for Autodesk Revit's API (RevitAPI.dll): dynamic model updaters. A committed transaction runs each
-// registered updater whose trigger matches an added or changed element. Only what Simplicity calls.
+// registered updater whose trigger matches an added or changed element; as in Revit, an updater's exception does not
+// leave the commit: it is reported and the updater's changes are discarded. Only what Simplicity calls.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -116,8 +117,14 @@ namespace Autodesk.Revit.DB
                     mine.Any(t => (addition ? t.change.Additions : t.change.Changes) && t.filter.PassesFilter(document.GetElement(id)));
                 var a = added.Where(id => Matches(id, true)).ToList();
                 var m = changed.Where(id => Matches(id, false)).ToList();
-                if (a.Count + m.Count > 0)
-                    updater.Execute(new UpdaterData(document, a, m, deleted));
+                if (a.Count + m.Count == 0) continue;
+                object before = document.Snapshot();
+                try { updater.Execute(new UpdaterData(document, a, m, deleted)); }
+                catch (Exception e)
+                {
+                    document.Restore(before);
+                    Console.WriteLine("Updater " + updater.GetUpdaterName() + " has thrown an exception: " + e.Message);
+                }
             }
         }
     }
