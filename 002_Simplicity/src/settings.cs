@@ -436,7 +436,7 @@ namespace Simplicity
                         RebarShape rs = lstShape.Find(rh => rh.Name.Equals(row.Cells["shape"].Value));
                         if (rs == null) continue;
                         RebarBarType rb = lstBarTypes.Find(rh => rh.Name.Equals(row.Cells["barType"].Value));
-                        XYZ startP = xyzOrigin + dirOrizzontale * curves[0].GetEndPoint(0).X + XYZ.BasisZ * curves[0].GetEndPoint(0).Y;
+                        XYZ startP = xyzOrigin + dirOrizzontale * curves[0].GetEndPoint(0).X + XYZ.BasisZ * (curves[0].GetEndPoint(0).Y - xyzOrigin.Z);
                         double rotation = (double)row.Cells["rotation"].Value;
                         XYZ normal = mirror ? dirOrizzontale.Negate() : dirOrizzontale;
 
@@ -508,7 +508,7 @@ namespace Simplicity
                             if (getSpacing < 0)
                                     continue;
                             
-                            XYZ startP_ = xyzOrigin + dirOrizzontale * (x1 - xyzOrigin.DotProduct(dirOrizzontale)) + dirTrasversale * curves[0].GetEndPoint(0).X + XYZ.BasisZ * curves[0].GetEndPoint(0).Y;
+                            XYZ startP_ = xyzOrigin + dirOrizzontale * (x1 - xyzOrigin.DotProduct(dirOrizzontale)) + dirTrasversale * curves[0].GetEndPoint(0).X + XYZ.BasisZ * (curves[0].GetEndPoint(0).Y - xyzOrigin.Z);
                             Rebar createdRebar = Rebar.CreateFromRebarShape(doc, rs, rb, lstFrames[0], startP_, normal, XYZ.BasisZ);
                             Line cr = Line.CreateUnbound(startP_, normal.CrossProduct(XYZ.BasisZ));
                             createdRebar.Location.Rotate(cr, rotation / 180 * PI);
@@ -1740,8 +1740,8 @@ namespace Simplicity
                     if (SetComparisonResult.Overlap == l.Intersect(rett, out res))
                     {
                         XYZ p_ = res[0].XYZPoint;
-                        if (Abs(p_.Z - minz) < 0.001) copriferro = iP1;
-                        else if (Abs(p_.Z - maxz) < 0.001) copriferro = iP2;
+                        if (Abs(p_.Z - minz) < 0.001) copriferro = iP2;
+                        else if (Abs(p_.Z - maxz) < 0.001) copriferro = iP1;
                         else copriferro = iP3;
                     }
                     else
@@ -1828,8 +1828,8 @@ namespace Simplicity
                 foreach (Line l in lp)
                 {
                     double mz = l.GetEndPoint(0).Z / 2 + l.GetEndPoint(1).Z / 2;
-                    if (Abs(mz - minz) < 0.001) copriferro = iP1;
-                    else if (Abs(mz - maxz) < 0.001) copriferro = iP2;
+                    if (Abs(mz - minz) < 0.001) copriferro = iP2;
+                    else if (Abs(mz - maxz) < 0.001) copriferro = iP1;
                     else copriferro = iP3;
                     Line l1 = Line.CreateUnbound(l.GetEndPoint(0) + l.Direction.CrossProduct(dirOrizzontale) * (lp.IsCounterclockwise(dirOrizzontale) ? -copriferro : copriferro), l.Direction);
                     curvesOut2.Add(l1);

@@ -69,7 +69,7 @@ namespace Simplicity
                 if (!(sel is null) && sel.GetElementIds().Count > 0)
                 {     //se la selezione non è null e il numero di elementi selezionati è >0
 
-                    columsCollected = Cs_Filtri.filstraColonnaDaSelezione(doc, sel);
+                    columsCollected = Cs_Filtri.filstraTraviDaSelezione(doc, sel);
                 }
                 else //nessuna selezione => pick manuale
                 {

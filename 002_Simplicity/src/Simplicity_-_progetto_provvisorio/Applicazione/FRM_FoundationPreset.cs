@@ -237,7 +237,7 @@ namespace Simplicity
 
             r.Cells["mirror"].Value = !mirror;
             double rotation = -line1.Direction.AngleTo(XYZ.BasisX * (-1)) * 180 / Math.PI;
-            if (rotation < 0) rotation = 2 * Math.PI + rotation;
+            if (rotation < 0) rotation = 360 + rotation;
             r.Cells["rotation"].Value = rotation;
             r.Cells["shape"].Value = shape.Name;
             r.Cells["barType"].Value = barType;
@@ -288,7 +288,7 @@ namespace Simplicity
             r.Cells["mirror"].Value = !m1;
             r2.Cells["mirror"].Value = !m1;
             double rot1 = -l1_1.Direction.AngleTo(XYZ.BasisY * (-1)) * 180 / Math.PI;
-            if (rot1 < 0) rot1 = 2 * Math.PI + rot1;
+            if (rot1 < 0) rot1 = 360 + rot1;
             r.Cells["rotation"].Value = rot1;
             r2.Cells["rotation"].Value = rot1 + 180;
 
