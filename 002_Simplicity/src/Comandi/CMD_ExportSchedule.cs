@@ -23,6 +23,12 @@ namespace Simplicity
                 return Result.Failed;
 
             UIDocument uidoc = commandData.Application.ActiveUIDocument;
+            return Export(uidoc);
+        }
+
+        /// <summary>The export, behind the licence check: the active schedule (or the one chosen) into Word.</summary>
+        internal Result Export(UIDocument uidoc)
+        {
             Document doc = uidoc.Document;
             Units units = doc.GetUnits();
 

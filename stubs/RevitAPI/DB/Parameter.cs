@@ -135,10 +135,10 @@ namespace Autodesk.Revit.DB
             return true;
         }
 
+        /// <summary>A value not yet set: a text has none (AsString gives null, as in Revit).</summary>
         internal static object Default(StorageType storage) =>
             storage == StorageType.Integer ? 0
             : storage == StorageType.Double ? 0.0
-            : storage == StorageType.String ? ""
             : storage == StorageType.ElementId ? (object)ElementId.InvalidElementId : null;
     }
 

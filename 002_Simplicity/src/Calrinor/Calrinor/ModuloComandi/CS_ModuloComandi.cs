@@ -989,8 +989,8 @@ namespace Simplicity
             BoundingBoxXYZ bbox = element.get_BoundingBox(null);
             double min1 = bbox.Min.DotProduct(viewDir);
             double max1 = bbox.Max.DotProduct(viewDir);
-            double min2 = bbox.Max.Z;
-            double min3 = bbox.Min.Z;
+            double min2 = bbox.Max.Z - pnt.Z;
+            double min3 = bbox.Min.Z - pnt.Z;
             double wid = Math.Abs(min1 - max1);
             double addDist = 0.1 * wid;
             BoundingBoxXYZ sectionBox = new BoundingBoxXYZ();
@@ -1067,8 +1067,8 @@ namespace Simplicity
             double max1 = bbox.Max.DotProduct(viewDir);
             double min10 = bbox.Min.DotProduct(rightDir);
             double max10 = bbox.Max.DotProduct(rightDir);
-            double min2 = bbox.Max.Z;
-            double min3 = bbox.Min.Z;
+            double min2 = bbox.Max.Z - pnt.Z;
+            double min3 = bbox.Min.Z - pnt.Z;
             double wid = Math.Abs(min1 - max1);
             double wid2 = min2 - min3;
             double addDist = 0.1 * wid;

@@ -1,0 +1,118 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Xunit;
+
+namespace Simplicity.Tests
+{
+    public class ScheduleExportTests
+    {
+        /// <summary>Two columns with a type comment and three of Simplicity's shared parameters bound to the
+        /// category (a length, an integer, an image), and a schedule of them.</summary>
+        private static ViewSchedule ColumnSchedule(Document doc)
+        {
+            FamilySymbol c30 = Family.Create(doc, "Concrete column", BuiltInCategory.OST_StructuralColumns).AddSymbol("30x30", "C30/37");
+            Level level = TestModel.Level(doc);
+            var columns = new[] { XYZ.Zero, new XYZ(10, 0, 0) }
+                .Select(p => FamilyInstance.CreateColumn(c30, level, p, TestModel.Cm(30), TestModel.Cm(30), TestModel.Cm(300))).ToList();
+            IList<Definition> detail = TestModel.SharedParameters(doc, "Rebar detail");
+            Definition[] bound = new[] { "Bar diameter", "Rebar quantity", "Shape image" }.Select(n => detail.Single(d => d.Name == n)).ToArray();
+            ImageType image = ImageType.Create(doc, "/images/shape 11.png");
+            using (var t = new Transaction(doc, "bind"))
+            {
+                t.Start();
+                CategorySet categories = doc.Application.Create.NewCategorySet();
+                categories.Insert(doc.Settings.Categories.get_Item(BuiltInCategory.OST_StructuralColumns));
+                foreach (Definition d in bound) doc.ParameterBindings.Insert(d, doc.Application.Create.NewInstanceBinding(categories));
+                for (int i = 0; i < 2; i++)
+                {
+                    columns[i].LookupParameter("Bar diameter").Set(TestModel.Cm(1.6 + 0.4 * i));
+                    columns[i].LookupParameter("Rebar quantity").Set(4 * (i + 1));
+                    columns[i].LookupParameter("Shape image").Set(image.Id);
+                }
+                t.Commit();
+            }
+            return ViewSchedule.CreateOfCategory(doc, "Column rebars", BuiltInCategory.OST_StructuralColumns,
+                new[] { new ElementId(BuiltInParameter.ALL_MODEL_TYPE_COMMENTS) }
+                    .Concat(bound.Select(d => SharedParameterElement.Lookup(doc, ((ExternalDefinition)d).GUID).Id)).ToArray());
+        }
+
+        [Fact]
+        public void ExportSchedule_WordTableGetsTheHeadingsAndEachElementsValues()
+        {
+            using (var session = new RevitSession())
+            {
+                session.UIDoc.ActiveView = ColumnSchedule(session.Doc);
+                Result result = Result.Failed;
+                string output = RevitSession.Output(() => result = new CMD_ExportSchedule().Export(session.UIDoc));
+                Assert.Equal(Result.Succeeded, result);
+                Assert.Contains("[TaskDialog] Simplicity: Document created successfully !", output);
+                Assert.Contains("Table 4 x 4:\n| Type Comments | Bar diameter | Rebar quantity | Shape image |\n|  |  |  |  |\n"
+                    + "| C30/37 | 16 | 4 | [picture: /images/shape 11.png] |\n| C30/37 | 20 | 8 | [picture: /images/shape 11.png] |",
+                    output.Replace("\r", ""));
+            }
+        }
+
+        [Fact]
+        public void ExportSchedule_ActiveViewNotASchedule_AsksForOneOrWarnsThereIsNone()
+        {
+            using (var session = new RevitSession())
+            {
+                session.UIDoc.ActiveView = ViewPlan.CreateFloorPlan(session.Doc, "Level 1");
+                Result result = Result.Succeeded;
+                string output = RevitSession.Output(() => result = new CMD_ExportSchedule().Export(session.UIDoc));
+                Assert.Equal(Result.Failed, result);
+                Assert.Contains(Cs_PannelloSimplicity.rm.GetString("MESSAGE_NoShceduleFind"), output);
+                Assert.DoesNotContain("Microsoft Word", output);
+
+                ViewSchedule schedule = ColumnSchedule(session.Doc);
+                var offered = new List<string>();
+                var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
+                    {
+                        var combo = f.Controls.OfType<System.Windows.Forms.ComboBox>().FirstOrDefault();
+                        if (combo == null) continue;
+                        timer.Stop();
+                        offered.AddRange(combo.Items.Cast<View>().Select(v => v.Name));
+                        f.Controls.OfType<System.Windows.Forms.Button>().Single().PerformClick();
+                        return;
+                    }
+                };
+                timer.Start();
+                output = RevitSession.Output(() => result = new CMD_ExportSchedule().Export(session.UIDoc));
+                timer.Dispose();
+                Assert.Equal(new[] { schedule.Name }, offered);
+                Assert.Contains("| C30/37 | 20 | 8 |", output);
+            }
+        }
+
+        [Fact]
+        public void ExportExcelSchedule_StopsAtTheDuplicateOutsideATransaction()
+        {
+            using (var session = new RevitSession())
+            {
+                ViewSchedule schedule = ColumnSchedule(session.Doc);
+                Assert.Equal(Result.Succeeded, session.Run("CMD_ExportExcelSchedule"));
+                schedule.Name = "Dove_Migliora_Battij_table";
+                Assert.Throws<Autodesk.Revit.Exceptions.ModificationOutsideTransactionException>(() => session.Run("CMD_ExportExcelSchedule"));
+                Assert.Single(new FilteredElementCollector(session.Doc).OfClass(typeof(ViewSchedule)));
+            }
+        }
+
+        [Fact]
+        public void Forms_ShowsItsWindow_ExportFemFromRobot_IsCancelled()
+        {
+            using (var session = new RevitSession())
+            {
+                Assert.Equal(Result.Cancelled, session.Run("CMD_EsportFEMFromRobot"));
+                Assert.Equal(Result.Succeeded, session.Run("CMD_Forms"));
+                System.Windows.Forms.Form window = System.Windows.Forms.Application.OpenForms.OfType<FRM_forms>().Single();
+                Assert.True(window.Visible);
+                window.Dispose();
+            }
+        }
+    }
+}
