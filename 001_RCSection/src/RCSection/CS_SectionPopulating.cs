@@ -113,7 +113,7 @@ namespace RCSection.Revit_Interop
                             Line lineBar = curve as Line;
                             if (lineBar == null) continue;
                             XYZ p = LinePlaneIntersection(lineBar, pl, out var parameter);
-                            if (p == null) continue;
+                            if (p == null || parameter < 0 || parameter > lineBar.Length) continue;
 
                             var xy = p - origin;
                             var x = xy.DotProduct(xVec);

@@ -36,6 +36,11 @@ namespace RCSection.Classi
             y = Sy / (3 * A2);
         }
 
+        /// <summary>
+        /// copia con deformazione e tensione di adesso (il calcolo successivo le riscrive nella mesh)
+        /// </summary>
+        internal CElementoCls copia() => (CElementoCls)MemberwiseClone();
+
         public PointF[] getPath()
         {
             return CSezione.getPathVerteces(areaPolygon);

@@ -80,7 +80,6 @@ namespace RCSection.FormClass
         public CPanelGraphics(MDIChild childForm)
         {
             chilForm = childForm;
-            poligoniCopriferro = childForm.sezione.getPolygoniCopriferro();
             this.MouseDown += panel_MouseDown;
             this.MouseUp += panel_MouseUP;
             this.MouseClick += panel_MouseClick;
@@ -207,7 +206,7 @@ namespace RCSection.FormClass
 
         public LineSegment selectedLine { get; set; } = null;
 
-        private IList<Polygon> poligoniCopriferro;
+        private IList<Polygon> poligoniCopriferro => chilForm.sezione.getPolygoniCopriferro();
 
 
         private void panel_MouseClick(object sender, MouseEventArgs e)
@@ -497,7 +496,7 @@ namespace RCSection.FormClass
             double xTransl = chilForm.sezione.Xg;
             double yTransl = chilForm.sezione.Yg;
             var _originalMatrix = g2d.Transform;
-            g2d.TranslateTransform((float)xTransl, (float)yTransl);
+            g2d.TranslateTransform((float)(xTransl - xg * Math.Cos(alfa)), (float)(yTransl - xg * Math.Sin(alfa)));
             g2d.RotateTransform((float)(alfa * 180 / Math.PI));
             g2d.ScaleTransform(1, 1);
             g2d.DrawLine(new Pen(Color.LightGray, 2), (int)xAsse, 0, (int)xDrawMin, 0);
@@ -505,9 +504,9 @@ namespace RCSection.FormClass
             double xf = xDrawMin + dx;
             while (xf < xAsse)
             {
-                double eX = eg + chi * (xi - xTransl);
+                double eX = eg + chi * (xi - xg);
                 double yi = chilForm.sezione.calcestruzzo.getSigmaCls(eX, false);
-                double eXf = eg + chi * (xf - xTransl);
+                double eXf = eg + chi * (xf - xg);
                 double yf = chilForm.sezione.calcestruzzo.getSigmaCls(eXf, false);
                 g2d.DrawLine(penGreen, (int)(xi), (int)(yi), (int)(xf), (int)(yf));
 
@@ -766,7 +765,7 @@ namespace RCSection.FormClass
                 }
             }
 
-            return null;
+            return polygonPoint;
         }
 
         private void InitializeComponent()

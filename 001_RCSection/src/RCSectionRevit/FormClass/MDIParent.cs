@@ -3,6 +3,7 @@ using RCSection.Classi;
 using RCSection.Dialog;
 using RCSection.Revit_Interop;
 using System;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace RCSection.FormClass
@@ -32,8 +33,14 @@ namespace RCSection.FormClass
         /// </summary>
         internal MDIChild nuovaSezioneDaModello()
         {
-            MDIChild child = CS_SectionPopulating.createNewChildFormSection(this, uidoc, MdiChildren.Length + 1);
-            if (child == null) return null;
+            Form[] prima = MdiChildren;
+            MDIChild child = CS_SectionPopulating.createNewChildFormSection(this, uidoc, prima.Length + 1);
+            if (child == null)
+            {
+                // scelta annullata: la finestra fatta prima delle scelte è già figlia, la si toglie
+                foreach (Form f in MdiChildren.Except(prima)) f.Dispose();
+                return null;
+            }
             groupOfSection.sezioni.Add(child.sezione);
             child.FormClosed += (s, args) => groupOfSection.sezioni.Remove(child.sezione);
             child.Show();

@@ -382,10 +382,41 @@ namespace RCSection.Classi
             }
             return verteces;
         }
+        /// <summary>
+        /// poligoni del copriferro: ogni perimetro della sezione spostato verso l'interno di copriferro (mm)
+        /// </summary>
         public IList<Polygon> getPolygoniCopriferro()
         {
             var path = new List<Polygon>();
-            
+            foreach (Polygon loop in sectionLoops)
+            {
+                List<Point> v = loop.Vertices;
+                int n = v.Count;
+                double[] x = v.Select(p => p.X.ValueInMillimeters).ToArray();
+                double[] y = v.Select(p => p.Y.ValueInMillimeters).ToArray();
+                double area2 = 0;
+                for (int i = 0; i < n; i++)
+                    area2 += x[i] * y[(i + 1) % n] - x[(i + 1) % n] * y[i];
+                // normale verso l'interno del lato i -> i+1: a sinistra se il perimetro gira in senso antiorario
+                double verso = area2 < 0 ? -1 : 1;
+                double[] nx = new double[n], ny = new double[n];
+                for (int i = 0; i < n; i++)
+                {
+                    double dx = x[(i + 1) % n] - x[i], dy = y[(i + 1) % n] - y[i];
+                    double l = Math.Sqrt(dx * dx + dy * dy);
+                    nx[i] = -verso * dy / l;
+                    ny[i] = verso * dx / l;
+                }
+                // ogni vertice va dove i due lati spostati si incontrano
+                var vertici = new List<Point>();
+                for (int i = 0; i < n; i++)
+                {
+                    int h = (i + n - 1) % n;
+                    double k = copriferro / (1 + nx[h] * nx[i] + ny[h] * ny[i]);
+                    vertici.Add(new Point(CVariabili.distanceUnit, x[i] + k * (nx[h] + nx[i]), y[i] + k * (ny[h] + ny[i]), 0));
+                }
+                path.Add(new Polygon(vertici));
+            }
             return path;
         }
         public void creaElementiCls()
@@ -466,7 +497,7 @@ namespace RCSection.Classi
             mrdCalcolato.alfaInt = alfa;
             mrdCalcolato.eg = MrdNrd[2];
             mrdCalcolato.chi = MrdNrd[3];
-            mrdCalcolato.alElementiCls = getArrayEpsilonSigma(MrdNrd[2], MrdNrd[3], alfa);
+            mrdCalcolato.alElementiCls = getArrayEpsilonSigma(MrdNrd[2], MrdNrd[3], alfa).Select(e => e.copia()).ToList();
             return mrdCalcolato;
         }
         public ArrayList getInterazioneMxrdMyrd(double Next)

@@ -104,12 +104,11 @@ namespace RCSection.Dialog
 
         internal static void generateCombo()
         {
-            foreach (CSezione sezione in MDIParent.groupOfSection.sezioni)
-            {
                 // Elimino le azioni con le combinazioni
                 foreach (CLoadCase azione in MDIParent.groupOfSection.projectLoadCases.lstAzioni.Where(az => az.isBuiltIn).ToList())
                 {
                     MDIParent.groupOfSection.projectLoadCases.lstAzioni.Remove(azione);
+                    foreach (CSezione sezione in MDIParent.groupOfSection.sezioni)
                     sezione.azioniN_M_Vs.Remove(sezione.azioniN_M_Vs.Where(az => az.loadCase == azione).ToList().FirstOrDefault());
                 }
 
@@ -176,8 +175,6 @@ namespace RCSection.Dialog
                         newLoadCase.isBuiltIn = true;
 
                         MDIParent.groupOfSection.projectLoadCases.lstAzioni.Add(newLoadCase);
-                        CAzioniN_M_V nmv;
-                        nmv = sezione.getOrCreateNMV_action(newLoadCase);
                         combinazioniAdded.Add(combinazione);
 
                         foreach (CnodoCombinazione nodoCOmb in combinazione.nodiLoadCases)
@@ -185,11 +182,15 @@ namespace RCSection.Dialog
                             if (newLoadCase.descrizione != null && newLoadCase.descrizione.Trim() != "")
                                 newLoadCase.descrizione += " + ";
                             newLoadCase.descrizione += (nodoCOmb.gamma * nodoCOmb.csi).ToString("#.##") + "·" + nodoCOmb.lcase.name;
-                            combinaLoadCases(sezione, nodoCOmb, ref nmv);
+                            // la combinazione è una sola per tutte le sezioni: in ognuna si sommano le sue azioni
+                            foreach (CSezione sezione in MDIParent.groupOfSection.sezioni)
+                            {
+                                CAzioniN_M_V nmv = sezione.getOrCreateNMV_action(newLoadCase);
+                                combinaLoadCases(sezione, nodoCOmb, ref nmv);
+                            }
                         }
                     }
                 }
-            }
         }
 
         public static bool comboExist(CCombinazione combo, IList<CCombinazione> combinazioniAdded)
