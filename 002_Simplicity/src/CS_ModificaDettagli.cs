@@ -305,15 +305,15 @@ CS_Variabili.FormatValueOptions);
         }
         public void AggironaBarraRimpicciolisci()
         {
-            PXOrigin.Set(0);
-            PYOrigin.Set(0);
+            PXOrigin.Set(0d);
+            PYOrigin.Set(0d);
             for (int i = 0; i < 9; i++)
             {
-                PxcArc[i].Set(1);
-                PycArc[i].Set(0);
-                PampiezzaArc[i].Set(1);
-                PxArc[i].Set(0);
-                PyArc[i].Set(0);
+                PxcArc[i].Set(1d);
+                PycArc[i].Set(0d);
+                PampiezzaArc[i].Set(1d);
+                PxArc[i].Set(0d);
+                PyArc[i].Set(0d);
                 PxsArc[i].Set(0d);
                 PysArc[i].Set(0d);
                 PxdArc[i].Set(0d);
@@ -323,21 +323,21 @@ CS_Variabili.FormatValueOptions);
             }
             for (int i = 0; i < 9; i++)
             {
-                PX1_Line[i].Set(0);
-                PY1_Line[i].Set(0);
-                PXf_Line[i].Set(1);
-                PYf_Line[i].Set(1);
+                PX1_Line[i].Set(0d);
+                PY1_Line[i].Set(0d);
+                PXf_Line[i].Set(1d);
+                PYf_Line[i].Set(1d);
                 viewLine[i].Set(1);
             }
 
-            px1LineChiusura1.Set(0);
-            py1LineChiusura1.Set(0);
-            px2LineChiusura1.Set(5);
-            py2LineChiusura1.Set(5);
-            px1LineChiusura2.Set(0);
-            py1LineChiusura2.Set(0);
-            px2LineChiusura2.Set(1);
-            py2LineChiusura2.Set(1);
+            px1LineChiusura1.Set(0d);
+            py1LineChiusura1.Set(0d);
+            px2LineChiusura1.Set(5d);
+            py2LineChiusura1.Set(5d);
+            px1LineChiusura2.Set(0d);
+            py1LineChiusura2.Set(0d);
+            px2LineChiusura2.Set(1d);
+            py2LineChiusura2.Set(1d);
         }
 
 

@@ -105,5 +105,29 @@ namespace Autodesk.Revit.DB
     public partial class ImageType : ElementType
     {
         public string Path { get; internal set; }
+
+        /// <summary>Loads the image file of the options into the project; named after the file, as on Windows.</summary>
+        public static ImageType Create(Document document, ImageTypeOptions options)
+        {
+            document.CheckModifiable();
+            if (!System.IO.File.Exists(options.Path)) throw new Exceptions.ArgumentException("The file does not exist: " + options.Path);
+            return document.AddElement(new ImageType { Path = options.Path, Name = options.Path.Substring(options.Path.LastIndexOfAny(new[] { '\\', '/' }) + 1) });
+        }
+    }
+
+    public enum ImageTypeSource { Import, Link }
+
+    public partial class ImageTypeOptions
+    {
+        public ImageTypeOptions(string path, bool useRelativePath, ImageTypeSource sourceType)
+        {
+            Path = path;
+            UseRelativePath = useRelativePath;
+            SourceType = sourceType;
+        }
+
+        public string Path { get; set; }
+        public bool UseRelativePath { get; set; }
+        public ImageTypeSource SourceType { get; set; }
     }
 }

@@ -28,7 +28,7 @@ namespace Autodesk.Revit.DB
         public FamilyParameter AddFamilyParameter(Definition definition, bool isInstance, object value = null)
         {
             var parameter = new FamilyParameter(definition, BuiltInParameterGroup.INVALID, isInstance) { value = value, hasValue = value != null };
-            familyParameters.Add(parameter);
+            Keep(parameter);
             IEnumerable<Element> owners = isInstance ? Instances.Cast<Element>() : Symbols;
             foreach (Element e in owners.ToList()) parameter.GiveTo(e, false);
             return parameter;

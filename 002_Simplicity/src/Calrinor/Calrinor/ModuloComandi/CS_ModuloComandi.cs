@@ -1876,6 +1876,7 @@ namespace Simplicity
                                 {
                                     bmpRs.Save(imgPath, ImageFormat.Png);
                                     if (imT != null) doc.Delete(imT.Id);
+                                    imT = ImageType.Create(doc, new ImageTypeOptions(imgPath, false, ImageTypeSource.Import));
                                     bb = false;
                                 }
                                 catch (Exception)
