@@ -68,5 +68,16 @@ namespace Simplicity.Tests
             return Family.CreateRebarDetail(doc, "Simplicity rebar detail", Properties.Resources.TYPE_COMMENT_DET_BAR,
                 detail.Where(d => d != release), new[] { new KeyValuePair<Definition, object>(release, Properties.Resources.LAST_RELEASE) });
         }
+
+        /// <summary>A rebar-detail family of the given release as Simplicity's family is (CS_createFamily): the release a
+        /// type parameter, the other parameters of the group instance parameters, "Detail scale" 1 by default.</summary>
+        internal static FamilySymbol DetailFamily(Document doc, string name, string release)
+        {
+            Family family = Family.Create(doc, name, BuiltInCategory.OST_GenericAnnotation);
+            foreach (ExternalDefinition d in SharedParameters(doc, "Rebar detail").Cast<ExternalDefinition>())
+                family.AddFamilyParameter(d, d.GUID != Cs_Costanti.GUIDE_RELEASE, d.GUID == Cs_Costanti.GUIDE_RELEASE ? release
+                    : d.GUID == Cs_Costanti.GUIDE_showRealDim ? (object)1.0 : null);
+            return family.AddSymbol(name, Properties.Resources.TYPE_COMMENT_DET_BAR);
+        }
     }
 }
