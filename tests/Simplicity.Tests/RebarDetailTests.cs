@@ -267,7 +267,7 @@ namespace Simplicity.Tests
                 ListView list = RevitSession.Field<ListView>(form, "lstDettagli");
                 Assert.Equal(new[] { "1.0" }, list.Items.Cast<ListViewItem>().Select(i => i.SubItems[2].Text));
                 FamilyInstance oldDetail = (FamilyInstance)list.Items[0].Tag;
-                Assert.Equal("", Value(oldDetail, Cs_Costanti.GUIDE_ATxt[0]));
+                Assert.Null(Value(oldDetail, Cs_Costanti.GUIDE_ATxt[0]));
 
                 RevitSession.Invoke(form, "btAggiorna_Click");
 
@@ -359,7 +359,7 @@ namespace Simplicity.Tests
 
             Assert.Equal(new[] { old.Id.ToString() }, listed);
             Assert.True(CS_ModuloComandi.stopBoringMe);
-            Assert.Equal("", Value(old, Cs_Costanti.GUIDE_ATxt[0]));
+            Assert.Null(Value(old, Cs_Costanti.GUIDE_ATxt[0]));
             Assert.Equal("290", Value(good, Cs_Costanti.GUIDE_ATxt[0]));
         }
 

@@ -61,13 +61,8 @@ namespace Simplicity.Tests
         }
 
         /// <summary>Simplicity's rebar-detail family of the latest release, with its shared parameters.</summary>
-        internal static FamilySymbol DetailFamily(Document doc)
-        {
-            IList<Definition> detail = SharedParameters(doc, "Rebar detail");
-            Definition release = detail.Single(d => ((ExternalDefinition)d).GUID == Cs_Costanti.GUIDE_RELEASE);
-            return Family.CreateRebarDetail(doc, "Simplicity rebar detail", Properties.Resources.TYPE_COMMENT_DET_BAR,
-                detail.Where(d => d != release), new[] { new KeyValuePair<Definition, object>(release, Properties.Resources.LAST_RELEASE) });
-        }
+        internal static FamilySymbol DetailFamily(Document doc) =>
+            DetailFamily(doc, "Simplicity rebar detail", Properties.Resources.LAST_RELEASE);
 
         /// <summary>A rebar-detail family of the given release as Simplicity's family is (CS_createFamily): the release a
         /// type parameter, the other parameters of the group instance parameters, "Detail scale" 1 by default.</summary>

@@ -33,18 +33,6 @@ namespace Autodesk.Revit.DB
             foreach (Element e in owners.ToList()) parameter.GiveTo(e, false);
             return parameter;
         }
-
-        /// <summary>Simplicity's rebar-detail family (a generic annotation): one type whose Type Comments is
-        /// <paramref name="typeComments"/> (Simplicity's Resources.TYPE_COMMENT_DET_BAR), with the type
-        /// parameters and their values (e.g. GUIDE_RELEASE) and the instance parameters the details need.</summary>
-        public static FamilySymbol CreateRebarDetail(Document document, string name, string typeComments,
-            IEnumerable<Definition> instanceParameters, IEnumerable<KeyValuePair<Definition, object>> typeParameters)
-        {
-            Family family = Create(document, name, BuiltInCategory.OST_GenericAnnotation);
-            foreach (Definition d in instanceParameters) family.AddFamilyParameter(d, true);
-            foreach (var pair in typeParameters) family.AddFamilyParameter(pair.Key, false, pair.Value);
-            return family.AddSymbol(name, typeComments);
-        }
     }
 
     public partial class FamilyInstance
@@ -127,12 +115,6 @@ namespace Autodesk.Revit.DB
             Name = (document.AllElements.OfType<Grid>().Count() + 1).ToString(),
             Category = document.Settings.Categories.get_Item(BuiltInCategory.OST_Grids)
         });
-    }
-
-    public partial class ReferencePlane
-    {
-        /// <summary>A named reference plane.</summary>
-        public static ReferencePlane Create(Document document, string name) => document.AddElement(new ReferencePlane { Name = name });
     }
 
     public partial class ImageType

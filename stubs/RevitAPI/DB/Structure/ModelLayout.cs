@@ -23,9 +23,6 @@ namespace Autodesk.Revit.DB.Structure
             type.AddParameter(BuiltInParameter.REBAR_BAR_DIAMETER, "Bar Diameter", StorageType.Double, diameter);
             return type;
         }
-
-        /// <summary>Sets the straight part of a hook type on this bar type (else it is the hook's multiplier times the diameter).</summary>
-        public void SetHookTangentLength(ElementId hookId, double length) => hookTangentLengths[hookId.IntegerValue] = length;
     }
 
     public partial class RebarHookType

@@ -1,13 +1,10 @@
 // Stand-in for Autodesk Revit's API (RevitAPI.dll): rebar bar, hook and cover types. Only what Simplicity calls.
-using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB.Structure
 {
     /// <summary>A bar type: its diameter is the parameter REBAR_BAR_DIAMETER ("Bar Diameter").</summary>
     public partial class RebarBarType : ElementType
     {
-        internal readonly Dictionary<int, double> hookTangentLengths = new Dictionary<int, double>();
-
         public double BarDiameter => get_Parameter(BuiltInParameter.REBAR_BAR_DIAMETER)?.AsDouble() ?? 0;
 
         /// <summary>Inner diameter of the bends of this bar (and of its hooks).</summary>
@@ -16,13 +13,10 @@ namespace Autodesk.Revit.DB.Structure
         /// <summary>Radius of the bends' centerline.</summary>
         internal double BendRadius => (BendDiameter + BarDiameter) / 2;
 
-        /// <summary>The straight part of a hook: the length set for this hook type, else the hook type's
-        /// multiplier times the bar diameter (Revit's automatic hook length, simplified).</summary>
-        public double GetHookTangentLength(ElementId hookId)
-        {
-            if (hookTangentLengths.TryGetValue(hookId.IntegerValue, out double length)) return length;
-            return Document?.GetElement(hookId) is RebarHookType hook ? hook.StraightLineMultiplier * BarDiameter : 0;
-        }
+        /// <summary>The straight part of a hook: the hook type's multiplier times the bar diameter (Revit's
+        /// automatic hook length, simplified).</summary>
+        public double GetHookTangentLength(ElementId hookId) =>
+            Document?.GetElement(hookId) is RebarHookType hook ? hook.StraightLineMultiplier * BarDiameter : 0;
     }
 
     public partial class RebarHookType : ElementType
