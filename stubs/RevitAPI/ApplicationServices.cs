@@ -8,8 +8,6 @@ namespace Autodesk.Revit.ApplicationServices
     {
         public Creation.Application Create { get; } = new Creation.Application();
         public string SharedParametersFilename { get; set; } = "";
-        public string VersionNumber => "2022";
-        public string Username { get; set; } = Environment.UserName;
 
         /// <summary>The add-in whose code is running; the host sets it before it calls the add-in.</summary>
         public AddInId ActiveAddInId { get; set; }
@@ -22,11 +20,5 @@ namespace Autodesk.Revit.ApplicationServices
         public ControlledApplication(Application application) { Application = application; }
         internal Application Application { get; }
         public AddInId ActiveAddInId => Application.ActiveAddInId;
-        public string VersionNumber => Application.VersionNumber;
-        public string SharedParametersFilename
-        {
-            get => Application.SharedParametersFilename;
-            set => Application.SharedParametersFilename = value;
-        }
     }
 }

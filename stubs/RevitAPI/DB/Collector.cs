@@ -38,12 +38,8 @@ namespace Autodesk.Revit.DB
 
         public FilteredElementCollector OfClass(Type type) => Where(type.IsInstanceOfType);
         public FilteredElementCollector OfCategory(BuiltInCategory category) => Where(e => e.Category != null && e.Category.Id.IntegerValue == (int)category);
-        public FilteredElementCollector OfCategoryId(ElementId categoryId) => Where(e => e.Category != null && e.Category.Id == categoryId);
         public FilteredElementCollector WhereElementIsNotElementType() => Where(e => !(e is ElementType));
-        public FilteredElementCollector WhereElementIsElementType() => Where(e => e is ElementType);
         public FilteredElementCollector WherePasses(ElementFilter filter) => Where(filter.PassesFilter);
-        public FilteredElementCollector OwnedByView(ElementId viewId) => Where(e => e.OwnerViewId == viewId);
-        public FilteredElementCollector Excluding(ICollection<ElementId> elementIds) => Where(e => !elementIds.Contains(e.Id));
 
         public FilteredElementCollector IntersectWith(FilteredElementCollector other)
         {
@@ -51,17 +47,8 @@ namespace Autodesk.Revit.DB
             return Where(e => ids.Contains(e.Id));
         }
 
-        public FilteredElementCollector UnionWith(FilteredElementCollector other)
-        {
-            elements = elements.Concat(other.elements.Where(e => !elements.Contains(e))).ToList();
-            return this;
-        }
-
         public IList<Element> ToElements() => elements.ToList();
         public ICollection<ElementId> ToElementIds() => elements.Select(e => e.Id).ToList();
-        public Element FirstElement() => elements.FirstOrDefault();
-        public ElementId FirstElementId() => FirstElement()?.Id ?? ElementId.InvalidElementId;
-        public int GetElementCount() => elements.Count();
 
         public IEnumerator<Element> GetEnumerator() => elements.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
@@ -70,45 +57,26 @@ namespace Autodesk.Revit.DB
     public abstract partial class ElementFilter
     {
         public abstract bool PassesFilter(Element element);
-        public bool PassesFilter(Document document, ElementId elementId) => PassesFilter(document.GetElement(elementId));
     }
 
     public partial class ElementCategoryFilter : ElementFilter
     {
         private readonly ElementId category;
         public ElementCategoryFilter(BuiltInCategory category) { this.category = new ElementId(category); }
-        public ElementCategoryFilter(ElementId categoryId) { category = categoryId; }
         public override bool PassesFilter(Element element) => element?.Category != null && element.Category.Id == category;
-    }
-
-    public partial class ElementClassFilter : ElementFilter
-    {
-        private readonly Type type;
-        public ElementClassFilter(Type type) { this.type = type; }
-        public override bool PassesFilter(Element element) => type.IsInstanceOfType(element);
     }
 
     public partial class LogicalOrFilter : ElementFilter
     {
         private readonly IList<ElementFilter> filters;
         public LogicalOrFilter(IList<ElementFilter> filters) { this.filters = filters; }
-        public LogicalOrFilter(ElementFilter filter1, ElementFilter filter2) : this(new List<ElementFilter> { filter1, filter2 }) { }
         public override bool PassesFilter(Element element) => filters.Any(f => f.PassesFilter(element));
-    }
-
-    public partial class LogicalAndFilter : ElementFilter
-    {
-        private readonly IList<ElementFilter> filters;
-        public LogicalAndFilter(IList<ElementFilter> filters) { this.filters = filters; }
-        public LogicalAndFilter(ElementFilter filter1, ElementFilter filter2) : this(new List<ElementFilter> { filter1, filter2 }) { }
-        public override bool PassesFilter(Element element) => filters.All(f => f.PassesFilter(element));
     }
 
     public partial class ElementParameterFilter : ElementFilter
     {
         private readonly IList<FilterRule> rules;
         public ElementParameterFilter(IList<FilterRule> rules) { this.rules = rules; }
-        public ElementParameterFilter(FilterRule rule) : this(new List<FilterRule> { rule }) { }
         public override bool PassesFilter(Element element) => rules.All(r => r.Passes(element));
     }
 
@@ -142,27 +110,9 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public partial class FilterStringRule : FilterRule
-    {
-        private readonly ElementId parameter;
-        private readonly string value;
-
-        internal FilterStringRule(ElementId parameter, string value)
-        {
-            this.parameter = parameter;
-            this.value = value;
-        }
-
-        internal override bool Passes(Element element) =>
-            element.GetOrderedParameters().FirstOrDefault(x => x.Id == parameter)?.AsString() == value;
-    }
-
     public static partial class ParameterFilterRuleFactory
     {
-        public static FilterRule CreateEqualsRule(ElementId parameter, int value) => new FilterNumericValueRule(parameter, value, 0, 0);
         public static FilterRule CreateEqualsRule(ElementId parameter, double value, double epsilon) => new FilterNumericValueRule(parameter, value, epsilon, 0);
-        public static FilterRule CreateEqualsRule(ElementId parameter, string value) => new FilterStringRule(parameter, value);
-        public static FilterRule CreateGreaterRule(ElementId parameter, int value) => new FilterNumericValueRule(parameter, value, 0, 1);
         public static FilterRule CreateGreaterRule(ElementId parameter, double value, double epsilon) => new FilterNumericValueRule(parameter, value, epsilon, 1);
     }
 }

@@ -12,8 +12,7 @@ namespace Autodesk.Revit.DB
         private static int documents;
         private readonly SortedDictionary<int, Element> elements = new SortedDictionary<int, Element>();
         private int nextId = 1000;
-        private Units units = new Units(UnitSystem.Metric);
-        internal readonly string UniqueIdPrefix = Guid.NewGuid().ToString() + "-";
+        private readonly Units units = new Units(UnitSystem.Metric);
         internal readonly List<Transaction> openTransactions = new List<Transaction>();
 
         /// <summary>Stand-in's own: a new, empty project document, as Revit opens one.</summary>
@@ -28,11 +27,10 @@ namespace Autodesk.Revit.DB
         }
 
         public Application Application { get; }
-        public string Title { get; set; }
-        public string PathName { get; set; } = "";
-        public bool IsFamilyDocument { get; protected set; }
-        public bool IsModifiable => openTransactions.Count > 0;
-        public bool IsReadOnly => false;
+        public string Title { get; }
+        public string PathName { get; } = "";
+        internal bool IsFamilyDocument { get; set; }
+        internal bool IsModifiable => openTransactions.Count > 0;
         public View ActiveView { get; internal set; }
         public ProjectInfo ProjectInformation { get; }
         public Creation.Document Create { get; }
@@ -40,7 +38,6 @@ namespace Autodesk.Revit.DB
         public BindingMap ParameterBindings { get; }
 
         public Units GetUnits() => units;
-        public void SetUnits(Units units) { CheckModifiable(); this.units = units; }
         public void Regenerate()
         {
             CheckModifiable();
@@ -49,7 +46,6 @@ namespace Autodesk.Revit.DB
 
         public Element GetElement(ElementId id) => id != null && elements.TryGetValue(id.IntegerValue, out Element e) ? e : null;
         public Element GetElement(Reference reference) => reference == null ? null : GetElement(reference.ElementId);
-        public Element GetElement(string uniqueId) => elements.Values.FirstOrDefault(e => e.UniqueId == uniqueId);
 
         public ICollection<ElementId> Delete(ElementId elementId) => Delete(new List<ElementId> { elementId });
 
@@ -144,17 +140,16 @@ namespace Autodesk.Revit.DB
             }
         }
 
-        /// <summary>What changed since a snapshot: added, changed and deleted elements.</summary>
-        internal (List<ElementId>, List<ElementId>, List<ElementId>) ChangesSince(object snapshot)
+        /// <summary>What changed since a snapshot: added and changed elements.</summary>
+        internal (List<ElementId>, List<ElementId>) ChangesSince(object snapshot)
         {
             var before = ((List<Saved>)snapshot).ToDictionary(s => s.Element.Id.IntegerValue);
             var added = elements.Values.Where(e => !before.ContainsKey(e.Id.IntegerValue)).Select(e => e.Id).ToList();
-            var deleted = before.Values.Where(s => !elements.ContainsKey(s.Element.Id.IntegerValue)).Select(s => s.Element.Id).ToList();
             var changed = elements.Values.Where(e => before.TryGetValue(e.Id.IntegerValue, out Saved s) && (
                     s.Values.Any(v => !Equals(v.Item1.value, v.Item2))
                     || !Equals(s.Location, LocationState(e.Location)) || !Equals(s.State, e.SaveState()) || s.TypeId != e.typeId))
                 .Select(e => e.Id).ToList();
-            return (added, changed, deleted);
+            return (added, changed);
         }
     }
 
@@ -190,12 +185,6 @@ namespace Autodesk.Revit.DB
         internal override bool Applies(Element element) => !(element is ElementType) && InCategories(element);
     }
 
-    public partial class TypeBinding : Binding
-    {
-        public TypeBinding(CategorySet categories) : base(categories) { }
-        internal override bool Applies(Element element) => element is ElementType && InCategories(element);
-    }
-
     public partial class BindingMap
     {
         private readonly Document document;
@@ -216,17 +205,7 @@ namespace Autodesk.Revit.DB
             return true;
         }
 
-        public bool ReInsert(Definition key, Binding item)
-        {
-            document.CheckModifiable();
-            entries.RemoveAll(e => e.Item1.Name == key.Name);
-            entries.Add((key, item));
-            return true;
-        }
-
-        public bool Contains(Definition key) => entries.Any(e => e.Item1.Name == key.Name);
-        public Binding get_Item(Definition key) => entries.FirstOrDefault(e => e.Item1.Name == key.Name).Item2;
-        public int Size => entries.Count;
+        internal bool Contains(Definition key) => entries.Any(e => e.Item1.Name == key.Name);
     }
 }
 
@@ -244,7 +223,6 @@ namespace Autodesk.Revit.Creation
     {
         public CategorySet NewCategorySet() => new CategorySet();
         public InstanceBinding NewInstanceBinding(CategorySet categorySet) => new InstanceBinding(categorySet);
-        public TypeBinding NewTypeBinding(CategorySet categorySet) => new TypeBinding(categorySet);
         public Options NewGeometryOptions() => new Options();
     }
 }

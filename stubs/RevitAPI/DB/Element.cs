@@ -13,14 +13,13 @@ namespace Autodesk.Revit.DB
 
         public Document Document { get; internal set; }
         public ElementId Id { get; internal set; } = ElementId.InvalidElementId;
-        public string UniqueId => Document == null ? "" : Document.UniqueIdPrefix + Id.IntegerValue.ToString("x8");
         public virtual string Name { get => name; set => name = value; }
         public Category Category { get; set; }
         public Location Location { get; set; }
         public ElementId OwnerViewId { get; set; } = ElementId.InvalidElementId;
         public ElementId LevelId { get; set; } = ElementId.InvalidElementId;
         public bool IsValidObject => Document != null && Document.GetElement(Id) == this;
-        public bool ViewSpecific => OwnerViewId != ElementId.InvalidElementId;
+        internal bool ViewSpecific => OwnerViewId != ElementId.InvalidElementId;
 
         /// <summary>Stand-in's own: the element's 3D body, as the model lays it out.</summary>
         public Solid Solid { get; set; }
@@ -130,14 +129,13 @@ namespace Autodesk.Revit.DB
 
         public ElementId Id { get; }
         public string Name { get; }
-        public CategoryType CategoryType => Name.Contains("Tag") || Id.IntegerValue == (int)BuiltInCategory.OST_GenericAnnotation
+        internal CategoryType CategoryType => Name.Contains("Tag") || Id.IntegerValue == (int)BuiltInCategory.OST_GenericAnnotation
             ? CategoryType.Annotation : CategoryType.Model;
 
-        public static Category GetCategory(Document document, BuiltInCategory categoryId) => document.Settings.Categories.get_Item(categoryId);
-        public static Category GetCategory(Document document, ElementId categoryId) => document.Settings.Categories.get_Item((BuiltInCategory)categoryId.IntegerValue);
+        internal static Category GetCategory(Document document, ElementId categoryId) => document.Settings.Categories.get_Item((BuiltInCategory)categoryId.IntegerValue);
     }
 
-    public enum CategoryType { Invalid, Model, Annotation, Internal, AnalyticalModel }
+    internal enum CategoryType { Model, Annotation }
 
     public partial class Categories : IEnumerable<Category>
     {
@@ -149,8 +147,6 @@ namespace Autodesk.Revit.DB
                 items[id] = c = new Category(id, CategoryNames.Of(id));
             return c;
         }
-
-        public Category get_Item(string name) => this.FirstOrDefault(c => c.Name == name);
 
         public IEnumerator<Category> GetEnumerator() => items.Values.GetEnumerator();
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
@@ -196,26 +192,12 @@ namespace Autodesk.Revit.DB
             return true;
         }
         public bool Contains(Category category) => items.Any(c => c.Id == category.Id);
-        public int Size => items.Count;
-        public bool IsEmpty => items.Count == 0;
         public IEnumerator<Category> GetEnumerator() => items.GetEnumerator();
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    public partial class ElementSet : IEnumerable<Element>
-    {
-        private readonly List<Element> items = new List<Element>();
-        public bool Insert(Element element)
-        {
-            if (items.Contains(element)) return false;
-            items.Add(element);
-            return true;
-        }
-        public int Size => items.Count;
-        public bool IsEmpty => items.Count == 0;
-        public IEnumerator<Element> GetEnumerator() => items.GetEnumerator();
-        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
-    }
+    /// <summary>What a command is handed besides its data; Simplicity's commands don't read it.</summary>
+    public partial class ElementSet { }
 
     public abstract partial class Location
     {
@@ -264,16 +246,12 @@ namespace Autodesk.Revit.DB
 
     public partial class Reference
     {
-        /// <summary>Stand-in's own: a reference to a whole element, picked at a point.</summary>
-        public Reference(Element element, XYZ globalPoint = null)
+        /// <summary>Stand-in's own: a reference to a whole element.</summary>
+        public Reference(Element element)
         {
             ElementId = element.Id;
-            GlobalPoint = globalPoint;
         }
 
         public ElementId ElementId { get; }
-        public ElementId LinkedElementId => ElementId.InvalidElementId;
-        public XYZ GlobalPoint { get; }
-        public string ConvertToStableRepresentation(Document document) => document.GetElement(ElementId)?.UniqueId;
     }
 }

@@ -86,7 +86,7 @@ namespace Autodesk.Revit.DB
         public ElementId Id => Definition is InternalDefinition i && i.BuiltInParameter != BuiltInParameter.INVALID
             ? new ElementId(i.BuiltInParameter)
             : Element?.Document?.ParameterElementId(Definition) ?? ElementId.InvalidElementId;
-        public bool IsReadOnly { get; set; }
+        public bool IsReadOnly { get; internal set; }
         public bool UserModifiable => !IsReadOnly;
         public bool HasValue { get; private set; }
 
@@ -119,12 +119,6 @@ namespace Autodesk.Revit.DB
         public bool Set(string value) => Store(StorageType.String, value);
         public bool Set(ElementId value) => Store(StorageType.ElementId, value);
 
-        public bool SetValueString(string text)
-        {
-            if (StorageType != StorageType.Double || !double.TryParse(text, out double v)) return false;
-            return Set(v);
-        }
-
         private bool Store(StorageType storage, object newValue)
         {
             if (IsReadOnly) throw new InvalidOperationException("The parameter is read-only.");
@@ -145,14 +139,7 @@ namespace Autodesk.Revit.DB
     public partial class ParameterSet : IEnumerable<Parameter>
     {
         private readonly List<Parameter> items = new List<Parameter>();
-        public bool Insert(Parameter parameter)
-        {
-            if (items.Contains(parameter)) return false;
-            items.Add(parameter);
-            return true;
-        }
-        public int Size => items.Count;
-        public bool IsEmpty => items.Count == 0;
+        internal void Insert(Parameter parameter) => items.Add(parameter);
         public IEnumerator<Parameter> GetEnumerator() => items.GetEnumerator();
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
     }

@@ -23,8 +23,6 @@ namespace Autodesk.Revit.DB
         public string Name { get; set; }
         public TransactionStatus GetStatus() => status;
         private TransactionStatus status = TransactionStatus.Uninitialized;
-        public bool HasStarted() => status == TransactionStatus.Started;
-        public bool HasEnded() => status == TransactionStatus.Committed || status == TransactionStatus.RolledBack;
 
         public TransactionStatus Start()
         {
@@ -46,10 +44,10 @@ namespace Autodesk.Revit.DB
         public TransactionStatus Commit()
         {
             EnsureStarted();
-            var (added, changed, deleted) = document.ChangesSince(snapshot);
-            UpdaterRegistry.Run(document, added, changed, deleted);
+            var (added, changed) = document.ChangesSince(snapshot);
+            UpdaterRegistry.Run(document, added, changed);
             var preprocessor = failureOptions.GetFailuresPreprocessor();
-            if (preprocessor != null && preprocessor.PreprocessFailures(new FailuresAccessor(document)) == FailureProcessingResult.ProceedWithRollBack)
+            if (preprocessor != null && preprocessor.PreprocessFailures(new FailuresAccessor()) == FailureProcessingResult.ProceedWithRollBack)
                 return RollBack();
             document.openTransactions.Remove(this);
             return status = TransactionStatus.Committed;
@@ -84,70 +82,22 @@ namespace Autodesk.Revit.DB
         private object snapshot;
         private TransactionStatus status = TransactionStatus.Uninitialized;
 
-        public TransactionGroup(Document document) : this(document, "Group") { }
-        public TransactionGroup(Document document, string name)
-        {
-            this.document = document;
-            Name = name;
-        }
-
-        public string Name { get; set; }
-        public TransactionStatus GetStatus() => status;
-
-        public TransactionStatus Start()
-        {
-            snapshot = document.Snapshot();
-            return status = TransactionStatus.Started;
-        }
+        public TransactionGroup(Document document) { this.document = document; }
 
         public TransactionStatus Start(string name)
         {
-            Name = name;
-            return Start();
-        }
-
-        public TransactionStatus Commit() => status = TransactionStatus.Committed;
-        public TransactionStatus Assimilate() => status = TransactionStatus.Committed;
-
-        public TransactionStatus RollBack()
-        {
-            document.Restore(snapshot);
-            return status = TransactionStatus.RolledBack;
-        }
-
-        public void Dispose()
-        {
-            if (status == TransactionStatus.Started) RollBack();
-        }
-    }
-
-    public partial class SubTransaction : IDisposable
-    {
-        private readonly Document document;
-        private object snapshot;
-        private TransactionStatus status = TransactionStatus.Uninitialized;
-
-        public SubTransaction(Document document) { this.document = document; }
-        public TransactionStatus GetStatus() => status;
-
-        public TransactionStatus Start()
-        {
-            document.CheckModifiable();
             snapshot = document.Snapshot();
             return status = TransactionStatus.Started;
         }
 
-        public TransactionStatus Commit() => status = TransactionStatus.Committed;
+        public TransactionStatus Assimilate() => status = TransactionStatus.Committed;
 
-        public TransactionStatus RollBack()
-        {
-            document.Restore(snapshot);
-            return status = TransactionStatus.RolledBack;
-        }
-
+        /// <summary>A group that was not assimilated undoes its transactions.</summary>
         public void Dispose()
         {
-            if (status == TransactionStatus.Started) RollBack();
+            if (status != TransactionStatus.Started) return;
+            document.Restore(snapshot);
+            status = TransactionStatus.RolledBack;
         }
     }
 
@@ -161,29 +111,21 @@ namespace Autodesk.Revit.DB
     public partial class FailureHandlingOptions
     {
         private IFailuresPreprocessor preprocessor;
-        public bool ClearAfterRollback { get; private set; }
-        public IFailuresPreprocessor GetFailuresPreprocessor() => preprocessor;
+        internal IFailuresPreprocessor GetFailuresPreprocessor() => preprocessor;
         public FailureHandlingOptions SetFailuresPreprocessor(IFailuresPreprocessor preprocessor)
         {
             this.preprocessor = preprocessor;
             return this;
         }
-        public FailureHandlingOptions SetClearAfterRollback(bool clearAfterRollback)
-        {
-            ClearAfterRollback = clearAfterRollback;
-            return this;
-        }
+        public FailureHandlingOptions SetClearAfterRollback(bool clearAfterRollback) => this;
     }
 
     /// <summary>The warnings of a transaction that is ending; the stand-in's model raises none.</summary>
     public partial class FailuresAccessor
     {
         private readonly System.Collections.Generic.List<FailureMessageAccessor> messages = new System.Collections.Generic.List<FailureMessageAccessor>();
-        internal FailuresAccessor(Document document) { Document = document; }
-        public Document Document { get; }
         public System.Collections.Generic.IList<FailureMessageAccessor> GetFailureMessages() => messages;
         public void DeleteWarning(FailureMessageAccessor failure) => messages.Remove(failure);
-        public void DeleteAllWarnings() => messages.Clear();
     }
 
     public partial class FailureMessageAccessor

@@ -115,46 +115,34 @@ namespace Autodesk.Revit.DB
         public static string GetLabelForUnit(ForgeTypeId unitTypeId) => UnitTable.All.FirstOrDefault(u => u.unit == unitTypeId).label ?? "";
     }
 
-    public enum UnitSystem { Imperial, Metric }
+    public enum UnitSystem { Metric }
 
     public partial class FormatOptions
     {
-        public FormatOptions() { UseDefault = true; }
         public FormatOptions(ForgeTypeId unitTypeId) { unit = unitTypeId; }
         public FormatOptions(ForgeTypeId unitTypeId, double accuracy) : this(unitTypeId) { Accuracy = accuracy; }
 
-        private ForgeTypeId unit = UnitTypeId.Feet;
-        public bool UseDefault { get; set; }
+        private readonly ForgeTypeId unit;
         public double Accuracy { get; set; } = 0.01;
         public ForgeTypeId GetUnitTypeId() => unit;
-        public void SetUnitTypeId(ForgeTypeId unitTypeId) => unit = unitTypeId;
     }
 
     public partial class FormatValueOptions
     {
-        private FormatOptions options = new FormatOptions();
-        public bool AppendUnitSymbol { get; set; }
-        public FormatOptions GetFormatOptions() => options;
+        private FormatOptions options;
+        internal FormatOptions GetFormatOptions() => options;
         public void SetFormatOptions(FormatOptions formatOptions) => options = formatOptions;
     }
 
     public partial class Units
     {
-        private readonly Dictionary<string, FormatOptions> options = new Dictionary<string, FormatOptions>();
-        private readonly UnitSystem system;
+        /// <summary>The units of a document; only the metric ones, as Simplicity's projects have.</summary>
+        public Units(UnitSystem unitSystem) { }
 
-        public Units(UnitSystem unitSystem) { system = unitSystem; }
-
-        public FormatOptions GetFormatOptions(ForgeTypeId specTypeId)
-        {
-            if (options.TryGetValue(specTypeId.TypeId, out FormatOptions fo)) return fo;
-            if (SpecTypeId.IsLength(specTypeId))
-                return system == UnitSystem.Metric ? new FormatOptions(UnitTypeId.Millimeters, 1) : new FormatOptions(UnitTypeId.Feet, 0.01);
-            if (specTypeId == SpecTypeId.Angle) return new FormatOptions(UnitTypeId.Degrees, 0.01);
-            return new FormatOptions(UnitTypeId.General, 0.01);
-        }
-
-        public void SetFormatOptions(ForgeTypeId specTypeId, FormatOptions formatOptions) => options[specTypeId.TypeId] = formatOptions;
+        public FormatOptions GetFormatOptions(ForgeTypeId specTypeId) =>
+            SpecTypeId.IsLength(specTypeId) ? new FormatOptions(UnitTypeId.Millimeters, 1)
+            : specTypeId == SpecTypeId.Angle ? new FormatOptions(UnitTypeId.Degrees, 0.01)
+            : new FormatOptions(UnitTypeId.General, 0.01);
     }
 
     public static partial class UnitFormatUtils
@@ -165,7 +153,7 @@ namespace Autodesk.Revit.DB
         public static string Format(Units units, ForgeTypeId specTypeId, double value, bool forEditing, FormatValueOptions options)
         {
             FormatOptions fo = options?.GetFormatOptions();
-            if (fo == null || fo.UseDefault) fo = units.GetFormatOptions(specTypeId);
+            if (fo == null) fo = units.GetFormatOptions(specTypeId);
             double shown = UnitUtils.ConvertFromInternalUnits(value, fo.GetUnitTypeId());
             double accuracy = fo.Accuracy > 0 ? fo.Accuracy : 1;
             shown = Math.Round(shown / accuracy) * accuracy;

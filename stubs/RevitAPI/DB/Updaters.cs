@@ -10,8 +10,7 @@ namespace Autodesk.Revit.DB
     public partial class AddInId
     {
         public AddInId(Guid val) { Guid = val; }
-        public Guid Guid { get; }
-        public Guid GetGUID() => Guid;
+        internal Guid Guid { get; }
     }
 
     public partial class UpdaterId
@@ -21,9 +20,8 @@ namespace Autodesk.Revit.DB
             AddInId = addInId;
             Guid = updaterGuid;
         }
-        public AddInId AddInId { get; }
-        public Guid Guid { get; }
-        public Guid GetGUID() => Guid;
+        internal AddInId AddInId { get; }
+        internal Guid Guid { get; }
         public override bool Equals(object obj) => obj is UpdaterId u && u.Guid == Guid;
         public override int GetHashCode() => Guid.GetHashCode();
     }
@@ -39,48 +37,36 @@ namespace Autodesk.Revit.DB
         string GetUpdaterName();
     }
 
+    /// <summary>What kind of change triggers an updater; Simplicity asks only for any change.</summary>
     public partial class ChangeType
     {
-        internal ChangeType(bool additions, bool changes)
-        {
-            Additions = additions;
-            Changes = changes;
-        }
-        internal bool Additions { get; }
-        internal bool Changes { get; }
+        internal ChangeType() { }
     }
 
     public partial class Element
     {
-        public static ChangeType GetChangeTypeAny() => new ChangeType(true, true);
-        public static ChangeType GetChangeTypeElementAddition() => new ChangeType(true, false);
-        public static ChangeType GetChangeTypeGeometry() => new ChangeType(false, true);
-        public static ChangeType GetChangeTypeParameter(ElementId parameterId) => new ChangeType(false, true);
+        public static ChangeType GetChangeTypeAny() => new ChangeType();
     }
 
     public partial class UpdaterData
     {
-        private readonly ICollection<ElementId> added, modified, deleted;
+        private readonly Document document;
+        private readonly ICollection<ElementId> modified;
 
-        internal UpdaterData(Document document, ICollection<ElementId> added, ICollection<ElementId> modified, ICollection<ElementId> deleted)
+        internal UpdaterData(Document document, ICollection<ElementId> modified)
         {
             this.document = document;
-            this.added = added;
             this.modified = modified;
-            this.deleted = deleted;
         }
 
-        private readonly Document document;
         public Document GetDocument() => document;
-        public ICollection<ElementId> GetAddedElementIds() => added;
         public ICollection<ElementId> GetModifiedElementIds() => modified;
-        public ICollection<ElementId> GetDeletedElementIds() => deleted;
     }
 
     public static partial class UpdaterRegistry
     {
         private static readonly List<IUpdater> updaters = new List<IUpdater>();
-        private static readonly List<(UpdaterId id, ElementFilter filter, ChangeType change)> triggers = new List<(UpdaterId, ElementFilter, ChangeType)>();
+        private static readonly List<(UpdaterId id, ElementFilter filter)> triggers = new List<(UpdaterId, ElementFilter)>();
 
         public static void RegisterUpdater(IUpdater updater)
         {
@@ -89,37 +75,31 @@ namespace Autodesk.Revit.DB
             updaters.Add(updater);
         }
 
-        public static void RegisterUpdater(IUpdater updater, bool isOptional) => RegisterUpdater(updater);
-
         public static void UnregisterUpdater(UpdaterId id)
         {
             updaters.RemoveAll(u => u.GetUpdaterId().Equals(id));
             triggers.RemoveAll(t => t.id.Equals(id));
         }
 
-        public static bool IsUpdaterRegistered(UpdaterId id) => updaters.Any(u => u.GetUpdaterId().Equals(id));
+        internal static bool IsUpdaterRegistered(UpdaterId id) => updaters.Any(u => u.GetUpdaterId().Equals(id));
 
         public static void AddTrigger(UpdaterId id, ElementFilter filter, ChangeType change)
         {
             if (!IsUpdaterRegistered(id)) throw new ArgumentException("The updater is not registered.");
-            triggers.Add((id, filter, change));
+            triggers.Add((id, filter));
         }
 
-        public static void RemoveAllTriggers(UpdaterId id) => triggers.RemoveAll(t => t.id.Equals(id));
-
         /// <summary>Runs the updaters whose triggers match what a transaction added or changed.</summary>
-        internal static void Run(Document document, ICollection<ElementId> added, ICollection<ElementId> changed, ICollection<ElementId> deleted)
+        internal static void Run(Document document, ICollection<ElementId> added, ICollection<ElementId> changed)
         {
             foreach (IUpdater updater in updaters.ToList())
             {
                 var mine = triggers.Where(t => t.id.Equals(updater.GetUpdaterId())).ToList();
-                bool Matches(ElementId id, bool addition) =>
-                    mine.Any(t => (addition ? t.change.Additions : t.change.Changes) && t.filter.PassesFilter(document.GetElement(id)));
-                var a = added.Where(id => Matches(id, true)).ToList();
-                var m = changed.Where(id => Matches(id, false)).ToList();
-                if (a.Count + m.Count == 0) continue;
+                bool Matches(ElementId id) => mine.Any(t => t.filter.PassesFilter(document.GetElement(id)));
+                var m = changed.Where(Matches).ToList();
+                if (!added.Any(Matches) && m.Count == 0) continue;
                 object before = document.Snapshot();
-                try { updater.Execute(new UpdaterData(document, a, m, deleted)); }
+                try { updater.Execute(new UpdaterData(document, m)); }
                 catch (Exception e)
                 {
                     document.Restore(before);

@@ -12,7 +12,7 @@ namespace Autodesk.Revit.DB
         PresureLossReport, ColumnSchedule, PanelSchedule, Walkthrough, Rendering, SystemsAnalysisReport, Internal
     }
 
-    public enum TemporaryViewMode { RevealHiddenElements, TemporaryHideIsolate, WorksharingDisplay, RevealConstraints }
+    public enum TemporaryViewMode { TemporaryHideIsolate }
 
     public partial class View : Element
     {
@@ -39,22 +39,14 @@ namespace Autodesk.Revit.DB
         public bool IsTemplate { get; set; }
         public ElementId ViewTemplateId { get; set; } = ElementId.InvalidElementId;
 
-        public bool IsInTemporaryViewMode(TemporaryViewMode mode) => mode == TemporaryViewMode.TemporaryHideIsolate && temporarilyHidden.Count > 0;
-
         public void HideElementsTemporary(ICollection<ElementId> elementIds)
         {
             foreach (ElementId id in elementIds) temporarilyHidden.Add(id);
         }
 
-        public void IsolateElementsTemporary(ICollection<ElementId> elementIds)
-        {
-            foreach (Element e in Document.AllElements.Where(e => Shows(e) && !elementIds.Contains(e.Id)).ToList())
-                temporarilyHidden.Add(e.Id);
-        }
-
         public void DisableTemporaryViewMode(TemporaryViewMode mode)
         {
-            if (mode == TemporaryViewMode.TemporaryHideIsolate) temporarilyHidden.Clear();
+            temporarilyHidden.Clear();
         }
 
         /// <summary>True when the view shows the element: its own annotations and the model elements that neither a

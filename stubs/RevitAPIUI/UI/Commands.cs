@@ -27,7 +27,6 @@ namespace Autodesk.Revit.UI
         public ExternalCommandData(UIApplication application) { Application = application; }
 
         public UIApplication Application { get; }
-        public View View => Application.ActiveUIDocument?.ActiveView;
     }
 
     public partial class UIApplication
@@ -78,7 +77,7 @@ namespace Autodesk.Revit.UI
         string GetName();
     }
 
-    public enum ExternalEventRequest { Accepted, Pending, Denied, TimedOut }
+    public enum ExternalEventRequest { Accepted, Pending }
 
     public partial class ExternalEvent : IDisposable
     {
@@ -89,11 +88,9 @@ namespace Autodesk.Revit.UI
 
         public static ExternalEvent Create(IExternalEventHandler handler) => new ExternalEvent(handler);
 
-        public bool IsPending => raised.Contains(this);
-
         public ExternalEventRequest Raise()
         {
-            if (IsPending) return ExternalEventRequest.Pending;
+            if (raised.Contains(this)) return ExternalEventRequest.Pending;
             raised.Add(this);
             return ExternalEventRequest.Accepted;
         }
@@ -109,7 +106,7 @@ namespace Autodesk.Revit.UI
         }
     }
 
-    public enum PostableCommand { TileViews, TileWindows, CloseInactiveViews }
+    public enum PostableCommand { TileViews, TileWindows }
 
     public partial class RevitCommandId
     {

@@ -43,7 +43,6 @@ namespace Autodesk.Revit.UI
             return panel;
         }
 
-        public RibbonPanel CreateRibbonPanel(string panelName) => CreateRibbonPanel(Ribbon.AddInsTab, panelName);
 
         public List<RibbonPanel> GetRibbonPanels(string tabName) =>
             ribbon.Tabs.TryGetValue(tabName, out List<RibbonPanel> panels) ? panels.ToList() : throw new ArgumentException("There is no tab with this name.");
@@ -54,8 +53,6 @@ namespace Autodesk.Revit.UI
         /// <summary>Stand-in's own: Revit raises Idling when it has nothing to do; the host calls this then.</summary>
         public void RaiseIdling(UIApplication application) => Idling?.Invoke(application, new IdlingEventArgs());
 
-        /// <summary>Stand-in's own: whether the add-in is listening to Idling.</summary>
-        public bool HasIdlingHandlers => Idling != null;
     }
 
     /// <summary>The ribbon of a Revit session.</summary>
@@ -81,9 +78,6 @@ namespace Autodesk.Revit.UI
 
         internal string Tab { get; }
         public string Name { get; }
-        public string Title { get; set; }
-        public bool Enabled { get; set; } = true;
-        public bool Visible { get; set; } = true;
 
         public RibbonItem AddItem(RibbonItemData itemData)
         {
@@ -93,9 +87,6 @@ namespace Autodesk.Revit.UI
             return item;
         }
 
-        public IList<RibbonItem> AddStackedItems(RibbonItemData item1, RibbonItemData item2) => new List<RibbonItem> { AddItem(item1), AddItem(item2) };
-        public IList<RibbonItem> AddStackedItems(RibbonItemData item1, RibbonItemData item2, RibbonItemData item3) => new List<RibbonItem> { AddItem(item1), AddItem(item2), AddItem(item3) };
-        public void AddSeparator() { }
         public IList<RibbonItem> GetItems() => items.ToList();
     }
 
@@ -104,7 +95,6 @@ namespace Autodesk.Revit.UI
         protected RibbonItemData(string name) { Name = name; }
         public string Name { get; }
         public string ToolTip { get; set; }
-        public string LongDescription { get; set; }
         internal abstract RibbonItem Create(RibbonPanel panel);
     }
 
@@ -127,7 +117,6 @@ namespace Autodesk.Revit.UI
         }
         public string AssemblyName { get; set; }
         public string ClassName { get; set; }
-        public string AvailabilityClassName { get; set; }
         internal override RibbonItem Create(RibbonPanel panel) => new PushButton(panel, this);
     }
 
@@ -135,12 +124,6 @@ namespace Autodesk.Revit.UI
     {
         public SplitButtonData(string name, string text) : base(name, text) { }
         internal override RibbonItem Create(RibbonPanel panel) => new SplitButton(panel, this);
-    }
-
-    public partial class PulldownButtonData : ButtonData
-    {
-        public PulldownButtonData(string name, string text) : base(name, text) { }
-        internal override RibbonItem Create(RibbonPanel panel) => new PulldownButton(panel, this);
     }
 
     public abstract partial class RibbonItem
@@ -156,8 +139,6 @@ namespace Autodesk.Revit.UI
         public string Name { get; }
         public string ItemText { get; set; }
         public string ToolTip { get; set; }
-        public bool Enabled { get; set; } = true;
-        public bool Visible { get; set; } = true;
 
         /// <summary>The names Revit gives the commands of this item (CustomCtrl_%...%tab%panel%[group%]button).</summary>
         internal virtual IEnumerable<string> CommandNames() => Enumerable.Empty<string>();
@@ -199,7 +180,6 @@ namespace Autodesk.Revit.UI
             return button;
         }
 
-        public void AddSeparator() { }
         public IList<PushButton> GetItems() => buttons.ToList();
         internal override IEnumerable<string> CommandNames() => buttons.SelectMany(b => b.CommandNames());
     }
@@ -207,9 +187,6 @@ namespace Autodesk.Revit.UI
     public partial class SplitButton : PulldownButton
     {
         internal SplitButton(RibbonPanel panel, SplitButtonData data) : base(panel, data) { }
-        public bool IsSynchronizedWithCurrentItem { get; set; } = true;
-        public PushButton CurrentButton { get => current ?? buttons.FirstOrDefault(); set => current = value; }
-        private PushButton current;
     }
 }
 
@@ -233,6 +210,5 @@ namespace Autodesk.Revit.UI
     {
         internal TextBox(RibbonPanel panel, TextBoxData data) : base(panel, data) { }
         public object Value { get; set; }
-        public string PromptText { get; set; }
     }
 }

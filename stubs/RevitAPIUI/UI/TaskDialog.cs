@@ -24,9 +24,7 @@ namespace Autodesk.Revit.UI
         public string MainInstruction { get; set; }
         public string MainContent { get; set; }
         public string VerificationText { get; set; }
-        public string FooterText { get; set; }
         public TaskDialogCommonButtons CommonButtons { get; set; } = TaskDialogCommonButtons.Ok;
-        public TaskDialogResult DefaultButton { get; set; }
 
         /// <summary>Stand-in's own: the host queues the user's answer to the next dialog.</summary>
         public static void QueueAnswer(TaskDialogResult result, bool verificationChecked = false) => answers.Enqueue((result, verificationChecked));

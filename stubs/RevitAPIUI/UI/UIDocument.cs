@@ -34,7 +34,6 @@ namespace Autodesk.Revit.UI
             }
         }
 
-        public View ActiveGraphicalView => ActiveView;
 
         public IList<UIView> GetOpenUIViews()
         {
@@ -54,7 +53,6 @@ namespace Autodesk.Revit.UI
             Console.WriteLine("[Revit] shows elements " + string.Join(", ", elementIds));
         }
 
-        public void RefreshActiveView() { }
     }
 
     public partial class UIView
@@ -76,7 +74,6 @@ namespace Autodesk.Revit.UI
             UIDocument.openViews.GetOrCreateValue(document).Remove(ViewId);
         }
 
-        public void ZoomToFit() { }
     }
 }
 
@@ -98,9 +95,8 @@ namespace Autodesk.Revit.UI.Selection
 
         internal Selection(Document document) { this.document = document; }
 
-        /// <summary>Stand-in's own: the host queues what the user will pick next (elements, or a point).</summary>
+        /// <summary>Stand-in's own: the host queues what the user will pick next.</summary>
         public static void QueuePick(params Element[] elements) => picks.Enqueue(elements);
-        public static void QueuePick(XYZ point) => picks.Enqueue(point);
         public static void ClearPicks() => picks.Clear();
 
         public ICollection<ElementId> GetElementIds() => selected.GetOrCreateValue(document).ToList();
@@ -130,8 +126,6 @@ namespace Autodesk.Revit.UI.Selection
         public IList<Reference> PickObjects(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt) =>
             Next<Element[]>(statusPrompt).Where(e => Allowed(e, selectionFilter)).Select(e => new Reference(e)).ToList();
 
-        public XYZ PickPoint() => PickPoint("");
-        public XYZ PickPoint(string statusPrompt) => Next<XYZ>(statusPrompt);
 
         private static bool Allowed(Element e, ISelectionFilter filter) => filter == null || filter.AllowElement(e);
 
