@@ -10,16 +10,8 @@ using static Simplicity.Tests.TestModel;
 namespace Simplicity.Tests
 {
     /// <summary>Rebar sets, clones, freeze and solid view (issue 6), behind the licence check.</summary>
-    public class RebarSetTests : System.IDisposable
+    public class RebarSetTests
     {
-        /// <summary>What the updater left for Revit's next idle belongs to the test's document: dropped.</summary>
-        public void Dispose()
-        {
-            CS_Variabili.pendingModifiedRebarSet.Clear();
-            CS_Variabili.pendingModifiedClonedRebar.Clear();
-            CS_Variabili.pendingModifiedRebar.Clear();
-        }
-
         /// <summary>Straight 22 cm bars of 16 mm along X in the column (laid out if not yet), at y = -11 cm, at the given heights (cm).</summary>
         internal static Rebar[] Bars(Document doc, params double[] heights)
         {

@@ -57,6 +57,13 @@ namespace Simplicity.Tests
         internal static void Invoke(object owner, string method) =>
             owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, new object[] { owner, EventArgs.Empty });
 
-        public void Dispose() => App.OnShutdown(Controlled);
+        /// <summary>Shuts the add-in down; what the updater left for Revit's next idle belonged to this document.</summary>
+        public void Dispose()
+        {
+            App.OnShutdown(Controlled);
+            CS_Variabili.pendingModifiedRebarSet.Clear();
+            CS_Variabili.pendingModifiedClonedRebar.Clear();
+            CS_Variabili.pendingModifiedRebar.Clear();
+        }
     }
 }

@@ -13,16 +13,8 @@ using static Simplicity.Tests.TestModel;
 namespace Simplicity.Tests
 {
     /// <summary>Parameter scripts and rebar filters (issue 6), behind the licence check.</summary>
-    public class ScriptFilterTests : System.IDisposable
+    public class ScriptFilterTests
     {
-        /// <summary>What the updater left for Revit's next idle belongs to the test's document: dropped.</summary>
-        public void Dispose()
-        {
-            CS_Variabili.pendingModifiedRebarSet.Clear();
-            CS_Variabili.pendingModifiedClonedRebar.Clear();
-            CS_Variabili.pendingModifiedRebar.Clear();
-        }
-
         /// <summary>Binds text parameters ScriptCCP_1.. to the project information and a length "Output" to the rebars,
         /// from a shared parameter file of the test's own (the user adds them to the project).</summary>
         private static void ScriptParameters(Document doc, string file, int scripts)
