@@ -31,8 +31,6 @@ namespace Autodesk.Revit.DB
             filters.RemoveAt(i);
         }
 
-        public ICollection<ElementId> GetFilters() => filters.Select(f => f.id).ToList();
-
         public void SetFilterVisibility(ElementId filterElementId, bool visibility)
         {
             int i = FilterIndex(filterElementId);
@@ -40,17 +38,12 @@ namespace Autodesk.Revit.DB
             filters[i] = (filters[i].id, visibility, filters[i].halftone);
         }
 
-        public bool GetFilterVisibility(ElementId filterElementId) => filters[FilterIndex(filterElementId)].visible;
-
         public void SetFilterOverrides(ElementId filterElementId, OverrideGraphicSettings overrideGraphicSettings)
         {
             int i = FilterIndex(filterElementId);
             Document.CheckModifiable();
             filters[i] = (filters[i].id, filters[i].visible, overrideGraphicSettings.Halftone);
         }
-
-        public OverrideGraphicSettings GetFilterOverrides(ElementId filterElementId) =>
-            new OverrideGraphicSettings().SetHalftone(filters[FilterIndex(filterElementId)].halftone);
 
         private bool IsFilterApplied(ElementId filterElementId) => filters.Any(f => f.id == filterElementId);
 
@@ -157,7 +150,7 @@ namespace Autodesk.Revit.DB
     {
         public OverrideGraphicSettings() { }
 
-        public bool Halftone { get; private set; }
+        internal bool Halftone { get; private set; }
 
         public OverrideGraphicSettings SetHalftone(bool halftone)
         {
