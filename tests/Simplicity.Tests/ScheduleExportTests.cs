@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -8,8 +10,8 @@ namespace Simplicity.Tests
 {
     public class ScheduleExportTests
     {
-        /// <summary>Two columns with a type comment and three of Simplicity's shared parameters bound to the
-        /// category (a length, an integer, an image), and a schedule of them.</summary>
+        /// <summary>Two columns with a type comment and four of Simplicity's shared parameters bound to the
+        /// category (two lengths, an integer, an image), and a schedule of them whose second field is hidden.</summary>
         private static ViewSchedule ColumnSchedule(Document doc)
         {
             FamilySymbol c30 = Family.Create(doc, "Concrete column", BuiltInCategory.OST_StructuralColumns).AddSymbol("30x30", "C30/37");
@@ -17,7 +19,7 @@ namespace Simplicity.Tests
             var columns = new[] { XYZ.Zero, new XYZ(10, 0, 0) }
                 .Select(p => FamilyInstance.CreateColumn(c30, level, p, TestModel.Cm(30), TestModel.Cm(30), TestModel.Cm(300))).ToList();
             IList<Definition> detail = TestModel.SharedParameters(doc, "Rebar detail");
-            Definition[] bound = new[] { "Bar diameter", "Rebar quantity", "Shape image" }.Select(n => detail.Single(d => d.Name == n)).ToArray();
+            Definition[] bound = new[] { "Rebar length", "Bar diameter", "Rebar quantity", "Shape image" }.Select(n => detail.Single(d => d.Name == n)).ToArray();
             ImageType image = ImageType.Create(doc, "/images/shape 11.png");
             using (var t = new Transaction(doc, "bind"))
             {
@@ -33,9 +35,11 @@ namespace Simplicity.Tests
                 }
                 t.Commit();
             }
-            return ViewSchedule.CreateOfCategory(doc, "Column rebars", BuiltInCategory.OST_StructuralColumns,
+            ViewSchedule schedule = ViewSchedule.CreateOfCategory(doc, "Column rebars", BuiltInCategory.OST_StructuralColumns,
                 new[] { new ElementId(BuiltInParameter.ALL_MODEL_TYPE_COMMENTS) }
                     .Concat(bound.Select(d => SharedParameterElement.Lookup(doc, ((ExternalDefinition)d).GUID).Id)).ToArray());
+            schedule.Definition.GetField(1).IsHidden = true;
+            return schedule;
         }
 
         [Fact]
@@ -90,15 +94,28 @@ namespace Simplicity.Tests
         }
 
         [Fact]
-        public void ExportExcelSchedule_StopsAtTheDuplicateOutsideATransaction()
+        public void ExportExcelSchedule_DuplicatesTheNamedScheduleAndWritesItsTextToTheDesktop()
         {
             using (var session = new RevitSession())
             {
                 ViewSchedule schedule = ColumnSchedule(session.Doc);
                 Assert.Equal(Result.Succeeded, session.Run("CMD_ExportExcelSchedule"));
-                schedule.Name = "Dove_Migliora_Battij_table";
-                Assert.Throws<Autodesk.Revit.Exceptions.ModificationOutsideTransactionException>(() => session.Run("CMD_ExportExcelSchedule"));
                 Assert.Single(new FilteredElementCollector(session.Doc).OfClass(typeof(ViewSchedule)));
+                schedule.Name = "Dove_Migliora_Battij_table";
+                string desktop = Environment.GetFolderPath(Environment.SpecialFolder.Desktop), file = Path.Combine(desktop, schedule.Name + ".txt");
+                bool made = !Directory.Exists(desktop);
+                Directory.CreateDirectory(desktop);
+                try
+                {
+                    Assert.Equal(Result.Succeeded, session.Run("CMD_ExportExcelSchedule"));
+                    Assert.Equal(2, new FilteredElementCollector(session.Doc).OfClass(typeof(ViewSchedule)).Count());
+                    Assert.Contains("\"C30/37\"\t\"20\"\t\"8\"", File.ReadAllText(file));
+                }
+                finally
+                {
+                    File.Delete(file);
+                    if (made) Directory.Delete(desktop);
+                }
             }
         }
 

@@ -30,6 +30,17 @@ namespace Simplicity.Tests
 
         private static int GroupType(View v) => v.get_Parameter(Cs_Costanti.GUIDE_ViewGroupType).AsInteger();
 
+        /// <summary>The view's crop box holds the element across the view (along its right and up directions).</summary>
+        private static void Frames(View v, Element element)
+        {
+            BoundingBoxXYZ box = element.get_BoundingBox(null);
+            foreach (XYZ p in new[] { box.Min - v.Origin, box.Max - v.Origin })
+            {
+                Assert.InRange(p.DotProduct(v.RightDirection), v.CropBox.Min.X, v.CropBox.Max.X);
+                Assert.InRange(p.DotProduct(v.UpDirection), v.CropBox.Min.Y, v.CropBox.Max.Y);
+            }
+        }
+
         [Fact]
         public void CreateSection_ColumnGetsThreeSectionsOfTheChosenTypeInItsGroup()
         {
@@ -75,30 +86,34 @@ namespace Simplicity.Tests
                 Document doc = session.Doc;
                 ViewFamilyType.Create(doc, ViewFamily.Section, "Building Section");
                 Level level = TestModel.Level(doc);
-                double m3 = TestModel.Cm(300);
+                double m3 = TestModel.Cm(300), x = TestModel.Cm(200), y = TestModel.Cm(100);
                 FamilyInstance footing = FamilyInstance.CreateFooting(Type(doc, BuiltInCategory.OST_StructuralFoundation), level,
-                    new XYZ(0, 0, -1), TestModel.Cm(150), TestModel.Cm(150), TestModel.Cm(50));
+                    new XYZ(x, y, -1), TestModel.Cm(120), TestModel.Cm(300), TestModel.Cm(60));
                 FamilyInstance beam = FamilyInstance.CreateBeam(Type(doc, BuiltInCategory.OST_StructuralFraming), level,
-                    Line.CreateBound(new XYZ(0, 0, m3), new XYZ(20, 0, m3)), TestModel.Cm(30), TestModel.Cm(50));
+                    Line.CreateBound(new XYZ(TestModel.Cm(500), 0, m3), new XYZ(TestModel.Cm(500), TestModel.Cm(600), m3)), TestModel.Cm(30), TestModel.Cm(50));
                 FamilyInstance column = FamilyInstance.CreateColumn(Type(doc, BuiltInCategory.OST_StructuralColumns), level,
-                    new XYZ(0, 0, m3), TestModel.Cm(30), TestModel.Cm(30), m3);
+                    new XYZ(x, y, m3), TestModel.Cm(80), TestModel.Cm(25), m3);
 
                 List<ViewSection> f = Sections(session, footing, "F", "F1");
                 Assert.Equal(new[] { "F1", "F2" }, f.Select(v => v.Name));
                 Assert.All(f, v => Assert.Equal(Cs_Costanti.ElementTypeFonda, GroupType(v)));
-                Assert.All(f, v => Assert.InRange(v.Origin.Z + v.CropBox.Min.Y, -2 - TestModel.Cm(50), -1 - TestModel.Cm(50)));
+                Assert.All(f, v => Assert.InRange(v.Origin.Z + v.CropBox.Min.Y, -2 - TestModel.Cm(60), -1 - TestModel.Cm(60)));
                 Assert.All(f, v => Assert.InRange(v.Origin.Z + v.CropBox.Max.Y, -1, 0));
+                Assert.All(f, v => Frames(v, footing));
 
                 List<ViewSection> b = Sections(session, beam, "B", "B1");
                 Assert.All(b, v => Assert.Equal(Cs_Costanti.ElementTypeFrame, GroupType(v)));
-                Assert.All(b, v => Assert.True(v.Origin.IsAlmostEqualTo(new XYZ(10, 0, m3))));
-                Assert.Equal(new[] { 0.0, 1.0 }, b.Select(v => System.Math.Abs(v.ViewDirection.X)));
+                Assert.All(b, v => Assert.True(v.Origin.IsAlmostEqualTo(new XYZ(TestModel.Cm(500), TestModel.Cm(300), m3))));
+                Assert.Equal(new[] { 0.0, 1.0 }, b.Select(v => System.Math.Abs(v.ViewDirection.Y)));
+                Assert.All(b, v => Assert.Equal(1, v.UpDirection.Z, 9));
+                Assert.All(b, v => Frames(v, beam));
 
                 List<ViewSection> c = Sections(session, column, "B", "");
                 Assert.Equal(new[] { "B1_Copy", "B2_Copy", "B3" }, c.Select(v => v.Name));
                 Assert.All(c.Take(2), v => Assert.InRange(v.Origin.Z + v.CropBox.Min.Y, m3 - 1, m3));
                 Assert.All(c.Take(2), v => Assert.InRange(v.Origin.Z + v.CropBox.Max.Y, 2 * m3, 2 * m3 + 1));
                 Assert.Equal(1.5 * m3, c[2].Origin.Z, 9);
+                Assert.All(c, v => Frames(v, column));
                 Assert.All(c, v => Assert.Null(v.get_Parameter(Cs_Costanti.GUIDE_ViewGroupName).AsString()));
             }
         }

@@ -195,7 +195,7 @@ namespace Simplicity
 
                             try
                             {
-                                ScheduleField scheduleField = vs.Definition.GetField(Column.ColumnIndex - 1);
+                                ScheduleField scheduleField = Enumerable.Range(0, vs.Definition.GetFieldCount()).Select(i => vs.Definition.GetField(i)).Where(f => !f.IsHidden).ElementAt(Column.ColumnIndex - 1);
 
                                 if (scheduleField.IsHidden)
                                 {

@@ -78,10 +78,15 @@ namespace Simplicity
 
             ViewSchedule vs_mappazz = schedule.Where(e => e.Name == "Dove_Migliora_Battij_table").FirstOrDefault() as ViewSchedule;
 
-            vs_mappazz?.Duplicate(ViewDuplicateOption.WithDetailing);
+            using (Transaction t = new Transaction(commandData.Application.ActiveUIDocument.Document, "Duplicate schedule"))
+            {
+                t.Start();
+                vs_mappazz?.Duplicate(ViewDuplicateOption.WithDetailing);
+                t.Commit();
+            }
 
             if((vs_mappazz!=null))
-                vs_mappazz.Export(@"C:\Users\user01\Desktop\", "Dove_Migliora_Battij_table" + ".txt", new ViewScheduleExportOptions());
+                vs_mappazz.Export(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop), "Dove_Migliora_Battij_table" + ".txt", new ViewScheduleExportOptions());
 
             return Result.Succeeded;
         }

@@ -106,6 +106,8 @@ namespace Autodesk.Revit.DB
             return field;
         }
 
+        public int GetFieldCount() => fields.Count;
+
         public ScheduleField GetField(int index)
         {
             if (index < 0 || index >= fields.Count) throw new Exceptions.ArgumentException("The field index is out of range.");

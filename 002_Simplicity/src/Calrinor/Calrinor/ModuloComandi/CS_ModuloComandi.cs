@@ -952,7 +952,7 @@ namespace Simplicity
             BoundingBoxXYZ SectionBox2 = new BoundingBoxXYZ();
             Transform t2 = Transform.Identity;
             XYZ viewDir2 = dirAxe.Normalize();
-            XYZ upDir2 = viewDir2.CrossProduct(zz).Normalize();
+            XYZ upDir2 = zz.CrossProduct(viewDir2).Normalize();
             XYZ rightDir2 = viewDir2.CrossProduct(upDir2);
             t2.Origin = pnt;
             t2.BasisX = upDir2;
@@ -992,6 +992,7 @@ namespace Simplicity
             double min2 = bbox.Max.Z - pnt.Z;
             double min3 = bbox.Min.Z - pnt.Z;
             double wid = Math.Abs(min1 - max1);
+            double wid3 = Math.Abs(bbox.Min.DotProduct(rightDir) - bbox.Max.DotProduct(rightDir));
             double addDist = 0.1 * wid;
             BoundingBoxXYZ sectionBox = new BoundingBoxXYZ();
             Transform t = Transform.Identity;
@@ -1011,8 +1012,8 @@ namespace Simplicity
             t2.BasisY = zz;
             t2.BasisZ = rightDir.CrossProduct(zz);
             SectionBox2.Transform = t2;
-            SectionBox2.Min = minxx;
-            SectionBox2.Max = maxx;
+            SectionBox2.Min = new XYZ(-wid3, min3 - addDist, 0.0);
+            SectionBox2.Max = new XYZ(wid3, min2 + addDist, addDist);
             ViewSection vs1, vs2;
             using (Transaction t3 = new Transaction(doc))
             {
@@ -1104,8 +1105,8 @@ namespace Simplicity
             t2.BasisY = (zz * -1).CrossProduct(viewDir);
             t2.BasisZ = (zz * -1);
             SectionBox2.Transform = t2;
-            XYZ minxxSB2 = new XYZ(-wid3, -wid, 0.0);
-            XYZ maxxSB2 = new XYZ(wid3, wid, addDist);
+            XYZ minxxSB2 = new XYZ(-wid, -wid3, 0.0);
+            XYZ maxxSB2 = new XYZ(wid, wid3, addDist);
             SectionBox2.Min = minxxSB2;
             SectionBox2.Max = maxxSB2;
 
