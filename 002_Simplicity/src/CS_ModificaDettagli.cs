@@ -382,6 +382,7 @@ CS_Variabili.FormatValueOptions);
                 planeChange.BasisZ = new Autodesk.Revit.DB.XYZ(DirectionX.Z, DirectionY.Z, Normal.Z);
             }
 
+            IList<double> lenghtStart = GetLenghtAproxABC(startPointCurves, midPlaneLenght, diameter / 2);
             planeChange = planeChange.ScaleBasis(PshowRealDim.AsDouble());
 
             for (int k = 0; k < startPointCurves.Count; k++)
@@ -407,7 +408,6 @@ CS_Variabili.FormatValueOptions);
             Autodesk.Revit.DB.Line l = null;
 
 
-            IList<double> lenghtStart = GetLenghtAproxABC(startPointCurves, midPlaneLenght, diameter / 2);
             IList<double> lenghtEnd = GetLenghtAproxABC(endPointCurves, midPlaneLenght, diameter / 2);
             foreach (var curve in startPointCurves)
             {
@@ -502,7 +502,7 @@ CS_Variabili.FormatValueOptions);
             SetParameterValueIfChanged(pBarComments, pBUComments.AsString());
             SetParameterValueIfChanged(pPartition, pBUPartition.AsString());
             SetParameterValueIfChanged(pRebarNumber, pBURebarNumber.AsString());
-            SetParameterValueIfChanged(pTotalPartitioNumber, pTotalPartitioNumber.AsInteger());
+            SetParameterValueIfChanged(pTotalPartitioNumber, Cs_Filtri.getNumberOfPartitionRebar(doc, pBUPartition.AsString(), pBURebarNumber.AsString()));
 
             SetParameterValueIfChanged(paramNseg, i - 1);
             SetParameterValueIfChanged(pBarLength, pBULenght.AsDouble());

@@ -123,6 +123,17 @@ namespace Simplicity.Tests
         public void AddAll_PlacesALinkedFilledDetailBesideEachBarInTheViewPlane()
         {
             Latest();
+            using (var t = new Transaction(doc, "partition"))
+            {
+                t.Start();
+                up.GetShapeDrivenAccessor().SetLayoutAsFixedNumber(3, Cm(20), true, true, true);
+                foreach (Rebar bar in new[] { up, edgeOn })
+                {
+                    bar.get_Parameter(BuiltInParameter.NUMBER_PARTITION_PARAM).Set("P");
+                    bar.get_Parameter(BuiltInParameter.REBAR_NUMBER).Set("3");
+                }
+                t.Commit();
+            }
             AddAll(across, column);
 
             Assert.Equal(new[] { lBar.Id, across.Id, up.Id }, Cs_Filtri.getAllRebarDetails(doc).Select(d => new ElementId(d.get_Parameter(Cs_Costanti.GUIDE_IDelemento).AsInteger())));
@@ -135,6 +146,7 @@ namespace Simplicity.Tests
             Assert.Equal(new object[] { 0.5, 0.5, Math.Round(0.5 + Cm(22), 9), 0.5, 1 }, new[] { Cs_Costanti.GUIDE_X1_Line[0], Cs_Costanti.GUIDE_Y1_Line[0],
                 Cs_Costanti.GUIDE_Xf_Line[0], Cs_Costanti.GUIDE_Yf_Line[0], Cs_Costanti.GUIDE_viewLine[0] }.Select(g => Value(detail, g)));
             Assert.Equal("290", Value(DetailOf(doc, up), Cs_Costanti.GUIDE_ATxt[0]));
+            Assert.Equal(new object[] { 1, 1, 4 }, new[] { lBar, across, up }.Select(b => Value(DetailOf(doc, b), Cs_Costanti.GUIDE_TOTAL_PARTITION_NUMBER)));
             Assert.Empty(CS_ModuloComandi.Lst_exception);
         }
 
@@ -144,6 +156,12 @@ namespace Simplicity.Tests
             Latest();
             AddAll(column);
             SetComments(lBar, across, up);
+            using (var t = new Transaction(doc, "detail scale"))
+            {
+                t.Start();
+                DetailOf(doc, lBar).get_Parameter(Cs_Costanti.GUIDE_showRealDim).Set(0.5);
+                t.Commit();
+            }
             CS_ModuloComandi.stopBoringMe = true;
             s.UIDoc.Selection.SetElementIds(new[] { DetailOf(doc, lBar).Id, DetailOf(doc, across).Id });
 
@@ -151,6 +169,7 @@ namespace Simplicity.Tests
 
             Assert.Equal(new object[] { "changed", "changed", "" }, new[] { lBar, across, up }.Select(b => Value(DetailOf(doc, b), Cs_Costanti.GUIDE_commento)));
             Assert.Equal(lBar.LookupParameter("B").AsDouble(), DetailOf(doc, lBar).LookupParameter("B").AsDouble());
+            Assert.Equal(new object[] { "101", "31", Math.Round(Cm(131.6), 9) }, new[] { Cs_Costanti.GUIDE_ATxt[0], Cs_Costanti.GUIDE_ATxt[1], Cs_Costanti.GUIDE_RebarLenghtAprox }.Select(g => Value(DetailOf(doc, lBar), g)));
             Assert.Equal(new[] { "A", "B" }, SharedParameters(doc, "ExternalParameter").Select(d => d.Name));
             Assert.Empty(CS_ModuloComandi.Lst_exception);
         }

@@ -278,6 +278,8 @@ namespace Simplicity.Tests
                 {
                     jobs.AggiornaImmagini(s.Doc);
                     jobs.AggiornaImmagini(s.Doc);
+                    Message esc = Message.Create(IntPtr.Zero, 0x0100, (IntPtr)Keys.Escape, IntPtr.Zero);
+                    Assert.False(Application.FilterMessage(ref esc));
 
                     ImageType image = new FilteredElementCollector(s.Doc).OfClass(typeof(ImageType)).Cast<ImageType>().Single();
                     Assert.Equal(folder + s.Doc.GetElement(bars[0].GetShapeId()).Name + ".png", image.Path);

@@ -1907,6 +1907,7 @@ namespace Simplicity
                     }
                     t.Commit();
                 }
+                System.Windows.Forms.Application.RemoveMessageFilter(msgF);
             }
         }
 
