@@ -1908,6 +1908,7 @@ namespace Simplicity
                     }
                     t.Commit();
                 }
+                System.Windows.Forms.Application.RemoveMessageFilter(msgF);
             }
         }
 
