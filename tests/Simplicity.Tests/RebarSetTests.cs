@@ -40,6 +40,8 @@ namespace Simplicity.Tests
             if (Cs_Filtri.getAllRebar(doc).First().get_Parameter(Cs_Costanti.GUIDE_REBAR_SET) == null)
                 new CS_ModuloComandi().CreateSharedParameterForRebarset(doc);
             int set = Cs_Filtri.getAllRebar(doc).Max(r => Get(r, Cs_Costanti.GUIDE_REBAR_SET)) + 1;
+            XYZ norm = bars[0].GetShapeDrivenAccessor().Normal;
+            bars = bars.OrderByDescending(b => Start(b).DotProduct(norm)).ToArray();
             double dist = Start(bars.First()).DistanceTo(Start(bars.Last()));
             foreach (Rebar bar in bars)
                 Change(doc, () =>
@@ -86,6 +88,13 @@ namespace Simplicity.Tests
                 Assert.All(generated, r => Assert.Equal(Cm(22), r.LookupParameter("A").AsDouble(), 9));
                 Assert.Equal(new[] { 2, 3, 4, 5 }, generated.Select(r => Get(r, Cs_Costanti.GUIDE_REBAR_SET_index)));
                 Assert.Equal(new[] { 1, 6 }, ab.Select(r => Get(r, Cs_Costanti.GUIDE_REBAR_SET_index)));
+
+                // three bars selected out of order: the set runs from the lowest to the highest, every bar kept
+                Rebar[] c = Bars(s.Doc, 30, 270, 150);
+                RebarSet(s.Doc, c);
+                s.Controlled.RaiseIdling(s.UIApp);
+                Assert.True(c[0].IsValidObject && c[1].IsValidObject);
+                Assert.Equal(new double[] { 30, 70, 110, 150, 190, 230, 270 }, HeightsCm(Cs_Filtri.getRebarset(s.Doc, 2).OrderBy(r => Start(r).Z).ToArray()));
             }
         }
 
@@ -120,14 +129,18 @@ namespace Simplicity.Tests
         {
             using (var s = new RevitSession())
             {
-                GeneratedSet(s);
+                Rebar[] ab = GeneratedSet(s);
                 Rebar bar = Generated(s.Doc)[1];
                 Assert.True(new RebarSetSelectionFilter().AllowElement(bar));
-                Change(s.Doc, () =>
+                void Toggle(Rebar r) => Change(s.Doc, () =>
                 {
-                    Parameter control = bar.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET_StepRef);
+                    Parameter control = r.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET_StepRef);
                     control.Set(control.AsInteger() == 0 ? 1 : 0);
                 });
+                Toggle(bar);
+                // 168 cm, three spacings, from the bar at 122 to the last control bar: the bar at 178 is there too
+                new CS_ModuloComandi().AggiornaTuttiRebarset(s.Doc);
+                Assert.Equal(new double[] { 66, 178, 234 }, HeightsCm(Generated(s.Doc)));
                 Change(s.Doc, () => bar.Location.Move(new XYZ(0, Cm(6), 0)));
 
                 new CS_ModuloComandi().AggiornaTuttiRebarset(s.Doc);
@@ -136,6 +149,12 @@ namespace Simplicity.Tests
                 Rebar[] generated = Generated(s.Doc);
                 Assert.Equal(new double[] { 66, 178, 234 }, HeightsCm(generated));
                 Assert.Equal(new[] { -8.0, -7.0, -9.0 }, generated.Select(r => Math.Round(Start(r).Y / Cm(1), 6)));
+
+                // the set's first bar no longer a control bar: the set is rebuilt from the bar at 122
+                Toggle(ab[0]);
+                new CS_ModuloComandi().AggiornaTuttiRebarset(s.Doc);
+                Assert.False(ab[0].IsValidObject);
+                Assert.Equal(new double[] { 178, 234 }, HeightsCm(Generated(s.Doc)));
             }
         }
 

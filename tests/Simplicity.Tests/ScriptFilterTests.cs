@@ -39,7 +39,7 @@ namespace Simplicity.Tests
         }
 
         /// <summary>Writes the script with the editor FRM_DynamicScript, as the user does: the shapes, the output, the code.</summary>
-        private static void EditScript(RevitSession s, int script, string shape, string output, string code)
+        private static void EditScript(RevitSession s, int script, string shape, string output, string code, bool active = true)
         {
             using (var editor = new FRM_DynamicScript(s.UIDoc))
             {
@@ -48,7 +48,7 @@ namespace Simplicity.Tests
                 shapes.SetItemChecked(shapes.Items.IndexOf(shape), true);
                 RevitSession.Field<ComboBox>(editor, "cbParametro").Text = output;
                 RevitSession.Field<System.Windows.Forms.TextBox>(editor, "txtScript").Text = code;
-                RevitSession.Field<CheckBox>(editor, "ckAttivo").Checked = true;
+                RevitSession.Field<CheckBox>(editor, "ckAttivo").Checked = active;
                 RevitSession.Invoke(editor, "btSalva_Click");
             }
         }
@@ -65,8 +65,9 @@ namespace Simplicity.Tests
                 {
                     Rebar straight = Bars(s.Doc, 10)[0];
                     Rebar l = TwoLegs(s.Doc, straight);
-                    ScriptParameters(s.Doc, file, 1);
+                    ScriptParameters(s.Doc, file, 2);
                     EditScript(s, 1, "00", "Output", "[A].AsDouble() * 2 + [Quantity].AsInteger()");
+                    EditScript(s, 2, "11", "Output", "[A].AsDouble()", false);
                     Assert.Equal("[<shape]" + straight.GetShapeId().IntegerValue + "[shape>] [<par]Output[par>] [<script][A].AsDouble() * 2 + [Quantity].AsInteger()[script>] [<activated]1[activated>]",
                         s.Doc.ProjectInformation.LookupParameter("ScriptCCP_1").AsString());
 

@@ -200,12 +200,12 @@ namespace Simplicity
 			List<ElementId> lstRebar = idRebarSelected.OrderByDescending(reb => (doc.GetElement(reb) as Rebar).GetCenterlineCurves(false, true, true, MultiplanarOption.IncludeOnlyPlanarCurves, 0)[0].GetEndPoint(0).DotProduct(norm)).ToList();
 			
 
-			XYZ first = (doc.GetElement(idRebarSelected.First()) as Rebar).GetCenterlineCurves(false, true, true, MultiplanarOption.IncludeOnlyPlanarCurves, 0).First().GetEndPoint(0);
-			XYZ last = (doc.GetElement(idRebarSelected.Last()) as Rebar).GetCenterlineCurves(false, true, true, MultiplanarOption.IncludeOnlyPlanarCurves, 0).First().GetEndPoint(0);
+			XYZ first = (doc.GetElement(lstRebar.First()) as Rebar).GetCenterlineCurves(false, true, true, MultiplanarOption.IncludeOnlyPlanarCurves, 0).First().GetEndPoint(0);
+			XYZ last = (doc.GetElement(lstRebar.Last()) as Rebar).GetCenterlineCurves(false, true, true, MultiplanarOption.IncludeOnlyPlanarCurves, 0).First().GetEndPoint(0);
 			double dist=(first - last).GetLength();
 			int index = rebar.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET).AsInteger() + 1;
 			int i = 1;
-			foreach (ElementId elementoBarra in idRebarSelected)
+			foreach (ElementId elementoBarra in lstRebar)
 			{
 				Rebar rbr = doc.GetElement(elementoBarra) as Rebar;
 				Parameter pRebarSet = rbr.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET);
@@ -222,7 +222,7 @@ namespace Simplicity
 					trans.Start("rebarSet");
 					pRebarSet.Set(index);
 
-					if (rbr.Id == idRebarSelected.First() || rbr.Id == idRebarSelected.Last())
+					if (rbr.Id == lstRebar.First() || rbr.Id == lstRebar.Last())
 						pRebarStepRef.Set(1);
 					else pRebarStepRef.Set(0);
 

@@ -68,7 +68,7 @@ namespace Simplicity
                 trans.Start("Rebarset update");
                 foreach (IGrouping<int, Rebar> rebarGroup in listRebarset)
                 {
-                    Rebar rebarRef = rebarGroup.ElementAt(0);
+                    Rebar rebarRef = rebarGroup.FirstOrDefault(r => r.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET_StepRef).AsInteger() == 1);
                     if (rebarRef == null)
                     {
                         continue;
@@ -198,6 +198,7 @@ namespace Simplicity
                 try
                 {
                     string modelScript = masterPar.AsString();
+                    if (!IsScriptActive(modelScript)) continue;
 
                     //cerco la forma associata allo script
                     IList<int> forme = GetShapeFromScript(modelScript);
@@ -607,7 +608,7 @@ namespace Simplicity
                 else
                 {
                     double interasse = normaleAngoloLimite.GetLength() > 0 ? (primoPuntoQuickB - primoPuntoQuickA).GetLength() : Math.Abs((primoPuntoQuickB - primoPuntoQuickA).DotProduct(normalA));
-                    numBarreInStep = (int)(interasse / MeasB) + 1;
+                    numBarreInStep = (int)Math.Round(interasse / MeasB, 9) + 1;
 
                 }
                 rebSetA.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET_index).Set(index);

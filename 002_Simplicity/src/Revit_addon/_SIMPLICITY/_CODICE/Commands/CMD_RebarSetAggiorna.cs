@@ -56,7 +56,7 @@ namespace Simplicity
                 if (status == TransactionStatus.Started)
                 {
                     foreach (IGrouping<int, Rebar> rebarSet in RebarSets)
-                        comandi.AggiornaRebarSet(rebarSet.ElementAt(0), doc);
+                        comandi.AggiornaRebarSet(Cs_Filtri.getRebarset(doc, rebarSet.Key).OrderByDescending(r => r.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET_StepRef).AsInteger()).First(), doc);
 
                     trans.Commit();
                 }
