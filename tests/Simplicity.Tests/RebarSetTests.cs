@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
+using Autodesk.Revit.UI;
 using Xunit;
 using static Simplicity.Tests.TestModel;
 
@@ -34,26 +35,11 @@ namespace Simplicity.Tests
             }
         }
 
-        /// <summary>What CMD_RebarSet does after its licence check with the bars selected.</summary>
+        /// <summary>CMD_RebarSet behind its licence check, with the bars selected.</summary>
         private static void RebarSet(Document doc, params Rebar[] bars)
         {
-            if (Cs_Filtri.getAllRebar(doc).First().get_Parameter(Cs_Costanti.GUIDE_REBAR_SET) == null)
-                new CS_ModuloComandi().CreateSharedParameterForRebarset(doc);
-            int set = Cs_Filtri.getAllRebar(doc).Max(r => Get(r, Cs_Costanti.GUIDE_REBAR_SET)) + 1;
-            XYZ norm = bars[0].GetShapeDrivenAccessor().Normal;
-            bars = bars.OrderByDescending(b => Start(b).DotProduct(norm)).ToArray();
-            double dist = Start(bars.First()).DistanceTo(Start(bars.Last()));
-            foreach (Rebar bar in bars)
-                Change(doc, () =>
-                {
-                    bar.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET).Set(set);
-                    bar.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET_StepRef).Set(bar == bars.First() || bar == bars.Last() ? 1 : 0);
-                    bar.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET_Number).Set(bars.Length);
-                    bar.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET_spacing).Set(Math.Max(dist / (bars.Length + 3), 0.02));
-                    bar.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET_type).Set(0);
-                    bar.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET_Linear).Set(1);
-                    bar.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET_pRebSetTrattoRiferimento).Set(0);
-                });
+            new UIDocument(doc).Selection.SetElementIds(bars.Select(b => b.Id).ToList());
+            Assert.Equal(Result.Succeeded, new CMD_RebarSet().RebarSet(doc));
         }
 
         /// <summary>A set between bars at 10 and 290 cm, its bars generated when Revit is idle.</summary>
@@ -143,7 +129,9 @@ namespace Simplicity.Tests
                 Assert.Equal(new double[] { 66, 178, 234 }, HeightsCm(Generated(s.Doc)));
                 Change(s.Doc, () => bar.Location.Move(new XYZ(0, Cm(6), 0)));
 
-                new CS_ModuloComandi().AggiornaTuttiRebarset(s.Doc);
+                // CMD_RebarSetAggiorna with a generated bar of the set selected
+                s.UIDoc.Selection.SetElementIds(new[] { Generated(s.Doc)[0].Id });
+                Assert.Equal(Result.Succeeded, new CMD_RebarSetAggiorna().Aggiorna(s.UIDoc));
 
                 Assert.True(bar.IsValidObject);
                 Rebar[] generated = Generated(s.Doc);

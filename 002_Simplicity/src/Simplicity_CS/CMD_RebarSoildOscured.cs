@@ -165,9 +165,15 @@ namespace Simplicity
 		{
 			if (!CS_Variabili.licence.CheckLicenceAndInteragisci("RebarSet")) return Result.Failed;
 
-			CS_ModuloComandi comandiModulo = new CS_ModuloComandi();
 			// Document
 			Document doc = commandData.Application.ActiveUIDocument.Document;
+			return RebarSet(doc);
+		}
+
+		/// <summary>The set of the selected bars, behind the licence check.</summary>
+		internal Result RebarSet(Document doc)
+		{
+			CS_ModuloComandi comandiModulo = new CS_ModuloComandi();
 			UIDocument UiDoc = new UIDocument(doc);
 			IList<ElementId> idRebarSelected = UiDoc.Selection.GetElementIds().ToList();
 			idRebarSelected = idRebarSelected.Where(reb => doc.GetElement(reb).GetType() == typeof(Rebar)).ToList();

@@ -15,10 +15,15 @@ namespace Simplicity
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
             if (!CS_Variabili.licence.CheckLicenceAndInteragisci("RebarSetAggiorna")) { return Result.Failed; }
+            return Aggiorna(commandData.Application.ActiveUIDocument);
+        }
+
+        /// <summary>The update of the selected bars' sets (of all, if none is selected), behind the licence check.</summary>
+        internal Result Aggiorna(UIDocument uiDoc)
+        {
             CS_ModuloComandi comandi = new CS_ModuloComandi();
             //Revit Document
-            Document doc = commandData.Application.ActiveUIDocument.Document;
-            UIDocument uiDoc = commandData.Application.ActiveUIDocument;
+            Document doc = uiDoc.Document;
 
             IList<ElementId> lista = uiDoc.Selection.GetElementIds().ToList();
             IList<Rebar> barreSelected = new List<Rebar>();
