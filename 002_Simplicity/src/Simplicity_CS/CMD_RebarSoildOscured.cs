@@ -165,9 +165,15 @@ namespace Simplicity
 		{
 			if (!CS_Variabili.licence.CheckLicenceAndInteragisci("RebarSet")) return Result.Failed;
 
-			CS_ModuloComandi comandiModulo = new CS_ModuloComandi();
 			// Document
 			Document doc = commandData.Application.ActiveUIDocument.Document;
+			return RebarSet(doc);
+		}
+
+		/// <summary>The set of the selected bars, behind the licence check.</summary>
+		internal Result RebarSet(Document doc)
+		{
+			CS_ModuloComandi comandiModulo = new CS_ModuloComandi();
 			UIDocument UiDoc = new UIDocument(doc);
 			IList<ElementId> idRebarSelected = UiDoc.Selection.GetElementIds().ToList();
 			idRebarSelected = idRebarSelected.Where(reb => doc.GetElement(reb).GetType() == typeof(Rebar)).ToList();
@@ -200,12 +206,12 @@ namespace Simplicity
 			List<ElementId> lstRebar = idRebarSelected.OrderByDescending(reb => (doc.GetElement(reb) as Rebar).GetCenterlineCurves(false, true, true, MultiplanarOption.IncludeOnlyPlanarCurves, 0)[0].GetEndPoint(0).DotProduct(norm)).ToList();
 			
 
-			XYZ first = (doc.GetElement(idRebarSelected.First()) as Rebar).GetCenterlineCurves(false, true, true, MultiplanarOption.IncludeOnlyPlanarCurves, 0).First().GetEndPoint(0);
-			XYZ last = (doc.GetElement(idRebarSelected.Last()) as Rebar).GetCenterlineCurves(false, true, true, MultiplanarOption.IncludeOnlyPlanarCurves, 0).First().GetEndPoint(0);
+			XYZ first = (doc.GetElement(lstRebar.First()) as Rebar).GetCenterlineCurves(false, true, true, MultiplanarOption.IncludeOnlyPlanarCurves, 0).First().GetEndPoint(0);
+			XYZ last = (doc.GetElement(lstRebar.Last()) as Rebar).GetCenterlineCurves(false, true, true, MultiplanarOption.IncludeOnlyPlanarCurves, 0).First().GetEndPoint(0);
 			double dist=(first - last).GetLength();
 			int index = rebar.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET).AsInteger() + 1;
 			int i = 1;
-			foreach (ElementId elementoBarra in idRebarSelected)
+			foreach (ElementId elementoBarra in lstRebar)
 			{
 				Rebar rbr = doc.GetElement(elementoBarra) as Rebar;
 				Parameter pRebarSet = rbr.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET);
@@ -222,7 +228,7 @@ namespace Simplicity
 					trans.Start("rebarSet");
 					pRebarSet.Set(index);
 
-					if (rbr.Id == idRebarSelected.First() || rbr.Id == idRebarSelected.Last())
+					if (rbr.Id == lstRebar.First() || rbr.Id == lstRebar.Last())
 						pRebarStepRef.Set(1);
 					else pRebarStepRef.Set(0);
 

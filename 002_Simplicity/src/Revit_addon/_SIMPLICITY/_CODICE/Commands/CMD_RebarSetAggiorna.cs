@@ -15,10 +15,15 @@ namespace Simplicity
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
             if (!CS_Variabili.licence.CheckLicenceAndInteragisci("RebarSetAggiorna")) { return Result.Failed; }
+            return Aggiorna(commandData.Application.ActiveUIDocument);
+        }
+
+        /// <summary>The update of the selected bars' sets (of all, if none is selected), behind the licence check.</summary>
+        internal Result Aggiorna(UIDocument uiDoc)
+        {
             CS_ModuloComandi comandi = new CS_ModuloComandi();
             //Revit Document
-            Document doc = commandData.Application.ActiveUIDocument.Document;
-            UIDocument uiDoc = commandData.Application.ActiveUIDocument;
+            Document doc = uiDoc.Document;
 
             IList<ElementId> lista = uiDoc.Selection.GetElementIds().ToList();
             IList<Rebar> barreSelected = new List<Rebar>();
@@ -56,7 +61,7 @@ namespace Simplicity
                 if (status == TransactionStatus.Started)
                 {
                     foreach (IGrouping<int, Rebar> rebarSet in RebarSets)
-                        comandi.AggiornaRebarSet(rebarSet.ElementAt(0), doc);
+                        comandi.AggiornaRebarSet(Cs_Filtri.getRebarset(doc, rebarSet.Key).OrderByDescending(r => r.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET_StepRef).AsInteger()).First(), doc);
 
                     trans.Commit();
                 }
