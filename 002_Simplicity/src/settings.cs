@@ -1878,7 +1878,7 @@ namespace Simplicity
                         point0 = xyzs[i];
                         point1 = xyzs[i + 1];
                     }
-                    crvs.Add(Line.CreateBound(new XYZ(point0.DotProduct(dirTrasversale), point0.Z, 0), new XYZ(point1.DotProduct(dirTrasversale), point1.Z, 0)));
+                    crvs.Add(Line.CreateBound(new XYZ((point0 - xyzOrigin).DotProduct(dirTrasversale), point0.Z, 0), new XYZ((point1 - xyzOrigin).DotProduct(dirTrasversale), point1.Z, 0)));
                 }
                 ret.Add(crvs);
             }

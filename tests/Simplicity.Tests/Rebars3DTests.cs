@@ -152,23 +152,33 @@ namespace Simplicity.Tests
             using (var s = new RevitSession())
             {
                 BarTypes(s.Doc);
-                FamilyInstance lower = Column(s.Doc);
-                FamilyInstance upper = FamilyInstance.CreateColumn(lower.Symbol, Level(s.Doc), new XYZ(0, 0, Cm(300)), Cm(30), Cm(30), Cm(300));
-                ElementId cover = lower.get_Parameter(BuiltInParameter.CLEAR_COVER_OTHER).AsElementId();
+                // 40 (X) x 30 (Y) cm columns with 3 cm covers on a footing with 6 cm covers
+                FamilySymbol type = Family.Create(s.Doc, "Concrete column", BuiltInCategory.OST_StructuralColumns).AddSymbol("40x30");
+                FamilyInstance lower = FamilyInstance.CreateColumn(type, Level(s.Doc), XYZ.Zero, Cm(40), Cm(30), Cm(300));
+                FamilyInstance upper = FamilyInstance.CreateColumn(type, Level(s.Doc), new XYZ(0, 0, Cm(300)), Cm(40), Cm(30), Cm(300));
+                ElementId cover = RebarCoverType.Create(s.Doc, "3 cm", Cm(3)).Id;
+                lower.SetCoverTypes(cover, cover, cover);
                 upper.SetCoverTypes(cover, cover, cover);
-                Footing(s.Doc, XYZ.Zero, Cm(120), Cm(120), Cm(50), Cm(3));
+                Footing(s.Doc, XYZ.Zero, Cm(180), Cm(160), Cm(60), Cm(6));
                 var (form, preset) = ColumnForms(s.Doc, lower, upper);
                 PresetOk(preset, form);
 
                 List<Rebar> below = Rebars(s.Doc, lower).Where(r => ShapeName(r) != "51").ToList();
                 List<Rebar> above = Rebars(s.Doc, upper).Where(r => ShapeName(r) != "51").ToList();
-                // lower column: starter bars anchored in the footing, straight bars lapping into the column above
-                Assert.Equal(4, below.Count(r => Points(r).Min(p => p.Z) < -Cm(40)));
-                Assert.All(below, r => Assert.True(Points(r).Min(p => p.Z) > -Cm(50)));
+                // lower column: starter bars anchored in the footing down to its bottom cover, straight bars lapping into the column above
+                Assert.Equal(4, below.Count(r => Math.Abs(Points(r).Min(p => p.Z) + Cm(54)) < Tol));
+                Assert.All(below, r => Assert.True(Points(r).Min(p => p.Z) > -Cm(54) - Tol));
                 Assert.Equal(4, below.Count(r => Points(r).Max(p => p.Z) > Cm(300)));
                 // upper column: closing bars bent under its top cover, nothing into the footing
                 Assert.Equal(4, above.Count(r => ShapeName(r) == "11" && Math.Abs(Points(r).Max(p => p.Z) - Cm(597)) < Tol));
                 Assert.All(above, r => Assert.True(Points(r).Min(p => p.Z) > Cm(300) - Tol));
+                // each grid spread, along its bars' normal, between the covers of that side of the column
+                foreach (Rebar r in below.Concat(above))
+                {
+                    XYZ n = r.GetShapeDrivenAccessor().Normal;
+                    double half = Math.Abs(n.X) > 0.5 ? Cm(20) : Cm(15);
+                    Assert.InRange(Points(r).Max(p => Math.Abs(p.DotProduct(n))), half - Cm(4), half - Cm(3));
+                }
             }
         }
 
@@ -180,7 +190,7 @@ namespace Simplicity.Tests
                 Document doc = s.Doc;
                 BarTypes(doc);
                 FamilySymbol type = Family.Create(doc, "Concrete beam", BuiltInCategory.OST_StructuralFraming).AddSymbol("30x50");
-                FamilyInstance beam = FamilyInstance.CreateBeam(type, Level(doc), Line.CreateBound(new XYZ(0, 0, Cm(300)), new XYZ(Cm(500), 0, Cm(300))), Cm(30), Cm(50));
+                FamilyInstance beam = FamilyInstance.CreateBeam(type, Level(doc), Line.CreateBound(new XYZ(0, Cm(500), Cm(300)), new XYZ(Cm(500), Cm(500), Cm(300))), Cm(30), Cm(50));
                 ElementId cover = RebarCoverType.Create(doc, "3 cm", Cm(3)).Id;
                 beam.SetCoverTypes(cover, RebarCoverType.Create(doc, "5 cm", Cm(5)).Id, cover);     // 5 cm at the bottom
                 s.UIDoc.Selection.SetElementIds(new[] { beam.Id, Column(doc).Id });
@@ -200,9 +210,10 @@ namespace Simplicity.Tests
                 Call(form, "ridisegna", elevation);
                 Call(form, "ridisegna", section);
                 // the bar's start onto the top cover's corner (drawing: along the beam, elevation), the stirrup's corner
-                // onto the section's bottom cover corner (drawing: across the beam, elevation): the user aims at them
+                // a few pixels off the section's bottom cover corner (drawing: across the beam, elevation), where it snaps
                 Drag(form, "pn_grafica", p => (XYZ)Call(form, "toWindowCoordinate", p.X, p.Y, elevation), new XYZ(0, Cm(300), 0), new XYZ(Cm(3), Cm(297), 0));
-                Drag(form, "pn_graficaStaffe", p => (XYZ)Call(form, "toWindowCoordinateStaffe", p.X, p.Y, Field<double>(form, "f2"), section), XYZ.Zero, new XYZ(-Cm(12), Cm(255), 0));
+                Drag(form, "pn_graficaStaffe", p => (XYZ)Call(form, "toWindowCoordinateStaffe", p.X, p.Y, Field<double>(form, "f2"), section), XYZ.Zero, new XYZ(-Cm(11), Cm(256), 0));
+                Assert.True(((IList<Curve>)stirrups.Rows[0].Cells["curves"].Value)[0].GetEndPoint(0).IsAlmostEqualTo(new XYZ(-Cm(12), Cm(255), 0)));
                 Invoke(form, "ok_btn_Click");
 
                 List<Rebar> bars = Rebars(doc);
@@ -217,7 +228,7 @@ namespace Simplicity.Tests
                 Assert.Equal(26, stirrup.NumberOfBarPositions);
                 Assert.Equal(Cm(20), Spacing(stirrup), 6);
                 Assert.True(stirrup.GetShapeDrivenAccessor().Normal.IsAlmostEqualTo(-XYZ.BasisX));
-                Assert.All(Points(stirrup), p => Assert.True(p.Z > Cm(255) - Tol && p.Z < Cm(300) && Math.Abs(p.Y) < Cm(15)));
+                Assert.All(Points(stirrup), p => Assert.True(p.Z > Cm(255) - Tol && p.Z < Cm(300) && Math.Abs(p.Y - Cm(500)) < Cm(15)));
                 Assert.True(Points(stirrup).Min(p => p.Z) < Cm(256));
             }
         }
@@ -236,7 +247,8 @@ namespace Simplicity.Tests
                 {
                     var (cForm, cPreset) = ColumnForms(s.Doc, column);
                     Pick<RebarBarType>(Field<ComboBox>(cPreset, "cmb_BarType1_FerriChiusura"), "Ø20");
-                    Field<TextBox>(cPreset, "txt_Spacing_ST").Text = "100";
+                    Field<TextBox>(cPreset, "txt_Spacing_ST").Text = "100";      // stirrups 10/25/10 cm
+                    Field<TextBox>(cPreset, "txt_Spacing2_ST").Text = "250";
                     Invoke(cPreset, "btm_OK_Click");
                     Call(cForm, "export", clm);                                 // what Create Template writes after its file dialog
                     Invoke(cForm, "ok_btn_Click");
@@ -248,6 +260,10 @@ namespace Simplicity.Tests
                     Assert.True((bool)Call(fForm, "ExportFileFnn", fnd, true));
                     Invoke(fForm, "ok_btn_Click");
                     List<string> made = Rebars(s.Doc).Select(Signature).ToList();
+                    var (cOther, pOther) = ColumnForms(s.Doc, column);           // another job: stirrups 15/30/15 cm
+                    Field<TextBox>(pOther, "txt_Spacing2_ST").Text = "300";
+                    PresetOk(pOther, cOther);
+                    int done = Rebars(s.Doc).Count;
 
                     var (cForm2, cPreset2) = ColumnForms(s.Doc, column);
                     Field<CheckBox>(cPreset2, "ckTemplate").Checked = true;
@@ -258,8 +274,9 @@ namespace Simplicity.Tests
                     Field<ComboBox>(fPreset2, "cmbUserDefined").SelectedItem = Path.GetFileName(fnd);
                     PresetOk(fPreset2, fForm2);
 
-                    Assert.Equal(made, Rebars(s.Doc).Skip(made.Count).Select(Signature));
-                    Assert.Contains(made, m => m.StartsWith("51 Ø8 11 "));     // the stirrups' 10 cm spacing came back
+                    Assert.Equal(made, Rebars(s.Doc).Skip(done).Select(Signature));
+                    Assert.Contains(made, m => m.StartsWith("51 Ø8 11 "));     // the stirrups' 10 and 25 cm spacings came back
+                    Assert.Contains(made, m => m.StartsWith("51 Ø8 5 " + column.Id + " " + Cm(25).ToString("F6") + " "));
                     Assert.Contains(made, m => m.StartsWith("21 Ø10 6 "));
                 }
                 finally
@@ -270,7 +287,7 @@ namespace Simplicity.Tests
             }
         }
 
-        private static string Signature(Rebar r) => ShapeName(r) + " " + TypeName(r) + " " + r.NumberOfBarPositions + " " + r.GetHostId() + " "
+        private static string Signature(Rebar r) => ShapeName(r) + " " + TypeName(r) + " " + r.NumberOfBarPositions + " " + r.GetHostId() + " " + Spacing(r).ToString("F6") + " "
             + string.Join(";", Points(r).Take(6).Select(p => p.ToString()));
 
         [Fact]

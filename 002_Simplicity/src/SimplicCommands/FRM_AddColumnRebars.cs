@@ -19,7 +19,7 @@ namespace Simplicity
     /// </summary>
     public partial class FRM_AddColumnRebars : System.Windows.Forms.Form
     {
-        private void addLongitudinalRebars(FamilyInstance colonna, CurveLoop lp1, DataGridViewRow row, double[] coprifReal, double[] copriferroFittizio, double offsetFromCover, double LarghezzaFittiziaPilastro, double HfodaReal)
+        private void addLongitudinalRebars(FamilyInstance colonna, CurveLoop lp1, CurveLoop lp2, DataGridViewRow row, double[] coprifReal, double[] copriferroFittizio, double offsetFromCover, double LarghezzaFittiziaPilastro, double HfodaReal)
         {
 
             Rebar rebar = null;
@@ -35,6 +35,7 @@ namespace Simplicity
             bool rotated = Math.Abs(plane.YVec.CrossProduct(XYZ.BasisZ).GetLength()) < 0.01;
             double Hl = rotated ? lp1.GetRectangularHeight(plane) : lp1.GetRectangularWidth(plane);
             double Wl = !rotated ? lp1.GetRectangularHeight(plane) : lp1.GetRectangularWidth(plane);
+            double W = Math.Abs(lp2.GetPlane().YVec.CrossProduct(XYZ.BasisZ).GetLength()) < 0.01 ? lp2.GetRectangularWidth(lp2.GetPlane()) : lp2.GetRectangularHeight(lp2.GetPlane());
             levelBottomPilastro.hreale = originLoopZ;
             levelTopPilastro.hreale = originLoopZ + Hl;
 
@@ -51,7 +52,7 @@ namespace Simplicity
                     IList<Curve> curves = (IList<Curve>)row.Cells["curves"].Value;
                     DataGridViewCheckBoxCell mirror = (DataGridViewCheckBoxCell)row.Cells["mirror"];
                     DataGridViewCheckBoxCell sameOf = (DataGridViewCheckBoxCell)row.Cells["sameOf"];
-                    double arrayLength = sameOf.Value != null && (bool)sameOf.Value ? Wl - 2 * coprifReal[2] : (double)row.Cells["arrayLength"].Value;
+                    double arrayLength = sameOf.Value != null && (bool)sameOf.Value ? W - 2 * coprifReal[2] : (double)row.Cells["arrayLength"].Value;
                     DataGridViewCheckBoxCell hideFL = (DataGridViewCheckBoxCell)row.Cells["hideFirstLast"];
                     bool hideFirstLast = hideFL.Value != null && (bool)hideFL.Value;
                     bool flip = mirror.Value != null && (bool)mirror.Value;
@@ -381,7 +382,7 @@ namespace Simplicity
         private IList<Curve> getstretchCurvesFromRealPilastro(RebarShape rs, IList<Curve> curves, double Wl, double Hl, double hMin,
             double[] coprifReal, double HfondaReal, double WpilastroFittizio, int[] Linkedparam, double[] coprifFittizio)
         {
-            var curveCr = getCurveCopriferroAndLevels(true, Wl, Hl, hMin, coprifReal, HfondaReal - 2 * coprifReal[1]);
+            var curveCr = getCurveCopriferroAndLevels(true, Wl, Hl, hMin, coprifReal, HfondaReal);
             var curveFittizie = getCurveCopriferroAndLevels(false, WpilastroFittizio, HpilastroFittizio, HlevelMin, coprifFittizio, HFondaFittizia);
             int index = Linkedparam[0];
             // ottengo il punto da spostare nel pilastro fittizio

@@ -160,6 +160,7 @@ namespace Simplicity
                     toWrite.Add(edit);
                     i++;
                 }
+                toWrite.Add(FRM_AddColumnRebars.lstStaffeSpacing[i].ToString());
 
                 System.IO.File.WriteAllLines(path, toWrite);
             }

@@ -490,7 +490,7 @@ namespace Simplicity
 
                 var hFonda = getHfondazione(attachedFonda, coprifValue1[1]);
                 IList<CurveLoop> loops1 = getSectionLoop(istanza, true);
-                IList<CurveLoop> loops2;
+                IList<CurveLoop> loops2 = getSectionLoop(istanza, false);
                 foreach (CurveLoop loop1 in loops1)
                 {
                     bool isTop = isTopLoop(loops1, loop1);
@@ -503,11 +503,10 @@ namespace Simplicity
                             if (posizione == RICHIAMI_POS && (attachedFonda == null || !IsBottom)) continue;
                             if (posizione == CHIUSURA_POS && (!isTop || !isChiusura)) continue;
                             if (posizione == STANDARD_POS && (isTop && isChiusura)) continue;
-                            addLongitudinalRebars(istanza, loop1, row, getCopriferroReal(istanza, Offsetcoprif1), new double[] { coprifTopBottom, coprifTopBottom, coprif1 }, Offsetcoprif1, WpilastroFittizio, hFonda);
+                            addLongitudinalRebars(istanza, loop1, loops2[0], row, getCopriferroReal(istanza, Offsetcoprif1), new double[] { coprifTopBottom, coprifTopBottom, coprif1 }, Offsetcoprif1, WpilastroFittizio, hFonda);
                         }
                     }
                 }
-                loops2 = getSectionLoop(istanza, false);
                 foreach (CurveLoop loop1 in loops2)
                 {
                     bool isTop = isTopLoop(loops2, loop1);
@@ -519,7 +518,7 @@ namespace Simplicity
                             if (posizione == RICHIAMI_POS && (attachedFonda == null || !IsBottom)) continue;
                             if (posizione == CHIUSURA_POS && (!isTop || !isChiusura)) continue;
                             if (posizione == STANDARD_POS && (isTop && isChiusura)) continue;
-                            addLongitudinalRebars(istanza, loop1, row, getCopriferroReal(istanza, Offsetcoprif2), new double[] { coprifTopBottom, coprifTopBottom, coprif2 }, Offsetcoprif2, LpilastroFittizio, hFonda);
+                            addLongitudinalRebars(istanza, loop1, loops1[0], row, getCopriferroReal(istanza, Offsetcoprif2), new double[] { coprifTopBottom, coprifTopBottom, coprif2 }, Offsetcoprif2, LpilastroFittizio, hFonda);
                         }
                     }
                 }
@@ -546,7 +545,7 @@ namespace Simplicity
                     var normal = plane.Normal;
                     var z = normal.CrossProduct(XYZ.BasisZ);
                     double H = Math.Abs(plane.YVec.CrossProduct(XYZ.BasisZ).GetLength()) < 0.01 ? loopIntern.GetRectangularHeight(plane) : loopIntern.GetRectangularWidth(plane);
-                    return H + copriferroBotom;
+                    return H - copriferroBotom;
                 }
             }
             else return 0;

@@ -616,6 +616,7 @@ namespace Simplicity
                     }
 
                     lstLevelsStaffe.Clear();
+                    lstStaffeSpacing.Clear();
                     for (int i = 0; i < tipoApply; i++)
                     {
                         string str = sr.ReadLine();
@@ -694,6 +695,8 @@ namespace Simplicity
                         lstLevelsStaffe.Add(cul);
 
                     }
+                    if (!double.TryParse(sr.ReadLine(), out double cpTop)) throw new Exception();
+                    lstStaffeSpacing.Add(cpTop);
                 }
             }
             catch (Exception ex)
