@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -18,14 +19,16 @@ namespace Simplicity.Tests
     // from the model (CS_SectionPopulating), their windows (MDIChild, CPanelGraphics) and the combinations dialog.
     public class RCSectionWindowTests
     {
-        /// <summary>A 30 x 30 cm column (3 cm covers) with a 16 mm bar in each corner, and a section view across it at 1.5 m.</summary>
+        /// <summary>A 30 x 30 cm column (3 cm covers) with 20 mm bars in the +y corners and 16 mm bars in the -y ones, and a
+        /// section view across it at 1.5 m that shows +y up.</summary>
         private static ViewSection ColumnAndSection(Document doc, out FamilyInstance column, out RebarBarType d16)
         {
             column = TestModel.Column(doc);
             d16 = TestModel.BarTypes(doc);
-            double c = TestModel.Cm(15 - 3 - 0.8);
-            foreach (XYZ p in new[] { new XYZ(c, c, 0), new XYZ(-c, c, 0), new XYZ(-c, -c, 0), new XYZ(c, -c, 0) })
-                TestModel.StraightBar(doc, column, d16, p + XYZ.BasisZ * TestModel.Cm(5), p + XYZ.BasisZ * TestModel.Cm(295), XYZ.BasisX);
+            RebarBarType d20 = new FilteredElementCollector(doc).OfClass(typeof(RebarBarType)).Cast<RebarBarType>().Single(t => t.Name == "Ø20");
+            double c = TestModel.Cm(15 - 3 - 0.8), c20 = TestModel.Cm(15 - 3 - 1);
+            foreach (XYZ p in new[] { new XYZ(c20, c20, 0), new XYZ(-c20, c20, 0), new XYZ(-c, -c, 0), new XYZ(c, -c, 0) })
+                TestModel.StraightBar(doc, column, p.Y > 0 ? d20 : d16, p + XYZ.BasisZ * TestModel.Cm(5), p + XYZ.BasisZ * TestModel.Cm(295), XYZ.BasisX);
             var box = new BoundingBoxXYZ { Min = new XYZ(-1, -1, -1), Max = new XYZ(1, 1, 1), Transform = Transform.Identity };
             box.Transform.Origin = new XYZ(0, 0, TestModel.Cm(150));
             return ViewSection.CreateAt(doc, "Column cut", box);
@@ -88,8 +91,8 @@ namespace Simplicity.Tests
                 Assert.Equal(4, Assert.Single(section.getSectionLoops).Vertices.Count);
                 Assert.Equal(300, section.getXmax() - section.getXmin(), 6);
                 Assert.Equal(300, section.getYmax() - section.getYmin(), 6);
-                // bar centres 30 + 8 mm from the faces; the code gives every imported bar 20 mm
-                Assert.Equal(new[] { "262.0 262.0 20", "262.0 38.0 20", "38.0 262.0 20", "38.0 38.0 20" }, Bars(section));
+                // bar centres 30 mm + their radius from the faces, where the view shows them, with their own diameters
+                Assert.Equal(new[] { "260.0 260.0 20", "262.0 38.0 16", "38.0 38.0 16", "40.0 260.0 20" }, Bars(section));
                 Assert.Equal(4, RevitSession.Field<DataGridView>(child, "gridArmature").Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
                 Assert.Equal(4, RevitSession.Field<DataGridView>(child, "gridPerimetro").Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
             }
@@ -131,16 +134,47 @@ namespace Simplicity.Tests
                 }
                 using (var dialog = new DLG_AutoCombineCases(loads.lstAzioni, parent))
                 {
-                    // "Exclude" unticked: each category's expression becomes all its load cases
+                    // "Exclude" unticked: each category's expression becomes all its load cases; Q's is given a factor 0.5
+                    TextBox expressionQ = null;
                     foreach (GroupBox box in RevitSession.Field<SplitContainer>(dialog, "split").Panel1.Controls.OfType<GroupBox>())
+                    {
                         box.Controls.OfType<CheckBox>().Single().CheckState = CheckState.Unchecked; // (Mono raises CheckStateChanged for CheckState only)
+                        if (box.Text == "Var") expressionQ = box.Controls.OfType<TextBox>().Single();
+                    }
+                    expressionQ.Text = "{0.5[Q]}";
+                    // OK again: the combinations are made anew, not added; the factor reads the same on every culture
+                    CultureInfo culture = CultureInfo.CurrentCulture;
+                    try
+                    {
+                        foreach (string name in new[] { "it-IT", "en-US" })
+                        {
+                            CultureInfo.CurrentCulture = new CultureInfo(name);
+                            RevitSession.Invoke(dialog, "btnOK_Click");
+                        }
+                    }
+                    finally { CultureInfo.CurrentCulture = culture; }
+
+                    // a name in brackets that is no load case: the dialog's message, and the combinations stay
+                    expressionQ.Text = "{0.5[Q]}|[X]";
+                    string said = null;
+                    var timer = new Timer { Interval = 100 };
+                    timer.Tick += (o, e) =>
+                    {
+                        Form message = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                        if (message == null) return;
+                        timer.Stop();
+                        said = RevitSession.Field<string>(message, "msgbox_text");
+                        message.Close();
+                    };
+                    timer.Start();
                     RevitSession.Invoke(dialog, "btnOK_Click");
-                    RevitSession.Invoke(dialog, "btnOK_Click"); // again: the combinations are made anew, not added
+                    timer.Dispose();
+                    Assert.Equal("Pay attention: wrong expression", said);
                 }
 
                 Assert.Equal(new[] { "G", "Q", "SLU1", "SLU2", "SLU3", "SLU4" }, loads.lstAzioni.Select(lc => lc.name));
-                Assert.Equal("1.3·G + 1.5·Q", loads.lstAzioni[2].descrizione);
-                var expected = new[] { new[] { 205.0, 130, 175, 100 }, new[] { 380.0, 260, 320, 200 } };
+                Assert.Equal("1.3·G + .75·Q", loads.lstAzioni[2].descrizione);
+                var expected = new[] { new[] { 167.5, 130, 137.5, 100 }, new[] { 320.0, 260, 260, 200 } };
                 for (int i = 0; i < 2; i++)
                 {
                     CSezione section = children[i].sezione;
@@ -169,8 +203,10 @@ namespace Simplicity.Tests
             using (MDIParent parent = Window(s))
             {
                 MDIChild child = Import(s, parent);
-                Write(child, "U1", "SLU", 500.0, 60.0);
+                Write(child, "U1", "SLU", 500.0, 60.0, 0.0, 0.0, 100.0);
                 Write(child, "R1", "SLE-rare", 300.0, 20.0);
+                RevitSession.Field<ToolStripTextBox>(child, "txtAsw").Text = "100"; // stirrups: 100 mm² of legs every 200 mm
+                RevitSession.Field<ToolStripTextBox>(child, "txtSw").Text = "200";
                 RevitSession.Invoke(parent, "mnuCalcola_Click");
 
                 CSezione core = new CSezione { getSectionLoops = child.sezione.getSectionLoops };
@@ -187,16 +223,24 @@ namespace Simplicity.Tests
                 Assert.Contains($"U1: N = 500.0 kN, Mx = 60.0 kNm, My = 0.0 kNm  ->  MxRd = {expected.Mrdx:0.0} kNm", text);
                 Assert.Single(child.sezione.alStatiSollecitazioneSLE);
                 Assert.Contains("R1: N = 300.0 kN, Mx = 20.0 kNm", text);
+                // shear across Vy: bw = 300 mm, d = 300 - 38 = 262 mm, k = 1.874, rho = 1030.4 / (300 * 262) = 0.01311,
+                // sigma cp = 500 kN / 90000 mm² = 5.56 MPa (alfa c = 1.25), fcd = 17 MPa, fyd = 391.3 MPa:
+                // VRd,c = (0.18 k (100 rho 30)^(1/3) / 1.5 + 0.15 sigma cp) bw d = 125.6 kN, VRd,s = 0.9 d 100 / 200 fyd = 46.1 kN,
+                // VRd,max = 0.9 d bw 1.25 * 0.5 fcd / 2 = 375.8 kN
+                Assert.Contains("U1: Vx = 0.0 kN, Vy = 100.0 kN  ->  VRd,c = 125.6 kN, VRd,s = 46.1 kN, VRd,max = 375.8 kN, VRd = 46.1 kN", text);
                 Assert.True(child.sezione.runned);
             }
         }
+
+        /// <summary>An event of the control raised as the user's mouse or keyboard raises it.</summary>
+        private static void On(Control control, string e, EventArgs args) =>
+            typeof(Control).GetMethod(e, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
 
         /// <summary>The mouse on the panel at a pixel: moved there, and clicked when asked, as a user does.</summary>
         private static void Mouse(CPanelGraphics panel, System.Drawing.Point at, bool click = true)
         {
             foreach (string e in click ? new[] { "OnMouseMove", "OnMouseClick" } : new[] { "OnMouseMove" })
-                typeof(Control).GetMethod(e, BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(panel, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
+                On(panel, e, new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0));
         }
 
         /// <summary>The pixel of a point of the section, in mm from the outline's lower left corner.</summary>
@@ -218,6 +262,9 @@ namespace Simplicity.Tests
                 RevitSession.Invoke(child, "btnSingolaBarra_Click");
                 Mouse(panel, Pixel(child, 262, 150));
                 Mouse(panel, new System.Drawing.Point(panel.Width / 2, panel.Height / 2));
+                Assert.True(panel.Focused); // the keys go to the panel: ESC ends the command, a click then places nothing
+                On(panel, "OnKeyDown", new KeyEventArgs(Keys.Escape));
+                Mouse(panel, Pixel(child, 150, 220));
                 RevitSession.Invoke(child, "btnVistaIniziale_Click");
 
                 // bars on a side, 16 mm every 150 mm at most: from corner to corner of the cover line
@@ -232,8 +279,8 @@ namespace Simplicity.Tests
                 RevitSession.Invoke(child, "btnSpostaBarra_Click");
                 Mouse(panel, Pixel(child, 280, 280));
 
-                Assert.Equal(new[] { "150.0 150.0 20", "150.0 30.0 16", "262.0 262.0 20", "270.0 150.0 20",
-                    "270.0 270.0 20", "270.0 30.0 16", "30.0 30.0 16", "38.0 262.0 20", "38.0 38.0 20" }, Bars(child.sezione));
+                Assert.Equal(new[] { "150.0 150.0 20", "150.0 30.0 16", "262.0 38.0 16", "270.0 150.0 20",
+                    "270.0 270.0 20", "270.0 30.0 16", "30.0 30.0 16", "38.0 38.0 16", "40.0 260.0 20" }, Bars(child.sezione));
                 Assert.Equal(9, bars.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
             }
         }
@@ -282,6 +329,14 @@ namespace Simplicity.Tests
                 Assert.Equal(Color.Black.ToArgb(), at(150, 30).ToArgb());     // cover line
                 Assert.Equal(Color.Blue.ToArgb(), at(38, 38).ToArgb());       // bar
                 Assert.Equal(Color.Black.ToArgb(), at(-20, 150).ToArgb());    // outside
+                // the wheel zooms in; a double-click of the middle button shows the whole section again
+                System.Drawing.Point left = Pixel(child, -20, 150);
+                On(panel, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, left.X, left.Y, -600));
+                draw();
+                Assert.Equal(Color.DarkGray.ToArgb(), drawing.GetPixel(left.X, left.Y).ToArgb());
+                On(panel, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Middle, 2, left.X, left.Y, 0));
+                draw();
+                Assert.Equal(Color.Black.ToArgb(), drawing.GetPixel(left.X, left.Y).ToArgb());
 
                 RevitSession.Field<ToolStripComboBox>(child, "cmbVisualizzazione").SelectedIndex = 2; // the 50 mm mesh
                 draw();

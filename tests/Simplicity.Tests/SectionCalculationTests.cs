@@ -126,16 +126,20 @@ namespace Simplicity.Tests
         [Fact]
         public void Shear_ResistancesAreTheHandValues()
         {
-            // Vy: d = 460 mm; bw is the code's fixed 100 mm (getBmin). k = 1 + sqrt(200/460) = 1.659,
-            // rho = 1206.4 / (100 * 460) = 0.02623: VRd,c = 0.18 k (100 rho 25)^(1/3) / 1.5 * 100 * 460 = 36.9 kN
-            // (above vmin bw d = 17.2 kN). Stirrups 2 x 8 mm every 200 mm, theta 45 deg:
-            // VRd,s = 0.9 * 460 * 100.5 / 200 * 391.3 = 81.4 kN < VRd,max = 0.9 * 460 * 100 * 0.5 * 14.17 / 2 = 146.6 kN.
+            // Vy: d = 460 mm; bw = 300 mm, the width across Vy. k = 1 + sqrt(200/460) = 1.659, rho (all the bars, as the
+            // code takes it) = 1206.4 / (300 * 460) = 0.008742: VRd,c = 0.18 k (100 rho 25)^(1/3) / 1.5 * 300 * 460 = 76.8 kN
+            // (above vmin bw d = 51.6 kN). Stirrups 2 x 8 mm every 200 mm, theta 45 deg: VRd,s = 0.9 * 460 * 100.5 / 200 * 391.3
+            // = 81.4 kN < VRd,max = 0.9 * 460 * 300 * 0.5 * 14.17 / 2 = 439.9 kN. The same across Vx (bw 500, d 250 mm):
+            // VRd,max = 0.9 * 250 * 500 * 0.5 * 14.17 / 2 = 398.4 kN.
             var s = Section();
             s.Asw = 2 * Math.PI * 16;
             s.sW = 200;
             var t = s.calcolaStatoTaglio(Action(s, 0, 0, 100));
-            Assert.Equal(36.94, t.Vrd1 / 1e3, 1);
+            Assert.Equal(76.83, t.Vrd1 / 1e3, 1);
+            Assert.Equal(81.43, t.Vrsd / 1e3, 1);
+            Assert.Equal(439.88, t.Vrdc / 1e3, 1);
             Assert.Equal(81.43, t.Vrd2 / 1e3, 1);
+            Assert.Equal(398.44, s.calcolaStatoTaglio(new CAzioniN_M_V(new CLoadCase("C"), 0, 0, 100, 0, 0, 0)).Vrdc / 1e3, 1);
         }
 
         [Fact]

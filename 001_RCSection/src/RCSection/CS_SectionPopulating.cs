@@ -62,8 +62,8 @@ namespace RCSection.Revit_Interop
 
                 //estrae le loops
                 Plane pl = loops[0].GetPlane();
-                XYZ xVec = pl.XVec;
-                XYZ yVec = pl.YVec;
+                XYZ xVec = viewSection.RightDirection;
+                XYZ yVec = viewSection.UpDirection;
                 XYZ origin = pl.Origin;
 
                 IList<GeometryClassLibrary.Polygon> loopsSec = new List<GeometryClassLibrary.Polygon>();
@@ -119,7 +119,7 @@ namespace RCSection.Revit_Interop
                             var x = xy.DotProduct(xVec);
                             var y = xy.DotProduct(yVec);
 
-                            arm.addTondino(new RCSection.FormClass.PointDouble(new UnitClassLibrary.DistanceUnit.Distance(x, CVariabili.distanceUnitFeet).ValueInMillimeters, new UnitClassLibrary.DistanceUnit.Distance(y, CVariabili.distanceUnitFeet).ValueInMillimeters), 20);
+                            arm.addTondino(new RCSection.FormClass.PointDouble(new UnitClassLibrary.DistanceUnit.Distance(x, CVariabili.distanceUnitFeet).ValueInMillimeters, new UnitClassLibrary.DistanceUnit.Distance(y, CVariabili.distanceUnitFeet).ValueInMillimeters), new UnitClassLibrary.DistanceUnit.Distance(((RebarBarType)uidoc.Document.GetElement(rebar.GetTypeId())).BarDiameter, CVariabili.distanceUnitFeet).ValueInMillimeters);
                         }
                     }
                 }

@@ -42,6 +42,7 @@ namespace RCSection.FormClass
         public void setActiveCommand(int activeCommand)
         {
             this.activeCommand = activeCommand;
+            Focus();
             switch (activeCommand)
             {
                 case MODO_VISUALIZZAZIONE_INI:
@@ -80,6 +81,7 @@ namespace RCSection.FormClass
         public CPanelGraphics(MDIChild childForm)
         {
             chilForm = childForm;
+            InitializeComponent();
             this.MouseDown += panel_MouseDown;
             this.MouseUp += panel_MouseUP;
             this.MouseClick += panel_MouseClick;
@@ -779,6 +781,8 @@ namespace RCSection.FormClass
         {
             if(e.Button == MouseButtons.Middle)
                 fscaleZommLevel = 1;
+            backingImage = null;
+            Invalidate();
 
         }
     }

@@ -26,6 +26,10 @@ namespace RCSection.FormClass
             this.lblPasso = new System.Windows.Forms.ToolStripLabel();
             this.txtPasso = new System.Windows.Forms.ToolStripTextBox();
             this.sep2 = new System.Windows.Forms.ToolStripSeparator();
+            this.lblAsw = new System.Windows.Forms.ToolStripLabel();
+            this.txtAsw = new System.Windows.Forms.ToolStripTextBox();
+            this.lblSw = new System.Windows.Forms.ToolStripLabel();
+            this.txtSw = new System.Windows.Forms.ToolStripTextBox();
             this.lblVisualizzazione = new System.Windows.Forms.ToolStripLabel();
             this.cmbVisualizzazione = new System.Windows.Forms.ToolStripComboBox();
             this.lblCombinazione = new System.Windows.Forms.ToolStripLabel();
@@ -85,10 +89,15 @@ namespace RCSection.FormClass
             this.lblPasso,
             this.txtPasso,
             this.sep2,
+            this.lblAsw,
+            this.txtAsw,
+            this.lblSw,
+            this.txtSw,
             this.lblVisualizzazione,
             this.cmbVisualizzazione,
             this.lblCombinazione,
             this.cmbCombinazione});
+            this.toolStrip.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.Flow;
             this.toolStrip.Location = new System.Drawing.Point(0, 0);
             this.toolStrip.Name = "toolStrip";
             this.toolStrip.Size = new System.Drawing.Size(1000, 25);
@@ -159,6 +168,28 @@ namespace RCSection.FormClass
             this.txtPasso.Name = "txtPasso";
             this.txtPasso.Size = new System.Drawing.Size(50, 25);
             this.txtPasso.TextChanged += new System.EventHandler(this.txtPasso_TextChanged);
+            // 
+            // lblAsw
+            // 
+            this.lblAsw.Name = "lblAsw";
+            this.lblAsw.Text = "Stirrups Asw [mm²]";
+            // 
+            // txtAsw
+            // 
+            this.txtAsw.Name = "txtAsw";
+            this.txtAsw.Size = new System.Drawing.Size(50, 25);
+            this.txtAsw.TextChanged += new System.EventHandler(this.txtStaffe_TextChanged);
+            // 
+            // lblSw
+            // 
+            this.lblSw.Name = "lblSw";
+            this.lblSw.Text = "s [mm]";
+            // 
+            // txtSw
+            // 
+            this.txtSw.Name = "txtSw";
+            this.txtSw.Size = new System.Drawing.Size(50, 25);
+            this.txtSw.TextChanged += new System.EventHandler(this.txtStaffe_TextChanged);
             // 
             // lblVisualizzazione
             // 
@@ -442,6 +473,10 @@ namespace RCSection.FormClass
         private System.Windows.Forms.ToolStripLabel lblPasso;
         private System.Windows.Forms.ToolStripTextBox txtPasso;
         private System.Windows.Forms.ToolStripSeparator sep2;
+        private System.Windows.Forms.ToolStripLabel lblAsw;
+        private System.Windows.Forms.ToolStripTextBox txtAsw;
+        private System.Windows.Forms.ToolStripLabel lblSw;
+        private System.Windows.Forms.ToolStripTextBox txtSw;
         private System.Windows.Forms.ToolStripLabel lblVisualizzazione;
         private System.Windows.Forms.ToolStripComboBox cmbVisualizzazione;
         private System.Windows.Forms.ToolStripLabel lblCombinazione;

@@ -1323,7 +1323,25 @@ namespace RCSection.Classi
  
         private double getBmin(double alfa)
         {
-            return 100;
+            // larghezza minima a traverso di alfa: lineare tra le quote dei vertici, il minimo è appena dentro una di esse
+            Func<Point, double> quota = v => getXalfa(alfa, v.X.ValueInMillimeters, v.Y.ValueInMillimeters);
+            Func<Point, double> trasv = v => getXalfa(alfa + Math.PI / 2, v.X.ValueInMillimeters, v.Y.ValueInMillimeters);
+            var quote = sectionLoops.SelectMany(p => p.Vertices).Select(v => Math.Round(quota(v), 3)).Distinct().OrderBy(q => q).ToList();
+            double bmin = double.MaxValue;
+            for (int i = 1; i < quote.Count; i++)
+                foreach (double t in new[] { quote[i - 1] + 1e-6 * (quote[i] - quote[i - 1]), quote[i] - 1e-6 * (quote[i] - quote[i - 1]) })
+                {
+                    double b = 0;
+                    foreach (Polygon poly in sectionLoops)
+                    {
+                        var u = poly.LineSegments.Where(l => (quota(l.BasePoint) - t) * (quota(l.EndPoint) - t) < 0)
+                            .Select(l => trasv(l.BasePoint) + (t - quota(l.BasePoint)) / (quota(l.EndPoint) - quota(l.BasePoint)) * (trasv(l.EndPoint) - trasv(l.BasePoint)))
+                            .OrderBy(x => x).ToList();
+                        for (int j = 1; j < u.Count; j += 2) b += u[j] - u[j - 1];
+                    }
+                    bmin = Math.Min(bmin, b);
+                }
+            return bmin;
         }
 
         private double getAlfaC(double sigCp, double fcd)

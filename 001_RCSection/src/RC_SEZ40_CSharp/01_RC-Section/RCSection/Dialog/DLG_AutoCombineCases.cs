@@ -365,7 +365,7 @@ namespace RCSection.Dialog
 
             exp_extPar = exp_extPar.Trim(" ".ToCharArray());
             exp_MpBrack = exp_MpBrack.Trim(" ".ToCharArray());
-            return true;
+            return istruzioniMontate.Values.All(nome => MDIParent.groupOfSection.projectLoadCases.lstAzioni.Any(lc => "[" + lc.name + "]" == nome));
         }
 
         public IList<CLoadGroupTypeAndFatcors> getLoadGroupAndFactors(string expresion)
@@ -461,7 +461,7 @@ namespace RCSection.Dialog
                     string factor = stringExpression.Substring(i, apertura - i);
                     factor = factor.Trim();
                     double doubleValue;
-                    if (double.TryParse(factor.Replace(".", ","), out doubleValue))
+                    if (double.TryParse(factor.Replace(",", "."), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out doubleValue))
                     {
                         conbinationFactors.Remove(conbinationFactors.Last());
                         conbinationFactors.Add(doubleValue);
