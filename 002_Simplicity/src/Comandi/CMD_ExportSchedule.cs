@@ -162,6 +162,9 @@ namespace Simplicity
 
                 IList<Element> vsElements = vvsfec.ToElements();
 
+                // the table's columns are the schedule's visible fields
+                IList<ScheduleField> visibleFields = Enumerable.Range(0, vs.Definition.GetFieldCount()).Select(i => vs.Definition.GetField(i)).Where(f => !f.IsHidden).ToList();
+
                 //遍历表格所有行
                 foreach (Microsoft.Office.Interop.Word.Row Row in wordTable.Rows)
                 {
@@ -195,7 +198,7 @@ namespace Simplicity
 
                             try
                             {
-                                ScheduleField scheduleField = Enumerable.Range(0, vs.Definition.GetFieldCount()).Select(i => vs.Definition.GetField(i)).Where(f => !f.IsHidden).ElementAt(Column.ColumnIndex - 1);
+                                ScheduleField scheduleField = visibleFields[Column.ColumnIndex - 1];
 
                                 if (scheduleField.IsHidden)
                                 {
