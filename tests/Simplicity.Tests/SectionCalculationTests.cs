@@ -66,6 +66,17 @@ namespace Simplicity.Tests
             var r = Section().calcolaMxrdMyrd(new CAzioniN_M_V(new CLoadCase("U"), 0, 50, 0, 0, 0, 0));
             Assert.InRange(r.Mrdx, 101.7 * 0.98, 101.7 * 1.02);
             Assert.Equal(0, r.Mrdy, 3);
+
+            // bars on two sides only, moment about y: the resisting moment lies along the action
+            var s = new CSezione { getSectionLoops = new List<Polygon> { Loop(0, 0, 300, 0, 300, 500, 0, 500) }, x_meshSize = 10, y_meshSize = 10 };
+            s.calcestruzzo.fck = 25;
+            s.armature.addTondino(50, 40, 20);
+            s.armature.addTondino(250, 40, 16);
+            s.armature.addTondino(50, 460, 12);
+            s.creaElementiCls();
+            r = s.calcolaMxrdMyrd(new CAzioniN_M_V(new CLoadCase("U"), 0, 0, 0, 50, 0, 0));
+            Assert.Equal(0, r.Mrdx, 1);
+            Assert.True(r.Mrdy > 30);
         }
 
         [Fact]

@@ -574,7 +574,8 @@ namespace RCSection.Classi
             double[] MrdNrd = getMrd(alfa, Next);
             double alfaDiRottura = getAlfa(MrdNrd[0], MrdNrd[1]);
             var dalfa = alfaDiRottura - alfaExt;
-            if (dalfa > (Math.PI / 2)) { dalfa = -Math.PI / 2 + dalfa; }
+            if (dalfa > Math.PI) { dalfa -= 2 * Math.PI; }
+            else if (dalfa < -Math.PI) { dalfa += 2 * Math.PI; }
             return dalfa;
         }
 
