@@ -289,11 +289,11 @@ namespace Simplicity.Tests
         public void PerimeterBars_OfAClockwiseLShape_FollowTheCoverLineInside()
         {
             // L drawn clockwise; cover 30 mm: cover line (30,30) (30,370) (70,370) (70,70) (270,70) (270,30).
-            // Bars every 100 mm at most along each side of it, sides shorter than that left out.
+            // Bars every 100 mm at most along each side of it, a bar in every corner, also of the sides shorter than that.
             var section = new CSezione { getSectionLoops = Loop(0, 0, 0, 400, 100, 400, 100, 100, 300, 100, 300, 0) };
             section.addArmaturaPerimetrale(16, 100);
-            Assert.Equal(new[] { "30.0 30.0 16", "30.0 115.0 16", "30.0 200.0 16", "30.0 285.0 16", "70.0 370.0 16", "70.0 270.0 16",
-                "70.0 170.0 16", "70.0 70.0 16", "170.0 70.0 16", "270.0 30.0 16", "190.0 30.0 16", "110.0 30.0 16" }.OrderBy(b => b), Bars(section));
+            Assert.Equal(new[] { "30.0 30.0 16", "30.0 115.0 16", "30.0 200.0 16", "30.0 285.0 16", "30.0 370.0 16", "70.0 370.0 16", "70.0 270.0 16",
+                "70.0 170.0 16", "70.0 70.0 16", "170.0 70.0 16", "270.0 70.0 16", "270.0 30.0 16", "190.0 30.0 16", "110.0 30.0 16" }.OrderBy(b => b), Bars(section));
         }
 
         [Fact]

@@ -29,7 +29,7 @@ namespace RCSection.Classi
             foreach (var segment in pathCopriferro.LineSegments)
             {
                 var len = segment.Length.ValueInMillimeters;
-                if (len < dist)
+                if (len <= 0)
                     continue;
                 int numPasso = (int)Math.Ceiling(len / dist);               
                 var var_At = 1.0/numPasso;
