@@ -124,6 +124,7 @@ namespace Simplicity.Tests
                 using (var settings = new DLG_CAutomaticCombo(MDIParent.groupOfSection.automaticComboSettings))
                 {
                     DataGridView grid = RevitSession.Field<DataGridView>(settings, "gridValori");
+                    Assert.DoesNotContain("SLA", grid.Rows.Cast<DataGridViewRow>().Select(row => (string)row.Cells[0].Value)); // a combination, not a load case
                     foreach (DataGridViewRow row in grid.Rows)
                         if ((string)row.Cells[0].Value == "Perm" || (string)row.Cells[0].Value == "Var")
                         {

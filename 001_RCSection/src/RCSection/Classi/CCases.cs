@@ -27,6 +27,7 @@ namespace RCSection.Classi
             this.caseType = type;
 
             this.isSLU = type == 1 ? true : false;
+            this.isSLA = type == 2 ? true : false;
             this.isSLE = (type == 3 || type == 4 || type == 5) ? true : false;
             this.isLoadCase = type == 0 ? true : false;
 
