@@ -73,6 +73,8 @@ namespace Simplicity.Tests
             Assert.Equal(0.009, s.getEud(), 12);
             Assert.Equal(eyd, s.getEuk_maxSigma(), 12);
             Assert.Equal(fyd, s.getFyd(), 9);
+            // hardening diagram: from fyd at eyd up to k fyd = 540/450 fyd at eud
+            Assert.Equal(1.2 * fyd, new CMaterialeAcciaio(450, 540, 0.010, 210000, 1.15, 1).getFs(0.009), 9);
         }
     }
 }

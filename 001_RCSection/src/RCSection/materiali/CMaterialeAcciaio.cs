@@ -166,7 +166,7 @@ namespace RCSection.Materiali
                             return epsilon * Es;
                         }
                         else if (Math.Abs(epsilon) <= euk && Math.Abs(epsilon) > eyD)
-                        { return Math.Sign(epsilon) * eyD * Es; }
+                        { return Math.Sign(epsilon) * (fyD + (fuk / fyk - 1) * fyD * (Math.Abs(epsilon) - eyD) / (getEud() - eyD)); }
                         else
                         { return 0; }
 
