@@ -17,9 +17,11 @@ namespace Simplicity.Tests
         {
             var c = Concrete(CMaterialeCls_Normativa.PARABOLA_RETTANGOLO);
             Assert.Equal(0, c.getSigmaCls(-0.001, true));
-            // parabola: 1000 e (1 - 250 e) fcd, at e = 0.001 -> 0.75 fcd
+            // parabola: e/ec2 (2 - e/ec2) fcd, at e = 0.001 -> 0.75 fcd
             Assert.Equal(0.75 * Fcd, c.getSigmaCls(0.001, true), 9);
             Assert.Equal(Fcd, c.getSigmaCls(0.002, true), 9);
+            // a peak strain of 0.0025 given to the constructor: the parabola reaches fcd there
+            Assert.Equal(Fcd, new CMaterialeCls_Normativa(0.0025, 0.0035, 25).getSigmaCls(0.0025, true), 9);
             Assert.Equal(Fcd, c.getSigmaCls(0.003, true), 9);
             // past ecu = 0.0035 the concrete is crushed at rupture, kept at fcd otherwise
             Assert.Equal(0, c.getSigmaCls(0.004, true));

@@ -170,7 +170,7 @@ namespace RCSection.Materiali
         {
             if (e < 0) return 0; //trazione
             else if (e > ecu) return rottura ? 0 : alfa * fck / gammac;
-            else if ((0 <= e) && (e <= ec2)) return (1000 * e * (-250 * e + 1)) * alfa * fck/gammac;
+            else if ((0 <= e) && (e <= ec2)) return (e / ec2 * (2 - e / ec2)) * alfa * fck/gammac;
             else if ((ec2 < e) && (e <= ecu)) return alfa * fck / gammac;
             else return 0;
         }
