@@ -132,6 +132,7 @@ namespace RCSection.FormClass
                 : Math.Max(numberOfTextLinesToMove, -18);
 
             fscaleZommLevel *= 1 - numberOfTextLinesToMove / 20d;
+            backingImage?.Dispose();
             backingImage = null;
             Invalidate();
         }
@@ -240,6 +241,7 @@ namespace RCSection.FormClass
                     chilForm.sezione.armature.getArmatura()[selectedBar] =
                         new Ctondino(newValues[0], newValues[1], newValues[2]);
                     chilForm.writeTxtArmature();
+                    backingImage?.Dispose();
                     backingImage = null;
                     Invalidate();
                 }
@@ -258,6 +260,7 @@ namespace RCSection.FormClass
                         dlgSelectedNode.polygon);
                     chilForm.sezione.getSectionLoops.Remove(currentPolygon);
                     chilForm.writeTxtPerimetro();
+                    backingImage?.Dispose();
                     backingImage = null;
                     Invalidate();
                 }
@@ -305,7 +308,7 @@ namespace RCSection.FormClass
                 foreach (Rectangle r in tmpBars.Cast<RectangleDouble>().Select(rd => new Rectangle(toWindowCoordinate(rd.getXCenter(), rd.getYCenter()) - new Size((int)(rd.Width / 2), (int)(rd.Height / 2)), new Size((int)rd.Width, (int)rd.Height))))
                 {
                     g2d.FillEllipse(
-                        new SolidBrush(Color.FromArgb(0, Color.Yellow)),
+                        new SolidBrush(Color.Yellow),
                         r);
 
                 }
@@ -443,6 +446,7 @@ namespace RCSection.FormClass
         public void setVisualizzazione(int tipoVisualizzazione)
         {
             modoVisualizzazione = tipoVisualizzazione;
+            backingImage?.Dispose();
             backingImage = null;
             Invalidate();
 
@@ -554,6 +558,7 @@ namespace RCSection.FormClass
         public void setCombinazione(CAzioniN_M_V combo)
         {
             currentCombo = combo;
+            backingImage?.Dispose();
             backingImage = null;
             this.Invalidate();
 
@@ -573,6 +578,7 @@ namespace RCSection.FormClass
                     case CMD_BARRE_SU_LATO:
                     case CMD_MOVING_BAR:
                         activeCommand = MODO_VISUALIZZAZIONE_INI;
+                        commandFase = 0;
                         Cursor = null;
                         Invalidate();
                         tmpBars = null;
@@ -781,6 +787,7 @@ namespace RCSection.FormClass
         {
             if(e.Button == MouseButtons.Middle)
                 fscaleZommLevel = 1;
+            backingImage?.Dispose();
             backingImage = null;
             Invalidate();
 
