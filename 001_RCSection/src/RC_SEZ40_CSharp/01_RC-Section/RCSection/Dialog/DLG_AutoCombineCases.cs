@@ -324,7 +324,15 @@ namespace RCSection.Dialog
                     return;
                 }
                 if (!valueCase.exlude)
-                    valueCase.autoComboExpressions = getLoadGroupAndFactors(textExpression.Text);
+                {
+                    IList<CLoadGroupTypeAndFatcors> expressions = getLoadGroupAndFactors(textExpression.Text);
+                    if (expressions == null)
+                    {
+                        MessageBox.Show("Pay attention: wrong expression", errorString);
+                        return;
+                    }
+                    valueCase.autoComboExpressions = expressions;
+                }
 
             }
 
@@ -402,7 +410,7 @@ namespace RCSection.Dialog
                     bool added = false;
                     foreach (CLoadCase lc in loadcases)
                     {
-                        int positionChildren = expresion.IndexOf(lc.name);
+                        int positionChildren = expresion.IndexOf("[" + lc.name + "]", i) + 1;
                         if (i == positionChildren - 1)
                         {
                             CLoadGroupTypeAndFatcors lgaf = new CLoadGroupTypeAndFatcors(new List<CLoadCase>() { lc });
@@ -463,7 +471,7 @@ namespace RCSection.Dialog
                     double doubleValue;
                     if (double.TryParse(factor.Replace(",", "."), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out doubleValue))
                     {
-                        conbinationFactors.Remove(conbinationFactors.Last());
+                        conbinationFactors.RemoveAt(conbinationFactors.Count - 1);
                         conbinationFactors.Add(doubleValue);
                     }
                 }
