@@ -74,10 +74,16 @@ namespace RCSection.Dialog
             if (caricaDati || e.RowIndex < 0) return;
             DataGridViewRow row = gridValori.Rows[e.RowIndex];
             CCaseComboValue valore = (CCaseComboValue)row.Tag;
-            valore.gammaSup = Convert.ToDouble(row.Cells[colGammaSup.Index].Value);
-            valore.gammaInf = Convert.ToDouble(row.Cells[colGammaInf.Index].Value);
-            valore.csi = Convert.ToDouble(row.Cells[colCsi.Index].Value);
+            valore.gammaSup = LeggiDouble(row.Cells[colGammaSup.Index].Value, valore.gammaSup);
+            valore.gammaInf = LeggiDouble(row.Cells[colGammaInf.Index].Value, valore.gammaInf);
+            valore.csi = LeggiDouble(row.Cells[colCsi.Index].Value, valore.csi);
             valore.exlude = (bool)row.Cells[colEscludi.Index].Value;
+        }
+
+        private static double LeggiDouble(object valoreCella, double corrente)
+        {
+            double risultato;
+            return double.TryParse(Convert.ToString(valoreCella), out risultato) ? risultato : corrente;
         }
     }
 }
