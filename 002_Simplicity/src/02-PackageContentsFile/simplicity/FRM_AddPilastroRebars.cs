@@ -102,6 +102,7 @@ namespace Simplicity
                 Line l = (Line)newCurves[i];
                 //valuto se ci sono più parametri sommare tutte le curve, per ora prendo il primo con .First()
                 IList<Parameter> xParams = findSegmentLengthFromConstrains(segment, rs);
+                if (xParams == null) continue;
                 Parameter xParamStaffa = xParams[0];
                 Parameter xParam = createdRebar.GetParameters(xParamStaffa.Definition.Name)[0];
                 xParam.Set(l.Length);
@@ -177,6 +178,8 @@ namespace Simplicity
                         else
                             break;
                     }
+                    if (null != solid && solid.Volume != 0.0)
+                        break;
                 }
             }
 
@@ -204,7 +207,7 @@ namespace Simplicity
             Plane plane2 = null;
 
 
-            if (col1norm.GetLength() > col2norm.GetLength())
+            if (column1.GetLength() > column2.GetLength())
             {
                 plane1 = Plane.CreateByOriginAndBasis(origin, col1norm, XYZ.BasisZ);
                 plane2 = Plane.CreateByOriginAndBasis(origin, col2norm, XYZ.BasisZ);
