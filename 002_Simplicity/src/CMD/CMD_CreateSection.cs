@@ -42,6 +42,7 @@ namespace Simplicity
                 if (hostEl == null)
                 {
                     TaskDialog.Show(Cs_PannelloSimplicity.rm.GetString("MESSAGE_Warning", Cs_PannelloSimplicity.cI), Cs_PannelloSimplicity.rm.GetString("MESSAGE_Text5", Cs_PannelloSimplicity.cI));
+                    return Result.Cancelled;
 
 
                 }
@@ -73,6 +74,7 @@ namespace Simplicity
 
 
             }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException) { return Result.Cancelled; }
             catch (Exception) { }
 
 
