@@ -207,8 +207,8 @@ namespace Simplicity
             RectangleF rect = GetShapeBound(curves);
             double xMin = rect.Left;
             double xMax = rect.Right;
-            double yMin = rect.Bottom;
-            double yMax = rect.Top;
+            double yMin = rect.Top;
+            double yMax = rect.Bottom;
             double xOffset= (xMax - xMin) / 2;
             double yOffset= (yMax - yMin) / 2;
             double XscaleCorrector = (xMax - xMin) / imagewidth; 
@@ -268,7 +268,7 @@ namespace Simplicity
         }
         public string getname()
         {
-            if (linkedGrid != null) return this.name;
+            if (linkedGrid == null) return this.name;
             return "";
         }
 
