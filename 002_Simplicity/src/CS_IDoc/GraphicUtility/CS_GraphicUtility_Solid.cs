@@ -38,7 +38,7 @@ namespace Simplicity
                             PlanarFace pFace = face as PlanarFace;
                             if (pFace == null)
                                 continue;
-                            if (pFace.FaceNormal.IsAlmostEqualTo(cutPlane.Normal.Negate()) && (cutPlane.Origin - pFace.Origin).DotProduct(cutPlane.Normal) == 0)
+                            if (pFace.FaceNormal.IsAlmostEqualTo(cutPlane.Normal.Negate()) && cutPlane.Normal.Multiply((cutPlane.Origin - pFace.Origin).DotProduct(cutPlane.Normal)).IsAlmostEqualTo(XYZ.Zero))
                             {
                                 IList<CurveLoop> edgesLoop = pFace.GetEdgesAsCurveLoops();
                                 foreach (CurveLoop cl in edgesLoop)
@@ -99,7 +99,7 @@ namespace Simplicity
                     PlanarFace pFace = face as PlanarFace;
                     if (pFace == null)
                         continue;
-                    if (pFace.FaceNormal.IsAlmostEqualTo(cutPlane.Normal.Negate()) && (cutPlane.Origin - pFace.Origin).DotProduct(cutPlane.Normal) == 0)
+                    if (pFace.FaceNormal.IsAlmostEqualTo(cutPlane.Normal.Negate()) && cutPlane.Normal.Multiply((cutPlane.Origin - pFace.Origin).DotProduct(cutPlane.Normal)).IsAlmostEqualTo(XYZ.Zero))
                     {
                         IList<CurveLoop> edgesLoop = pFace.GetEdgesAsCurveLoops();
                         foreach (CurveLoop cl in edgesLoop)
@@ -126,7 +126,7 @@ namespace Simplicity
                     continue;
                 else
                 {
-                    foreach (GeometryObject geomObj2 in gI.SymbolGeometry)
+                    foreach (GeometryObject geomObj2 in gI.GetInstanceGeometry())
                     {
                         Solid solid = geomObj2 as Solid;
 
@@ -141,7 +141,7 @@ namespace Simplicity
                                 PlanarFace pFace = face as PlanarFace;
                                 if (pFace == null)
                                     continue;
-                                if (pFace.FaceNormal.IsAlmostEqualTo(cutPlane.Normal.Negate()) && (cutPlane.Origin - pFace.Origin).DotProduct(cutPlane.Normal) == 0)
+                                if (pFace.FaceNormal.IsAlmostEqualTo(cutPlane.Normal.Negate()) && cutPlane.Normal.Multiply((cutPlane.Origin - pFace.Origin).DotProduct(cutPlane.Normal)).IsAlmostEqualTo(XYZ.Zero))
                                 {
                                     IList<CurveLoop> edgesLoop = pFace.GetEdgesAsCurveLoops();
 
