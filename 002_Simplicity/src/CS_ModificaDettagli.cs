@@ -581,8 +581,8 @@ CS_Variabili.FormatValueOptions);
                     double approxStart = lenghtStart.Sum(e => e);
                     double approxEnd = approxHalfRadius.Sum(e => e);
                     SetParameterValueIfChanged(pBarLengthAprox_B, approxStart);
-                    SetParameterValueIfChanged(pBarLengthMaxAprox_B, approxStart);
-                    SetParameterValueIfChanged(pBarLengthMinAprox_B, approxEnd);
+                    SetParameterValueIfChanged(pBarLengthMaxAprox_B, Math.Max(approxStart, approxEnd));
+                    SetParameterValueIfChanged(pBarLengthMinAprox_B, Math.Min(approxStart, approxEnd));
                 }
             }
 
