@@ -87,6 +87,7 @@ namespace Simplicity
             this.Name = "FRM_ProgressBar";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.TopMost = true;
+            this.KeyPreview = true;
             this.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.FRM_ProgressBar_KeyPress);
             this.ResumeLayout(false);
             this.PerformLayout();
