@@ -194,6 +194,25 @@ namespace Simplicity.Tests
         }
 
         [Fact]
+        public void UpdateSelected_GivesTheFamilyTheFirstBarsOneMissingSharedParameter()
+        {
+            using (var t = new Transaction(doc, "delete"))
+            {
+                t.Start();
+                doc.Delete(lBar.Id);
+                t.Commit();
+            }
+            Latest();
+            AddAll(column);
+            CS_ModuloComandi.stopBoringMe = true;
+            s.UIDoc.Selection.SetElementIds(new[] { DetailOf(doc, across).Id });
+
+            UpdateSelected();
+
+            Assert.Equal(across.LookupParameter("A").AsDouble(), DetailOf(doc, across).LookupParameter("A")?.AsDouble());
+        }
+
+        [Fact]
         public void ReorderOneTouch_AlignsThePickedDetailWithItsBarAlongTheNearerAxis()
         {
             Latest();

@@ -58,7 +58,7 @@ namespace Simplicity
 
             IList<int> idForme = moduloComandi.GetShapeFromScript(testo);
             for (int i = 0; i < forme.Count; i++)
-                clbForme.SetItemChecked(i, idForme.Contains(forme[i].Id.IntegerValue));
+                clbForme.SetItemChecked(i, idForme != null && idForme.Contains(forme[i].Id.IntegerValue));
             try { cbParametro.Text = moduloComandi.GetParamNameFromScript(testo); }
             catch (Exception) { cbParametro.Text = ""; }
             try { txtScript.Text = moduloComandi.GetScriptCoreFromScript(testo); }

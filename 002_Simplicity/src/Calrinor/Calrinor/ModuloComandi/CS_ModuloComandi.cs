@@ -247,7 +247,7 @@ namespace Simplicity
             }
             catch (Exception)
             {
-                return (new List<int>());
+                return null;
             }
         }
 
@@ -1254,8 +1254,8 @@ namespace Simplicity
                 {
                     using (FRM_FailureList frm = new FRM_FailureList(Lst_failur, Lst_exception, doc))
                     {
-                        _frm.Show();
-                        _frm.TopMost = true;
+                        frm.TopMost = true;
+                        frm.ShowDialog();
                     }
                 }
             }
@@ -2084,7 +2084,7 @@ namespace Simplicity
             IList<string> excludedNames = new List<string>() { "H1", "H2", "J", "K", "R" };
             IList<Parameter> sharedRebarParams = firstRebar.Parameters.Cast<Parameter>().Where(e => e.IsShared && e.Element.Category.Name == "Structural Rebar" && fam.LookupParameter(e.Definition.Name) == null && !excludedNames.Contains(e.Definition.Name)).ToList();
             IList<Parameter> missingParams = sharedRebarParams.Where(e => fam.LookupParameter(e.Definition.Name) == null).ToList();
-            if (missingParams.Count > 1)
+            if (missingParams.Count > 0)
             {
                 string fileName = CS_FileUtility.GetSharedParameterFile();
                 doc.Application.SharedParametersFilename = fileName;
@@ -2168,12 +2168,12 @@ namespace Simplicity
 
             }
 
-            if ((Lst_failur.Count + Lst_exception.Count) > 0)
+            if ((Lst_failur.Count + Lst_exception.Count) > 0 && !stopBoringMe)
             {
                 using (FRM_FailureList frm = new FRM_FailureList(Lst_failur, Lst_exception, doc))
                 {
-                    frm.Show();
                     frm.TopMost = true;
+                    frm.ShowDialog();
                 }
             }
 
