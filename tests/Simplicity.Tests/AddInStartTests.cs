@@ -73,6 +73,18 @@ namespace Simplicity.Tests
         }
 
         [Fact]
+        public void SettingsDialog_ClosedWithoutOk_KeepsTheUnit()
+        {
+            using (new RevitSession())
+            {
+                ForgeTypeId unit = CS_Variabili.RebarLengthUnitTypeId;
+                using (var dialog = new FRM_impostazioni())
+                    RevitSession.Field<System.Windows.Forms.ComboBox>(dialog, "cmbUnit").SelectedItem = "Meters";
+                Assert.Equal(unit, CS_Variabili.RebarLengthUnitTypeId);
+            }
+        }
+
+        [Fact]
         public void Licence_WithoutFile_RefusesAndActivationAnswersTheServersRefusal()
         {
             var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);

@@ -212,8 +212,8 @@ namespace Simplicity
 		{
 			string name = (string)this.cmbUnit.SelectedItem;
 			IList<ForgeTypeId> allUnits = UnitUtils.GetAllUnits();
-			CS_Variabili.RebarLengthUnitTypeId = allUnits.Where((ForgeTypeId frg) => LabelUtils.GetLabelForUnit(frg) == name).FirstOrDefault<ForgeTypeId>();
-			FormatOptions formatOptions = new FormatOptions(CS_Variabili.RebarLengthUnitTypeId);
+			ForgeTypeId selectedUnitTypeId = allUnits.Where((ForgeTypeId frg) => LabelUtils.GetLabelForUnit(frg) == name).FirstOrDefault<ForgeTypeId>();
+			FormatOptions formatOptions = new FormatOptions(selectedUnitTypeId);
 		}
 
 		private void checkBox1_CheckedChanged(object sender, EventArgs e)
