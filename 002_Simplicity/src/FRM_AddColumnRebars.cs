@@ -47,7 +47,7 @@ namespace Simplicity
                     double rotation = (double)currentGrid.Rows[rowIndex].Cells["rotation"].Value;
                     DataGridViewCheckBoxCell mirrorCell = (DataGridViewCheckBoxCell)currentGrid.Rows[rowIndex].Cells["mirror"];
 
-                    IList<Curve> curves = currentGrid.Rows[rowIndex].Cells["curves"].Value as IList<Curve>;
+                    IList<Curve> curves = rebarShape.GetCurvesForBrowser();
                     curves = getRotatedCurves(curves, rotation, 0, 0);
                     curves = getMirroredCurves(curves, mirrorCell.Value != null && (bool)mirrorCell.Value, 0, 0);
                     currentGrid.Rows[rowIndex].Cells["curves"].Value = curves;
