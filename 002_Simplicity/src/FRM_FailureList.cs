@@ -62,7 +62,7 @@ namespace Simplicity
 
             foreach (FailureMessageAccessor item in failurstring)
             {
-                ListViewItem lst = new ListViewItem(new[] { item.GetFailingElementIds().ToString(), "Revit", item.GetDescriptionText(), "", "" });
+                ListViewItem lst = new ListViewItem(new[] { string.Join(", ", item.GetFailingElementIds()), "Revit", item.GetDescriptionText(), "", "" });
                 this.lstFailure.Items.Add(lst);
             }
 
