@@ -218,20 +218,23 @@ namespace Simplicity
         {
             int index = 0;
             IList<Curve> curvesToFill = new List<Curve>();
+            Line pending = null;
             foreach (Line l in curvesConstrain)
             {
                 RebarShapeDefinitionBySegments rsds = rs.GetRebarShapeDefinition() as RebarShapeDefinitionBySegments;
                 RebarShapeSegment seg = rsds.GetSegment(index);
                 IList<Parameter> ip = findSegmentLengthFromConstrains(seg, rs);
-                if (ip.Count == 1)
+                if (ip == null || ip.Count == 1)
                 {
                     curvesToFill.Add(l);
                 }
                 else if(ip.Count == 2)
                 {
-                    XYZ p1 = l.GetEndPoint(0);
-                    XYZ p2 = new XYZ(l.GetEndPoint(1).X, 0, 0) + new XYZ(0, l.GetEndPoint(1).Y, 0);
+                    if (pending == null) { pending = l; continue; }
+                    XYZ p1 = pending.GetEndPoint(0);
+                    XYZ p2 = new XYZ(pending.GetEndPoint(1).X, 0, 0) + new XYZ(0, l.GetEndPoint(1).Y, 0);
                     curvesToFill.Add(Line.CreateBound(p1, p2));
+                    pending = null;
                 }
                 index++;
             }
@@ -406,7 +409,7 @@ namespace Simplicity
                 RebarShapeDefinitionBySegments rsds = rs.GetRebarShapeDefinition() as RebarShapeDefinitionBySegments;
                 RebarShapeSegment seg = rsds.GetSegment(index);
                 IList<Parameter> ip = findSegmentLengthFromConstrains(seg, rs);
-                if (ip.Count == 1)
+                if (ip == null || ip.Count == 1)
                 {
                     toConstrains.Add(l);
                 }
@@ -508,7 +511,7 @@ namespace Simplicity
                 {
                     RebarShapeSegment seg = rsds.GetSegment(i);
                     IList<Parameter> ip = findSegmentLengthFromConstrains(seg, rs);
-                    for (int j = 0; j < ip.Count; j++)
+                    for (int j = 0; ip != null && j < ip.Count; j++)
                     {
                         string name = ip[j].Definition.Name;
                         if (!lst.Contains(name)) lst.Add(name);
