@@ -195,11 +195,11 @@ namespace Simplicity
             IList<FamilyInstance> fondazioniRettangolari = new List<FamilyInstance>();
             foreach (FamilyInstance istanza in fondazioni)
             {
-                var loop1 = getSectionLoop(istanza, true)[0];
-                var loop2 = getSectionLoop(istanza, false)[0];
-                if (loop1 == null) return fondazioniRettangolari;
-                if (loop2 == null) return fondazioniRettangolari;
-                if (!loop1.IsRectangular(loop1.GetPlane()) || !loop2.IsRectangular(loop1.GetPlane()))
+                var loops1 = getSectionLoop(istanza, true);
+                var loops2 = getSectionLoop(istanza, false);
+                var loop1 = loops1 != null && loops1.Count > 0 ? loops1[0] : null;
+                var loop2 = loops2 != null && loops2.Count > 0 ? loops2[0] : null;
+                if (loop1 == null || loop2 == null || !loop1.IsRectangular(loop1.GetPlane()) || !loop2.IsRectangular(loop2.GetPlane()))
                 {
                     TaskDialog.Show(Cs_PannelloSimplicity.rm.GetString("MESSAGE_Warning", Cs_PannelloSimplicity.cI), istanza.Name + ": " + Cs_PannelloSimplicity.rm.GetString("FRM_FoundRebar_FondaIsNotRec", Cs_PannelloSimplicity.cI));
                 }
