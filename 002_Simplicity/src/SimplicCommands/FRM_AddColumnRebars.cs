@@ -242,8 +242,8 @@ namespace Simplicity
                     if (t.Start("AddRebarFonda") == TransactionStatus.Started)
                     {
                         IList<Curve> crvs0 = rebar_0.GetCenterlineCurves(false, true, true, MultiplanarOption.IncludeOnlyPlanarCurves, 0);
-                        XYZ EndPoint_0 = getLinkedPoint(curves, linkedinstaffe[0], linkedinstaffe[1]);
-                        rebar_0.Location.Move(EndPoint_0 - startPoint_0);
+                        XYZ EndPoint_0 = getLinkedPoint(crvs0, linkedinstaffe[0], linkedinstaffe[1]);
+                        rebar_0.Location.Move(-EndPoint_0 + startPoint_0);
                         var rm = rebar_0.GetRebarConstraintsManager();
                         foreach (RebarConstrainedHandle handle in rm.GetAllHandles())
                         {
@@ -345,6 +345,7 @@ namespace Simplicity
                     {
                         double[] range = new double[] { lowerPoint, H0 + Hpilastro };
                         ranges.Add(range);
+                        lowerPoint = H0 + Hpilastro;
                     }
                     else
                     {
