@@ -119,6 +119,84 @@ namespace Simplicity.Tests
         }
 
         [Fact]
+        public void FoundationDirection1RunsAlongTheLongerSideWhereverTheFootingStands()
+        {
+            using (var s = new RevitSession())
+            {
+                BarTypes(s.Doc);
+                XYZ c = new XYZ(Cm(500), Cm(300), Cm(20));
+                FamilyInstance footing = Footing(s.Doc, c, Cm(150), Cm(200), Cm(50), Cm(5));   // the longer side along Y
+                var (form, preset) = FoundationForms(s.Doc, footing);
+                Pick<RebarBarType>(Field<ComboBox>(preset, "cmb_BarType1"), "Ø12");
+                PresetOk(preset, form);
+
+                List<Rebar> bars = Rebars(s.Doc), dir1 = bars.Where(r => TypeName(r) == "Ø12").ToList();
+                Assert.Equal(4, bars.Count);
+                Assert.Equal(2, dir1.Count);
+                Assert.All(dir1, r => Assert.True(r.GetShapeDrivenAccessor().Normal.IsAlmostEqualTo(XYZ.BasisX) || r.GetShapeDrivenAccessor().Normal.IsAlmostEqualTo(-XYZ.BasisX)));
+                Assert.All(dir1, r => Assert.Equal(8, r.NumberOfBarPositions));                           // 140 cm at most 20 cm apart
+                Assert.All(bars.Except(dir1), r => Assert.Equal(11, r.NumberOfBarPositions));             // 190 cm
+                Assert.All(bars, r => Assert.All(Points(r), p => Assert.True(Math.Abs(p.X - c.X) < Cm(75) && Math.Abs(p.Y - c.Y) < Cm(100)
+                    && p.Z < c.Z && p.Z > c.Z - Cm(50))));
+            }
+        }
+
+        [Fact]
+        public void FoundationCoverOffsetIsTypedInTheProjectsCoverUnit()
+        {
+            using (var s = new RevitSession())
+            {
+                BarTypes(s.Doc);
+                var form = new FRM_AddFoundationRebars(s.Doc, new List<FamilyInstance> { Footing(s.Doc, new XYZ(Cm(-300), Cm(700), 0), Cm(180), Cm(160), Cm(60), Cm(6)) });
+                Field<TextBox>(form, "txtOffsetDir1").Text = "20";                                  // mm
+                Field<TextBox>(form, "txtOffsetDir2").Text = "35";
+                // OK moves the bars in by coprif - coprifStart, in feet
+                Assert.Equal(Cm(2), Field<double>(form, "coprif1") - FRM_AddFoundationRebars.coprifStart, 9);
+                Assert.Equal(Cm(3.5), Field<double>(form, "coprif2") - FRM_AddFoundationRebars.coprifStart, 9);
+            }
+        }
+
+        [Fact]
+        public void AFoundationFileLoadsAgainIntoTheSameForm()
+        {
+            using (var s = new RevitSession())
+            {
+                BarTypes(s.Doc);
+                var (form, preset) = FoundationForms(s.Doc, Footing(s.Doc, XYZ.Zero, Cm(200), Cm(150), Cm(50), Cm(5)));
+                Invoke(preset, "btm_OK_Click");
+                string fnd = Path.GetTempFileName();
+                try
+                {
+                    Assert.True((bool)Call(form, "ExportFileFnn", fnd, true));
+                    for (int k = 0; k < 2; k++)              // the second time the row counters already show the file's counts
+                    {
+                        string said = null;
+                        var timer = new Timer { Interval = 100 };
+                        timer.Tick += (o, e) =>
+                        {
+                            Form message = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                            if (message == null) return;
+                            timer.Stop();
+                            said = Field<string>(message, "msgbox_text");
+                            message.Close();
+                        };
+                        timer.Start();
+                        using (Stream stream = File.OpenRead(fnd))
+                            form.importFileFnd(stream);
+                        timer.Dispose();
+                        Assert.Null(said);
+                        Assert.Equal(2, Field<DataGridView>(form, "dtGrid1").RowCount);
+                        Assert.Equal(2, Field<DataGridView>(form, "dtGrid2").RowCount);
+                    }
+                }
+                finally
+                {
+                    File.Delete(fnd);
+                }
+            }
+        }
+
+        [Fact]
         public void ColumnPresetCagesATopColumnWithClosingBarsAndThreeStirrupZones()
         {
             using (var s = new RevitSession())
@@ -336,6 +414,14 @@ namespace Simplicity.Tests
                 string said = Output(() => foundations = new FRM_AddFoundationRebars(s.Doc, new List<FamilyInstance> { plinth }));
                 Assert.Contains("Tapered: the section is not rectangular, so the element is skipped.", said);
                 Assert.Contains("No valid foundation selected.", said);
+                Assert.True(foundations.IsDisposed);
+                // a ridge with no flat top: no section at all, skipped as well
+                XYZ[] q = { new XYZ(-Cm(100), -Cm(75), -Cm(50)), new XYZ(Cm(100), -Cm(75), -Cm(50)), new XYZ(0, -Cm(75), 0) };
+                FamilyInstance ridge = FamilyInstance.Create(Family.Create(s.Doc, "Ridge", BuiltInCategory.OST_StructuralFoundation).AddSymbol("Ridged"),
+                    new LocationPoint(XYZ.Zero), Solid.CreateExtrusion(CurveLoop.Create(Enumerable.Range(0, 3).Select(i => (Curve)Line.CreateBound(q[i], q[(i + 1) % 3])).ToList()), XYZ.BasisY, Cm(150)),
+                    Level(s.Doc), Autodesk.Revit.DB.Structure.StructuralType.Footing, StructuralMaterialType.Concrete);
+                said = Output(() => foundations = new FRM_AddFoundationRebars(s.Doc, new List<FamilyInstance> { ridge }));
+                Assert.Contains("Ridged: the section is not rectangular, so the element is skipped.", said);
                 Assert.True(foundations.IsDisposed);
 
                 FRM_AddColumnRebars columns = null;

@@ -112,7 +112,7 @@ namespace Simplicity
             {
                 CurveLoop loop1 = getSectionLoop(fa, true); //direzione1
                 CurveLoop loop2 = getSectionLoop(fa, false); //direzione 2
-                if (loop1 != null && (!loop1.IsRectangular(loop1.GetPlane()) || !loop2.IsRectangular(loop1.GetPlane())))
+                if (loop1 == null || loop2 == null || !loop1.IsRectangular(loop1.GetPlane()) || !loop2.IsRectangular(loop2.GetPlane()))
                 {
                     TaskDialog.Show(Cs_PannelloSimplicity.rm.GetString("MESSAGE_Warning", Cs_PannelloSimplicity.cI), fa.Name + ": " + Cs_PannelloSimplicity.rm.GetString("FRM_FoundRebar_FondaIsNotRec", Cs_PannelloSimplicity.cI));
                 }
@@ -280,7 +280,7 @@ namespace Simplicity
                 XYZ hDir = pDir.CrossProduct(XYZ.BasisZ);
                 double H1fondaFittizia = lp.GetRectangularHeight(rectPlane);
                 double W1fondaFittizia = lp.GetRectangularWidth(rectPlane);
-                bool lenIsW = !(rectPlane.YVec.CrossProduct(XYZ.BasisZ) == new XYZ(0, 0, 0));
+                bool lenIsW = !rectPlane.YVec.CrossProduct(XYZ.BasisZ).IsZeroLength();
                 if (lenIsW)
                 {
                     H1fondaFittizia = lp.GetRectangularWidth(rectPlane);
@@ -302,7 +302,7 @@ namespace Simplicity
                 XYZ hDir2 = hDir.CrossProduct(XYZ.BasisZ);
                 double H1fondaFittizia2 = lp2.GetRectangularHeight(rectPlane2);
                 double W1fondaFittizia2 = lp2.GetRectangularWidth(rectPlane2);
-                bool lenIsW2 = !(rectPlane2.YVec.CrossProduct(XYZ.BasisZ) == new XYZ(0, 0, 0));
+                bool lenIsW2 = !rectPlane2.YVec.CrossProduct(XYZ.BasisZ).IsZeroLength();
                 if (lenIsW2)
                 {
                     H1fondaFittizia2 = lp2.GetRectangularWidth(rectPlane2);
@@ -643,6 +643,7 @@ namespace Simplicity
                 Line line = (Line)newCurves[i];
 
                 IList<Parameter> lparam = findSegmentLengthFromConstrains(segment, rs);
+                if (lparam == null) continue;
                 Parameter param = lparam[0];
                 Parameter reinforcementParameter = createdRebar.GetParameters(param.Definition.Name)[0];
                 reinforcementParameter.Set(line.Length);
@@ -706,6 +707,8 @@ namespace Simplicity
                             break;
                         }
                     }
+                    if (null != geomSolid && 0 != geomSolid.Volume)
+                        break;
                 }
 
             }
@@ -733,10 +736,11 @@ namespace Simplicity
             XYZ dirW = direzioneV.Normalize();
             Plane geomPlane = null;
             Plane geomPlane2 = null;
-            if (dirH.GetLength() > dirW.GetLength())
+            if (direzioneH.GetLength() > direzioneV.GetLength())
             {
                 geomPlane = Plane.CreateByOriginAndBasis(centroid, dirH, XYZ.BasisZ);
                 geomPlane2 = Plane.CreateByOriginAndBasis(centroid, dirW, XYZ.BasisZ);
+                XYZ dirTmp = dirH; dirH = dirW; dirW = -dirTmp; // extrude across each plane; section 2 normal = section 1 normal x Z, as below
             }
             else
             {
@@ -1525,21 +1529,28 @@ namespace Simplicity
         {
             int count = 0;
             IList<Curve> curves = new List<Curve>();
+            Line pending = null;
             foreach (Line line in curvesConstrain)
             {
                 RebarShapeDefinitionBySegments rsds = rs.GetRebarShapeDefinition() as RebarShapeDefinitionBySegments;
                 RebarShapeSegment segment = rsds.GetSegment(count);
 
                 IList<Parameter> lparam = findSegmentLengthFromConstrains(segment, rs);
-                if (lparam.Count == 1)
+                if (lparam == null || lparam.Count == 1)
                 {
                     curves.Add(line);
                 }
                 else if (lparam.Count == 2)
                 {
-                    RealCoord start = line.GetEndPoint(0);
-                    RealCoord end = new RealCoord(line.GetEndPoint(1).X, 0, 0) + new RealCoord(0, line.GetEndPoint(1).Y, 0);
+                    if (pending == null)
+                    {
+                        pending = line;
+                        continue;
+                    }
+                    RealCoord start = pending.GetEndPoint(0);
+                    RealCoord end = new RealCoord(pending.GetEndPoint(1).X, 0, 0) + new RealCoord(0, line.GetEndPoint(1).Y, 0);
                     curves.Add((Curve)Line.CreateBound(start, end));
+                    pending = null;
                 }
                 count++;
             }
@@ -1649,7 +1660,7 @@ namespace Simplicity
                 RebarShapeDefinitionBySegments rsds = rs.GetRebarShapeDefinition() as RebarShapeDefinitionBySegments;
                 RebarShapeSegment segment = rsds.GetSegment(count);
                 IList<Parameter> lparam = findSegmentLengthFromConstrains(segment, rs);
-                if (lparam.Count == 1)
+                if (lparam == null || lparam.Count == 1)
                 {
                     curves2.Add(l);
                 }
@@ -1763,6 +1774,8 @@ namespace Simplicity
                 {
                     RebarShapeSegment segment = rsds.GetSegment(i);
                     IList<Parameter> lpar = findSegmentLengthFromConstrains(segment, rs);
+                    if (lpar == null)
+                        continue;
                     int count = lpar.Count;
                     for (int j = 0; j < count; j++)
                     {
@@ -1882,10 +1895,10 @@ namespace Simplicity
 
                 if (txt.Equals(txtOffsetDir1))
                     coprif1 = coprifStart +
-                   UnitUtils.Convert(d, fTypeId, UnitTypeId.Centimeters);
+                   UnitUtils.Convert(d, fTypeId, UnitTypeId.Feet);
                 else
                     coprif2 = coprifStart +
-                  UnitUtils.Convert(d, fTypeId, UnitTypeId.Centimeters);
+                  UnitUtils.Convert(d, fTypeId, UnitTypeId.Feet);
             }
         }
 
@@ -2018,6 +2031,7 @@ namespace Simplicity
                     int nr2;
                     if (!int.TryParse(file.ReadLine(), out nr2)) throw new System.Exception();
                     numUpDown.Value=nr;
+                    numUpDown_ValueChanged(numUpDown, EventArgs.Empty);
                     for (int i = 0; i < nr; i++)
                     {
                         string stream = file.ReadLine();
@@ -2134,6 +2148,7 @@ namespace Simplicity
                     }
                     //FILE DUE
                     numericUpDownDir2.Value = nr2;
+                    numUpDown_ValueChanged(numericUpDownDir2, EventArgs.Empty);
                     for (int i = 0; i < nr2; i++)
                     {
                         string stream = file.ReadLine();

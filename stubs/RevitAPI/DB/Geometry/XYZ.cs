@@ -58,7 +58,7 @@ namespace Autodesk.Revit.DB
 
         internal bool IsAlmostEqualTo(XYZ source, double tolerance) => DistanceTo(source) <= tolerance;
 
-        internal bool IsZeroLength() => X == 0 && Y == 0 && Z == 0;
+        public bool IsZeroLength() => X == 0 && Y == 0 && Z == 0;
 
         /// <summary>Angle between the two vectors, in [0, PI].</summary>
         public double AngleTo(XYZ source) => Math.Atan2(CrossProduct(source).GetLength(), DotProduct(source));
