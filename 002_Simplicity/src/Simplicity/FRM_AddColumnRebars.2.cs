@@ -511,7 +511,8 @@ namespace Simplicity
             saveFileDialog.Filter = "foundations rebar set file  (*.clm)|*.clm|All files (*.*)|*.*";
             saveFileDialog.Title = Cs_PannelloSimplicity.rm.GetString("FRM_FoundRebar_EXportDialogTitle", Cs_PannelloSimplicity.cI);
             saveFileDialog.InitialDirectory = defaultpath;
-            saveFileDialog.ShowDialog();
+            if (saveFileDialog.ShowDialog() != DialogResult.OK)
+                return;
             string path = saveFileDialog.FileName;
             export(path);
         }
