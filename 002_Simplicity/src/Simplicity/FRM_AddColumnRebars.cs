@@ -164,9 +164,9 @@ namespace Simplicity
 
                 System.IO.File.WriteAllLines(path, toWrite);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message);
             }
 
 
