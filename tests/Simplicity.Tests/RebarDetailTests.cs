@@ -194,6 +194,27 @@ namespace Simplicity.Tests
         }
 
         [Fact]
+        public void MoveDetails_SkipsADetailLinkedToNoBarAndMovesTheOthers()
+        {
+            Latest();
+            AddAll(column);
+            FamilyInstance toColumn = DetailOf(doc, lBar), orphan = DetailOf(doc, up);
+            using (var t = new Transaction(doc, "relink"))
+            {
+                t.Start();
+                toColumn.get_Parameter(Cs_Costanti.GUIDE_IDelemento).Set(column.Id.IntegerValue);
+                doc.Delete(up.Id);
+                t.Commit();
+            }
+            Selection.QueuePick(toColumn, orphan, DetailOf(doc, across));
+
+            using (var form = new FRM_MoveDetails(s.UIDoc.Selection.PickObjects(ObjectType.Element, new DettaglioBarraSelectionFilter(), " "), doc))
+                RevitSession.Invoke(form, "btSu_Click");
+
+            Assert.True(At(DetailOf(doc, across)).IsAlmostEqualTo(Start(across) + XYZ.BasisZ * 2.5));
+        }
+
+        [Fact]
         public void UpdateSelected_GivesTheFamilyTheFirstBarsOneMissingSharedParameter()
         {
             using (var t = new Transaction(doc, "delete"))

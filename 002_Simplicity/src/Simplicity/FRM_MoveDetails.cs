@@ -99,11 +99,11 @@ namespace Simplicity
 
                         Parameter par = familyInstance.get_Parameter(Cs_Costanti.GUIDE_IDelemento);
                         if (par == null)
-                            return;
+                            continue;
                         ElementId idRabrebar = new ElementId(par.AsInteger());
                         Element barEle = doc.GetElement(idRabrebar);
-                        if (barEle.GetType() != typeof(Rebar))
-                            return;
+                        if (barEle?.GetType() != typeof(Rebar))
+                            continue;
                         Rebar rebar = barEle as Rebar;
                         XYZ zRebarNormal = rebar.GetShapeDrivenAccessor().Normal;
                         if (zRebarNormal.IsAlmostEqualTo(nView) || zRebarNormal.IsAlmostEqualTo((-1.0) * nView))
