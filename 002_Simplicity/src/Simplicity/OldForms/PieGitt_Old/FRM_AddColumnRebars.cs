@@ -171,10 +171,10 @@ namespace Simplicity
 
                         DataGridViewRow row = dtGrid1.Rows[i];
                         RebarShape s = lstShape.Find(rh => rh.Name.Equals(shape));
-                        if (s == null) { return; }
+                        if (s == null) { goto restoreHandlers; }
                         row.Cells["shape"].Value = shape;
                         RebarBarType rbt = lstBarTypes.Find(rh => rh.Name.Equals(barType));
-                        if (s == null) { return; }
+                        if (s == null) { goto restoreHandlers; }
                         row.Cells["barType"].Value = barType;
 
                         if (sameOf.Equals("True"))
@@ -338,12 +338,12 @@ namespace Simplicity
                         DataGridViewRow row = dtGrid2.Rows[i];
 
                         RebarShape s = lstShape.Find(rh => rh.Name.Equals(shape));
-                        if (s == null) { return; }
+                        if (s == null) { goto restoreHandlers; }
                         row.Cells["shape"].Value = shape;
 
 
                         RebarBarType rbt = lstBarTypes.Find(rh => rh.Name.Equals(barType));
-                        if (s == null) { return; }
+                        if (s == null) { goto restoreHandlers; }
                         row.Cells["barType"].Value = barType;
 
                         int n;
@@ -483,12 +483,12 @@ namespace Simplicity
                         DataGridViewRow row = dtGrid_Staffe.Rows[i];
 
                         RebarShape s = lstShape.Find(rh => rh.Name.Equals(shape));
-                        if (s == null) { return; }
+                        if (s == null) { goto restoreHandlers; }
                         row.Cells["shape"].Value = shape;
 
 
                         RebarBarType rbt = lstBarTypes.Find(rh => rh.Name.Equals(barType));
-                        if (s == null) { return; }
+                        if (s == null) { goto restoreHandlers; }
                         row.Cells["barType"].Value = barType;
 
                       if (mirror.Equals("True"))
@@ -704,6 +704,7 @@ namespace Simplicity
                 MessageBox.Show("File non valido " + ex.Message);
             }
 
+            restoreHandlers:
             dtGrid1.CellValueChanged += new DataGridViewCellEventHandler(dtGrid_CellValueChanged);
             dtGrid1.CurrentCellDirtyStateChanged += new EventHandler(dtGrid_CurrentCellDirtyStateChanged);
             dtGrid1.RowStateChanged += new DataGridViewRowStateChangedEventHandler(dtGrid_RowStateChanged);
