@@ -20,6 +20,7 @@ namespace Simplicity
             CS_ModuloComandi moduloComandi = new CS_ModuloComandi();
             Document doc = commandData.Application.ActiveUIDocument.Document;
             UIDocument uidoc = new UIDocument(doc);
+            bool updaterUnregistered = false;
 
             try
             {
@@ -52,6 +53,7 @@ namespace Simplicity
                 IList<IGrouping<int, Rebar>> reBarsets = Cs_Filtri.getAllRebarset(doc, rebarSelected);
 
                 moduloComandi.UnregisterUpdater(doc);
+                updaterUnregistered = true;
 
                 using (Transaction tr = new Transaction(doc))
                 {
@@ -79,6 +81,7 @@ namespace Simplicity
             }
             catch (Exception e)
             {
+                if (updaterUnregistered) moduloComandi.RegisterUpdater(doc.Application.ActiveAddInId);
                 return Result.Failed;
             }
 

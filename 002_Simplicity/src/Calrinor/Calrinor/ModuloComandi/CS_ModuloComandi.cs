@@ -63,24 +63,30 @@ namespace Simplicity
             //raggruppo per numero le altre
             IList<IGrouping<int, Rebar>> listRebarset = Cs_Filtri.getAllRebarset(doc, null);
 
-            using (Transaction trans = new Transaction(doc))
+            try
             {
-                trans.Start("Rebarset update");
-                foreach (IGrouping<int, Rebar> rebarGroup in listRebarset)
+                using (Transaction trans = new Transaction(doc))
                 {
-                    Rebar rebarRef = rebarGroup.FirstOrDefault(r => r.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET_StepRef).AsInteger() == 1);
-                    if (rebarRef == null)
+                    trans.Start("Rebarset update");
+                    foreach (IGrouping<int, Rebar> rebarGroup in listRebarset)
                     {
-                        continue;
+                        Rebar rebarRef = rebarGroup.FirstOrDefault(r => r.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET_StepRef).AsInteger() == 1);
+                        if (rebarRef == null)
+                        {
+                            continue;
+                        }
+                        AggiornaRebarSet(rebarRef, doc);
                     }
-                    AggiornaRebarSet(rebarRef, doc);
-                }
 
-                trans.Commit();
+                    trans.Commit();
+                }
             }
-            if (boolUnreg)
+            finally
             {
-                RegisterUpdater(doc.Application.ActiveAddInId);
+                if (boolUnreg)
+                {
+                    RegisterUpdater(doc.Application.ActiveAddInId);
+                }
             }
         }
         internal ParameterFilterElement CreateRebarsetFilter(Document doc, String filterName)

@@ -54,20 +54,25 @@ namespace Simplicity
             //unsubscribe all active updaters
             comandi.UnregisterUpdater(doc);
 
-            using (Transaction trans = new Transaction(doc))
+            try
             {
-                TransactionStatus status = trans.Start("rebarSet");
-
-                if (status == TransactionStatus.Started)
+                using (Transaction trans = new Transaction(doc))
                 {
-                    foreach (IGrouping<int, Rebar> rebarSet in RebarSets)
-                        comandi.AggiornaRebarSet(Cs_Filtri.getRebarset(doc, rebarSet.Key).OrderByDescending(r => r.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET_StepRef).AsInteger()).First(), doc);
+                    TransactionStatus status = trans.Start("rebarSet");
 
-                    trans.Commit();
+                    if (status == TransactionStatus.Started)
+                    {
+                        foreach (IGrouping<int, Rebar> rebarSet in RebarSets)
+                            comandi.AggiornaRebarSet(Cs_Filtri.getRebarset(doc, rebarSet.Key).OrderByDescending(r => r.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET_StepRef).AsInteger()).First(), doc);
+
+                        trans.Commit();
+                    }
                 }
             }
-
-            comandi.RegisterUpdater(doc.Application.ActiveAddInId);
+            finally
+            {
+                comandi.RegisterUpdater(doc.Application.ActiveAddInId);
+            }
 
             return Result.Succeeded;
         }
