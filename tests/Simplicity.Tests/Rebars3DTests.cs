@@ -261,6 +261,19 @@ namespace Simplicity.Tests
         }
 
         [Fact]
+        public void ColumnPresetMakesDirection2BarsWhateverTheStarterBarsTypeOfDirection2()
+        {
+            using (var s = new RevitSession())
+            {
+                BarTypes(s.Doc);
+                var (form, preset) = ColumnForms(s.Doc, Column(s.Doc));
+                Field<ComboBox>(preset, "cmbTypeDir2").SelectedIndex = 1;   // the starter bars' other type, direction 2
+                PresetOk(preset, form);
+                Assert.Equal(8, Rebars(s.Doc).Count(r => ShapeName(r) != "51"));
+            }
+        }
+
+        [Fact]
         public void BeamRebarsGoWhereTheUserDraggedThemAtTheBeamsLevel()
         {
             using (var s = new RevitSession())

@@ -791,7 +791,7 @@ namespace Simplicity
 
             if (!this.ckNone2_FL.Checked)
             {
-                if (this.cmbTypeDir2.SelectedIndex == 0)
+                if (this.cmbTypeDir2_FerriLong.SelectedIndex == 0)
                 {
                     this.preset1_FerriLong(this.datagrid2, barType2_Ferri_Long.Name, n2_Ferri_Long, L1_2_Ferri_Long, true);
                 }
@@ -809,7 +809,7 @@ namespace Simplicity
 
             if (!this.ckNone2_FC.Checked)
             {
-                if (this.cmbTypeDir2.SelectedIndex == 0)
+                if (this.cmbTypeDir2_FerriChiusura.SelectedIndex == 0)
                 {
                     this.preset1_FerriChiusura(this.datagrid2, barType2_Ferri_Chiusura.Name, n2_Ferri_Chiusura, L1_2_Ferri_Chiusura, true);
                 }
