@@ -72,8 +72,8 @@ namespace Simplicity.Tests
                 Assert.Equal(new double[] { 66, 122, 178, 234 }, HeightsCm(generated));
                 Assert.All(generated, r => Assert.Equal(1, Get(r, Cs_Costanti.GUIDE_REBAR_SET)));
                 Assert.All(generated, r => Assert.Equal(Cm(22), r.LookupParameter("A").AsDouble(), 9));
-                Assert.Equal(new[] { 2, 3, 4, 5 }, generated.Select(r => Get(r, Cs_Costanti.GUIDE_REBAR_SET_index)));
-                Assert.Equal(new[] { 1, 6 }, ab.Select(r => Get(r, Cs_Costanti.GUIDE_REBAR_SET_index)));
+                Assert.Equal(new[] { 5, 4, 3, 2 }, generated.Select(r => Get(r, Cs_Costanti.GUIDE_REBAR_SET_index)));
+                Assert.Equal(new[] { 6, 1 }, ab.Select(r => Get(r, Cs_Costanti.GUIDE_REBAR_SET_index)));
 
                 // three bars selected out of order: the set runs from the lowest to the highest, every bar kept
                 Rebar[] c = Bars(s.Doc, 30, 270, 150);

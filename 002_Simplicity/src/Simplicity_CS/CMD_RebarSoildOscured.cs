@@ -237,6 +237,7 @@ namespace Simplicity
 					pRebartype.Set(0);
 					pRebarlinear.Set(1);
 					pRebarIdRif.Set(0);
+					pRebarindex.Set(i);
 					i++;
 					trans.Commit();
 				}
