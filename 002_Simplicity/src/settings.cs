@@ -109,6 +109,12 @@ namespace Simplicity
             InitializeComponent();
             lstFrames = frames;
             this.doc = doc;
+            if (frames == null || frames.Count == 0)
+            {
+                TaskDialog.Show(Cs_PannelloSimplicity.rm.GetString("MESSAGE_Warning", Cs_PannelloSimplicity.cI), Cs_PannelloSimplicity.rm.GetString("FRM_ColumnRebar_MessageNoColumn", Cs_PannelloSimplicity.cI));
+                this.Dispose();
+                return;
+            }
             LocationCurve lc = frames[0].Location as LocationCurve;
             XYZ pf0 = lc.Curve.GetEndPoint(0);
             XYZ pft = lc.Curve.GetEndPoint(1);
@@ -452,6 +458,7 @@ namespace Simplicity
                             RebarShapeSegment rss = rsbs.GetSegment(n);
                             Line l = (Line)curves[n];
                             IList<Parameter> parseg = findSegmentLengthFromConstrains(rss, rs);
+                            if (parseg == null) continue;
                             Parameter paseg = parseg[0];
                             Parameter pseg = createdRebar.GetParameters(paseg.Definition.Name)[0];
                             pseg.Set(l.Length);
@@ -519,6 +526,7 @@ namespace Simplicity
                                 RebarShapeSegment rss = rsbs.GetSegment(n);
                                 Line l = (Line)curves[n];
                                 IList<Parameter> parseg = findSegmentLengthFromConstrains(rss, rs);
+                                if (parseg == null) continue;
                                 Parameter paseg = parseg[0];
                                 Parameter pseg = createdRebar.GetParameters(paseg.Definition.Name)[0];
                                 pseg.Set(l.Length);
@@ -615,6 +623,7 @@ namespace Simplicity
                 RebarShapeSegment rss = rsbs.GetSegment(i);
                 Line l = (Line)newCurves[i];
                 IList<Parameter> parseg = findSegmentLengthFromConstrains(rss, rs);
+                if (parseg == null) continue;
                 Parameter paseg = parseg[0];
                 Parameter pseg = createdRebar.GetParameters(paseg.Definition.Name)[0];
                 pseg.Set(l.Length);
@@ -1055,7 +1064,12 @@ namespace Simplicity
                 {
                     IList<Curve> curvesRighi = (IList<Curve>)row.Cells["curves"].Value;
                     XYZ tmpp = getXBarraLongSezionata(curvesRighi, dLSectionLong);
-                    if (tmpp == null) continue;
+                    if (tmpp == null)
+                    {
+                        recSGripBarStart.Add(RectangleF.Empty);
+                        recSGripBarENd.Add(RectangleF.Empty);
+                        continue;
+                    }
                     int nSeg = (int)row.Cells["number"].Value;
                     RebarBarType rbt = lstBarTypes.Find(rh => rh.Name.Equals(row.Cells["barType"].Value));
                     double dia = rbt.BarDiameter;
@@ -2048,21 +2062,24 @@ namespace Simplicity
         {
             int indC = 0;
             IList<Curve> ret = new List<Curve>();
+            Line pending = null;
             foreach (Line li in curvesConstrain)
             {
                 RebarShapeDefinitionBySegments rsbs = (rs.GetRebarShapeDefinition() as RebarShapeDefinitionBySegments);
                 RebarShapeSegment rss = rsbs.GetSegment(indC);
                 IList<Parameter> parseg = findSegmentLengthFromConstrains(rss, rs);
 
-                if (parseg.Count == 1)
+                if (parseg == null || parseg.Count == 1)
                 {
                     ret.Add(li);
                 }
                 else if (parseg.Count == 2)
                 {
-                    XYZ start = li.GetEndPoint(0);
-                    XYZ end = new XYZ(li.GetEndPoint(1).X, 0, 0) + new XYZ(0, li.GetEndPoint(1).Y, 0);
+                    if (pending == null) { pending = li; continue; }
+                    XYZ start = pending.GetEndPoint(0);
+                    XYZ end = new XYZ(pending.GetEndPoint(1).X, 0, 0) + new XYZ(0, li.GetEndPoint(1).Y, 0);
                     ret.Add(Line.CreateBound(start, end));
+                    pending = null;
                 }
                 indC++;
             }
@@ -2186,14 +2203,16 @@ namespace Simplicity
                 else if(tmpGrid != null)
                 {
                     XYZ Xr = toWindowCenterdCoordinate(e.X, e.Y, pn);
-                    if(Xr.Y> this.xyzOrigin.Y)
+                    if(Xr.Y > 0)
                     {
                         this.lstGgridLong.Add(tmpGrid);
                     }
                     else
                     {
-                        this.lstGridsStaffe.Add(tmpGrid);
-                        this.lstStaffeSpacing.Add(2.5);
+                        int idx = this.lstGridsStaffe.FindIndex(g => g.getCoordinate() > tmpGrid.getCoordinate());
+                        if (idx < 0) idx = this.lstGridsStaffe.Count;
+                        this.lstGridsStaffe.Insert(idx, tmpGrid);
+                        this.lstStaffeSpacing.Insert(idx, 2.5);
                     }
                     tmpGrid = null;
                     bufferedImage = null;
@@ -2237,7 +2256,7 @@ namespace Simplicity
                 RebarShapeDefinitionBySegments rsbs = (rs.GetRebarShapeDefinition() as RebarShapeDefinitionBySegments);
                 RebarShapeSegment rss = rsbs.GetSegment(indC);
                 IList<Parameter> parseg = findSegmentLengthFromConstrains(rss, rs);
-                if (parseg.Count == 1)
+                if (parseg == null || parseg.Count == 1)
                 {
                     ret.Add(li);
                 }
@@ -2339,6 +2358,7 @@ namespace Simplicity
                 {
                     RebarShapeSegment rss = rsbs.GetSegment(n);
                     IList<Parameter> parseg = findSegmentLengthFromConstrains(rss, rs);
+                    if (parseg == null) continue;
                     for (int i = 0; i < parseg.Count; i++)
                     {
                         String name = parseg[i].Definition.Name;
@@ -2776,10 +2796,12 @@ namespace Simplicity
                 {
                     double rotation = (double)dtGrid_Staffe.Rows[selRow].Cells["rotation"].Value;
                     DataGridViewCheckBoxCell cb = (DataGridViewCheckBoxCell)dtGrid_Staffe.Rows[selRow].Cells["mirror"];
-                    IList<Curve> curves = (List<Curve>)dtGrid_Staffe.Rows[selRow].Cells["curves"].Value;
+                    IList<Curve> oldCurves = (IList<Curve>)dtGrid_Staffe.Rows[selRow].Cells["curves"].Value;
                     int[] ints = (int[])dtGrid_Staffe.Rows[selRow].Cells["linkPoint"].Value;
+                    IList<Curve> curves = rs.GetCurvesForBrowser();
                     curves = getRotatedCurves(curves, rotation, ints[0], ints[1]);
                     curves = getMirroredCurves(curves, cb.Value != null ? (bool)cb.Value : false, ints[0], ints[1]);
+                    curves = getMovedCurves(curves, getLinkedPoint(oldCurves, ints[0], ints[1]) - getLinkedPoint(curves, ints[0], ints[1]));
                     dtGrid_Staffe.Rows[selRow].Cells["curves"].Value = curves;
                 }
             }

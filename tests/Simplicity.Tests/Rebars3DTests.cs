@@ -274,6 +274,32 @@ namespace Simplicity.Tests
         }
 
         [Fact]
+        public void AStirrupTurnedThenMirroredAndBackIsTurnedOnce()
+        {
+            using (var s = new RevitSession())
+            {
+                BarTypes(s.Doc);
+                FamilySymbol type = Family.Create(s.Doc, "Concrete beam", BuiltInCategory.OST_StructuralFraming).AddSymbol("30x50");
+                FamilyInstance beam = FamilyInstance.CreateBeam(type, Level(s.Doc), Line.CreateBound(XYZ.Zero, new XYZ(Cm(500), 0, 0)), Cm(30), Cm(50));
+                var beamForm = new FRM_AddFrameRebars(s.Doc, new List<FamilyInstance> { beam });
+                Field<NumericUpDown>(beamForm, "numericUpDownStaffe").Value = 1;
+                var (columnForm, _) = ColumnForms(s.Doc, Column(s.Doc));
+                Field<NumericUpDown>(columnForm, "numericUpDownStaffe").Value = 1;
+                foreach (Form form in new Form[] { beamForm, columnForm })
+                {
+                    DataGridViewRow row = Field<DataGridView>(form, "dtGrid_Staffe").Rows[0];
+                    row.Cells["shape"].Value = "51";
+                    row.Cells["rotation"].Value = 90.0;
+                    List<XYZ> turned = ((IList<Curve>)row.Cells["curves"].Value).Select(c => c.GetEndPoint(0)).ToList();
+                    row.Cells["mirror"].Value = true;
+                    row.Cells["mirror"].Value = false;
+                    List<XYZ> back = ((IList<Curve>)row.Cells["curves"].Value).Select(c => c.GetEndPoint(0)).ToList();
+                    Assert.True(turned.Count == back.Count && turned.Zip(back, (a, b) => a.IsAlmostEqualTo(b)).All(same => same), form.GetType().Name);
+                }
+            }
+        }
+
+        [Fact]
         public void BeamRebarsGoWhereTheUserDraggedThemAtTheBeamsLevel()
         {
             using (var s = new RevitSession())

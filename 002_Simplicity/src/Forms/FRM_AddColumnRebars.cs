@@ -362,14 +362,16 @@ namespace Simplicity
                 {
                     double hStaffa = toRealCoord(0, e.Y, (Panel)sender).Y;
                     CS_UtilityLevel newLev = new CS_UtilityLevel(tmpLev.linkedLevel != null ? tmpLev.linkedLevel : tmpLev, true);
+                    newLev.offsetFromLevel = hStaffa - newLev.getElevation(false);
                     if (utilityLevelStaffe)
                     {
-                        lstLevelsStaffe.Add(newLev);
-                        lstStaffeSpacing.Add(Autodesk.Revit.DB.UnitUtils.ConvertToInternalUnits(20,Autodesk.Revit.DB.UnitTypeId.Centimeters));
+                        int idx = lstLevelsStaffe.FindIndex(l => l.getElevation(false) > newLev.getElevation(false));
+                        if (idx < 0) idx = lstLevelsStaffe.Count;
+                        lstLevelsStaffe.Insert(idx, newLev);
+                        lstStaffeSpacing.Insert(idx, Autodesk.Revit.DB.UnitUtils.ConvertToInternalUnits(20,Autodesk.Revit.DB.UnitTypeId.Centimeters));
                         lstStaffeSpacingRecs.Add(new RectangleF());
                     }
                     else lstLevelsUtility.Add(newLev);
-                    newLev.offsetFromLevel = hStaffa - newLev.getElevation(false);
                     mouseDown = false;
                     tmpLev = null;
                     bufferedImage = null;

@@ -374,12 +374,13 @@ namespace Simplicity
                 {
                     double rotationValue = (double)dtGrid_Staffe.Rows[i].Cells["rotation"].Value;
                     DataGridViewCheckBoxCell cellMirrorA = (DataGridViewCheckBoxCell)dtGrid_Staffe.Rows[i].Cells["mirror"];
-                    IList<Curve> lstLine = (List<Curve>)dtGrid_Staffe.Rows[i].Cells["curves"].Value;
-                    if (lstLine == null)
-                        lstLine = rebarShape.GetCurvesForBrowser();
+                    IList<Curve> oldLine = (List<Curve>)dtGrid_Staffe.Rows[i].Cells["curves"].Value;
+                    IList<Curve> lstLine = rebarShape.GetCurvesForBrowser();
                     int[] linkPoint = ((int[])dtGrid_Staffe.Rows[i].Cells["linkPoint"].Value);
                     lstLine = getRotatedCurves(lstLine, rotationValue, linkPoint[0], linkPoint[1]);
                     lstLine = getMirroredCurves(lstLine, cellMirrorA.Value != null && (bool)cellMirrorA.Value, linkPoint[0], linkPoint[1]);
+                    if (oldLine != null)
+                        lstLine = getMovedCurves(lstLine, getLinkedPoint(oldLine, linkPoint[0], linkPoint[1]) - getLinkedPoint(lstLine, linkPoint[0], linkPoint[1]));
                     dtGrid_Staffe.Rows[i].Cells["curves"].Value = lstLine;
                 }
             }
