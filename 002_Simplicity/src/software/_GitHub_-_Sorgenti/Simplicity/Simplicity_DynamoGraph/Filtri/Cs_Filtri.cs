@@ -165,7 +165,7 @@ namespace Simplicity
         {
             try
             {
-                return getAllRebar(doc).Where(reb => reb.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET).AsInteger() == rsId).ToList();
+                return getAllRebar(doc).Where(reb => reb.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET) != null && reb.get_Parameter(Cs_Costanti.GUIDE_REBAR_SET).AsInteger() == rsId).ToList();
             }
             catch(Exception ex) { return new List<Rebar>(); }
         }
