@@ -3,7 +3,7 @@ namespace Simplicity
     partial class FRM_AddColumnRebars
     {
         // I controlli, components e Dispose(bool) sono dichiarati nelle altre parti della classe
-        // (SIMPLICITY2026/Simplicity/Structural/FRM_AddColumnRebars.cs e FRM_AddColumnRebars.2.cs).
+        // (FRM_AddColumnRebars.cs e FRM_AddColumnRebars.StirrupPanel.cs).
 
         #region Codice generato da Progettazione Windows Form
 
@@ -632,7 +632,7 @@ namespace Simplicity
         #endregion
 
         // Unico controllo non dichiarato nelle altre parti: lo usa numericUpDownStaffe_ValueChanged
-        // (FRM_AddColumnRebars.2.cs), che porta le righe di dtGrid_Staffe al numero scelto.
+        // (FRM_AddColumnRebars.StirrupPanel.cs), che porta le righe di dtGrid_Staffe al numero scelto.
         private System.Windows.Forms.NumericUpDown numericUpDownStaffe;
     }
 }
