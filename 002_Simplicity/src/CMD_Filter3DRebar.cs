@@ -16,7 +16,7 @@ namespace Simplicity
 
             try
             {
-                Cs_PannelloSimplicity._csPanrevnelloSimplicity.ShowFormFiltra(commandData.Application);
+                Cs_PannelloSimplicity._csPannelloSimplicity.ShowFormFiltra(commandData.Application);
                 return Result.Succeeded;
             }
             catch (Exception)

@@ -13,7 +13,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
-using MessageBox = Autodesk.Revit.UI.TaskDialog;
 using OA = Autodesk.Revit.DB;
 using Simplicity.Properties;
 using Document = Autodesk.Revit.DB.Document;
@@ -1410,7 +1409,7 @@ namespace Simplicity
         internal bool CheckUnLinked(Document doc, UIDocument uiDoc)
         {
             IList<FamilyInstance> rebarDetaills = Cs_Filtri.getAllRebarDetails(doc);
-            List<FamilyInstance> unlinkeBarren = new List<FamilyInstance>();
+            List<FamilyInstance> unLinkedDetails = new List<FamilyInstance>();
             foreach (FamilyInstance rebarDetail in rebarDetaills)
             {
                 int _ID;
@@ -1420,7 +1419,7 @@ namespace Simplicity
                 }
                 catch (Exception)
                 {
-                    unlinkeBarren.Add(rebarDetail);
+                    unLinkedDetails.Add(rebarDetail);
                     continue;
                 }
 
@@ -1428,16 +1427,16 @@ namespace Simplicity
 
                 if (rebar_ == null)
                 {
-                    unlinkeBarren.Add(rebarDetail);
+                    unLinkedDetails.Add(rebarDetail);
                     continue;
                 }
                 if (rebar_.GetType() != typeof(Rebar))
                 {
-                    unlinkeBarren.Add(rebarDetail);
+                    unLinkedDetails.Add(rebarDetail);
                     continue;
                 }
             }
-            using (FRM_checkResult frm = new FRM_checkResult(unlinkeBarren, doc, uiDoc))
+            using (FRM_checkResult frm = new FRM_checkResult(unLinkedDetails, doc, uiDoc))
             {
                 var result = frm.ShowDialog();
                 if (result == DialogResult.OK)

@@ -31,7 +31,7 @@ namespace Simplicity
         internal static CultureInfo cI = CultureInfo.InvariantCulture;
         internal static CultureInfo cultureInfo = CultureInfo.InvariantCulture;
         internal static Cs_PannelloSimplicity Instance;
-        internal static Cs_PannelloSimplicity _csPanrevnelloSimplicity;
+        internal static Cs_PannelloSimplicity _csPannelloSimplicity;
 
         private PushButton bottoneScript;
         private PushButton bottoneStepRef;
@@ -40,7 +40,7 @@ namespace Simplicity
 
         public Result OnStartup(UIControlledApplication application)
         {
-            Instance = _csPanrevnelloSimplicity = this;
+            Instance = _csPannelloSimplicity = this;
             CS_Variabili.LeggiImpostazioni(CS_FileUtility.GetSettingsFile());
             cI = cultureInfo = CS_Variabili.Cultura();
             CS_Variabili.licence = new CS_Licenza();

@@ -1246,16 +1246,16 @@ namespace Simplicity
                 }
 
                 //mi preparo a tirare su pezzi se sono vicini a un line
-                IList<Curve> ctands = getCurveConstrains(rs, curves);
+                IList<Curve> curveConstrains = getCurveConstrains(rs, curves);
                 int EndC = 0;
-                Line line = getSnapLine(toRealCoord(e.X, e.Y, pn_grafica), ctands, 15 * f, out EndC);
+                Line line = getSnapLine(toRealCoord(e.X, e.Y, pn_grafica), curveConstrains, 15 * f, out EndC);
                 if (line != null)
                 {
 
 
                     RealCoord pt = line.GetEndPoint(EndC == 1 ? 1 : 0) - line.GetEndPoint(EndC == 1 ? 0 : 1);
                     Line line2 = Line.CreateBound(line.GetEndPoint(EndC == 1 ? 0 : 1) + pt.Normalize() * 0.0001, line.GetEndPoint(EndC == 1 ? 1 : 0) + pt.Normalize() * 1000);
-                    int nseg = ctands.IndexOf(line);
+                    int nseg = curveConstrains.IndexOf(line);
                     IntersectionResultArray res;
                     foreach (Line linecop in getCurveCopriferro())
                     {
@@ -1264,7 +1264,7 @@ namespace Simplicity
                             RealCoord pInterseca = res.get_Item(0).XYZPoint;
 
                             int[] linkedParam = (int[])dtGrid.SelectedRows[0].Cells["linkPoint"].Value;
-                            curvesConstrainTemp = strecciaCurveConstrain(nseg, ctands, pInterseca, EndC, linkedParam);
+                            curvesConstrainTemp = strecciaCurveConstrain(nseg, curveConstrains, pInterseca, EndC, linkedParam);
 
                             bufferedImage = null;
                             ridisegna(pn_grafica);
