@@ -132,7 +132,7 @@ namespace RCSection.Materiali
             {
                 point = new double[2];
                 point[0] = e;
-                point[1] = (1000 * e * (-250 * ((double)e) + 1)) * alfa * fck / gammac;
+                point[1] = (e / ec2 * (2 - e / ec2)) * alfa * fck / gammac;
                 al.Add(point);
 
                 e += de;
