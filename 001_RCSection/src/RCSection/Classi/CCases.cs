@@ -26,10 +26,10 @@ namespace RCSection.Classi
             this.caseName = name;
             this.caseType = type;
 
-            this.isSLU = type == 1 ? true : false;
-            this.isSLA = type == 2 ? true : false;
-            this.isSLE = (type == 3 || type == 4 || type == 5) ? true : false;
-            this.isLoadCase = type == 0 ? true : false;
+            this.isSLU = type == caseTypeSLU ? true : false;
+            this.isSLA = type == caseTypeSLA ? true : false;
+            this.isSLE = (type == caseTypeSLE_rara || type == caseTypeSLE_qp || type == caseTypeSLE_freq) ? true : false;
+            this.isLoadCase = type == caseTypeLoadcase ? true : false;
 
             this.isCombo = (this.isSLU || this.isSLE) || isSLA ? true : false;
         }

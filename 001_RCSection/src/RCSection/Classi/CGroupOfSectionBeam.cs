@@ -21,19 +21,19 @@ namespace RCSection.Classi
 
         public IList<CAutomaticComboSetting> automaticComboSettings { get; set; } = new List<CAutomaticComboSetting>();
         public IList<CCases> cases { get; set; } = new List<CCases>() {
-                new CCases("Self Weight", 0),
-                new CCases("Perm", 0),
-                new CCases("Var", 0),
-                new CCases("Wind",0),
-                new CCases("Snow",0),
-                new CCases("DT", 0),
-                new CCases("Acc", 0),
-                new CCases("Seismic", 0),
-                new CCases("SLU", 1),
-                new CCases("SLA", 2),
-                new CCases("SLE-rare", 3),
-                new CCases("SLE-fr", 5),
-                new CCases("SLE-qp", 4)
+                new CCases("Self Weight", CCases.caseTypeLoadcase),
+                new CCases("Perm", CCases.caseTypeLoadcase),
+                new CCases("Var", CCases.caseTypeLoadcase),
+                new CCases("Wind", CCases.caseTypeLoadcase),
+                new CCases("Snow", CCases.caseTypeLoadcase),
+                new CCases("DT", CCases.caseTypeLoadcase),
+                new CCases("Acc", CCases.caseTypeLoadcase),
+                new CCases("Seismic", CCases.caseTypeLoadcase),
+                new CCases("SLU", CCases.caseTypeSLU),
+                new CCases("SLA", CCases.caseTypeSLA),
+                new CCases("SLE-rare", CCases.caseTypeSLE_rara),
+                new CCases("SLE-fr", CCases.caseTypeSLE_freq),
+                new CCases("SLE-qp", CCases.caseTypeSLE_qp)
             };
 
         public CGroupOfSectionBeam()
