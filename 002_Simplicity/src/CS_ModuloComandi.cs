@@ -1736,8 +1736,7 @@ namespace Simplicity
             ISelectionFilter isf = new RebarSelectionFilter();
             selRef = sel.PickObject(ObjectType.Element, isf, Cs_PannelloSimplicity.rm.GetString("MESSAGE_SelectRebar", Cs_PannelloSimplicity.cI));
             Element selectEl = doc.GetElement(selRef);
-            Rebar reb = (Rebar)selectEl;
-            return reb;
+            return (Rebar)selectEl;
         }
         public FamilyInstance InserisciDettaglioArmatura(Document doc, Rebar rebar, FamilySymbol sym, XYZ pnt, View specificView)
         {

@@ -102,7 +102,7 @@ namespace Simplicity
         }
         internal static List<View> getViewTeplateList(Document doc)
         {
-            List<View> viewTemplates = new List<View>(new List<View>(new FilteredElementCollector(doc).OfClass(typeof(View)).Cast<View>().Where(v => v.IsTemplate)));
+            List<View> viewTemplates = new List<View>(new FilteredElementCollector(doc).OfClass(typeof(View)).Cast<View>().Where(v => v.IsTemplate));
             return viewTemplates;
         }
         public static IList<ElementId> getAllRebarShapeParameter(Document doc, RebarShape shape)

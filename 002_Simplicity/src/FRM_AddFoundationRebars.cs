@@ -1441,10 +1441,10 @@ namespace Simplicity
         private IList<Curve> getCurveCopriferro()
         {
             IList<Curve> curves = new List<Curve>() {
-                (Curve)Line.CreateBound(new XYZ(recCopriferro.Left, recCopriferro.Bottom, 0), new XYZ(recCopriferro.Right, recCopriferro.Bottom, 0)),
-                 (Curve)Line.CreateBound(new XYZ(recCopriferro.Right, recCopriferro.Bottom, 0), new XYZ(recCopriferro.Right, recCopriferro.Top, 0)),
-                  (Curve)Line.CreateBound(new XYZ(recCopriferro.Right, recCopriferro.Top, 0), new XYZ(recCopriferro.Left, recCopriferro.Top, 0)),
-                   (Curve)Line.CreateBound(new XYZ(recCopriferro.Left, recCopriferro.Top, 0), new XYZ(recCopriferro.Left, recCopriferro.Bottom, 0))
+                Line.CreateBound(new XYZ(recCopriferro.Left, recCopriferro.Bottom, 0), new XYZ(recCopriferro.Right, recCopriferro.Bottom, 0)),
+                 Line.CreateBound(new XYZ(recCopriferro.Right, recCopriferro.Bottom, 0), new XYZ(recCopriferro.Right, recCopriferro.Top, 0)),
+                  Line.CreateBound(new XYZ(recCopriferro.Right, recCopriferro.Top, 0), new XYZ(recCopriferro.Left, recCopriferro.Top, 0)),
+                   Line.CreateBound(new XYZ(recCopriferro.Left, recCopriferro.Top, 0), new XYZ(recCopriferro.Left, recCopriferro.Bottom, 0))
             };
             return curves;
         }
@@ -1549,7 +1549,7 @@ namespace Simplicity
                     }
                     RealCoord start = pending.GetEndPoint(0);
                     RealCoord end = new RealCoord(pending.GetEndPoint(1).X, 0, 0) + new RealCoord(0, line.GetEndPoint(1).Y, 0);
-                    curves.Add((Curve)Line.CreateBound(start, end));
+                    curves.Add(Line.CreateBound(start, end));
                     pending = null;
                 }
                 count++;

@@ -972,13 +972,13 @@ namespace Simplicity
             row1.Cells["barType"].Value = barType;
             row1.Cells["number"].Value = number;
             row1.Cells["barPosition"].Value = "Chiusura";
-            row1.Cells["hideFirstLast"].Value = (bool)hideLastFirst;
+            row1.Cells["hideFirstLast"].Value = hideLastFirst;
 
             row2.Cells["shape"].Value = item1.Name;
             row2.Cells["barType"].Value = barType;
             row2.Cells["number"].Value = number;
             row2.Cells["barPosition"].Value = "Chiusura";
-            row2.Cells["hideFirstLast"].Value = (bool)hideLastFirst;
+            row2.Cells["hideFirstLast"].Value = hideLastFirst;
 
 
             double height = FRM_AddColumnRebars.HpilastroFittizio - FRM_AddColumnRebars.coprifTopBottom;
@@ -1082,13 +1082,13 @@ namespace Simplicity
             row3.Cells["barType"].Value = barType;
             row3.Cells["number"].Value = number;
             row3.Cells["barPosition"].Value = "Chiusura";
-            row3.Cells["hideFirstLast"].Value = (bool)hideLastFirst;
+            row3.Cells["hideFirstLast"].Value = hideLastFirst;
 
             row4.Cells["shape"].Value = item1.Name;
             row4.Cells["barType"].Value = barType;
             row4.Cells["number"].Value = number;
             row4.Cells["barPosition"].Value = "Chiusura";
-            row4.Cells["hideFirstLast"].Value = (bool)hideLastFirst;
+            row4.Cells["hideFirstLast"].Value = hideLastFirst;
 
             Line newLine_H = Line.CreateBound(new XYZ(width / 2, level, 0),
                 new XYZ(width / 2, level + height, 0));
@@ -1345,12 +1345,12 @@ namespace Simplicity
             row1.Cells["shape"].Value = item1.Name;
             row1.Cells["barType"].Value = barType;
             row1.Cells["number"].Value = number;
-            row1.Cells["hideFirstLast"].Value = (bool)HideFirstLast;
+            row1.Cells["hideFirstLast"].Value = HideFirstLast;
 
             row2.Cells["shape"].Value = item1.Name;
             row2.Cells["barType"].Value = barType;
             row2.Cells["number"].Value = number;
-            row2.Cells["hideFirstLast"].Value = (bool)HideFirstLast;
+            row2.Cells["hideFirstLast"].Value = HideFirstLast;
 
             double height = FRM_AddColumnRebars.HpilastroFittizio;
 

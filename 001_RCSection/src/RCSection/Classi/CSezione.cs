@@ -1056,8 +1056,7 @@ namespace RCSection.Classi
             double[] MxMy = getMxMy(eg, chid, alfa);
             double[] MxMy_riferimento = new double[] { Mx + MxMy[0], My + MxMy[1] };
             double ffMd = Math.Pow(MxMy_riferimento[0] * MxMy_riferimento[0] + MxMy_riferimento[1] * MxMy_riferimento[1], 0.5);
-            var ris = ffMd;
-            return ris;
+            return ffMd;
         }
 
         public RCSection.Sollecitazioni.CStatoSollecitazione calcolaStatoSollecitazione(CAzioniN_M_V azioni, double c, double ecini, double esini, double alfaIni)

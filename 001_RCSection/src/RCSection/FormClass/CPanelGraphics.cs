@@ -326,7 +326,7 @@ namespace RCSection.FormClass
             else if (selectedNode != null)
             {
                 int len = 10;
-                System.Drawing.Point tmpPoint = toWindowCoordinate((double)selectedNode.X.ValueInMillimeters, (double)selectedNode.Y.ValueInMillimeters);
+                System.Drawing.Point tmpPoint = toWindowCoordinate(selectedNode.X.ValueInMillimeters, selectedNode.Y.ValueInMillimeters);
                 g2d.DrawLine(pen,   new System.Drawing.Point( tmpPoint.X - len,tmpPoint.Y - len),  new System.Drawing.Point(  tmpPoint.X + len, tmpPoint.Y + len));
                 g2d.DrawLine(pen, new System.Drawing.Point(tmpPoint.X - len, tmpPoint.Y + len),  new System.Drawing.Point( tmpPoint.X + len, tmpPoint.Y - len));
             }
