@@ -14,7 +14,7 @@ using View = Autodesk.Revit.DB.View;
 
 namespace Simplicity.Tests
 {
-    /// <summary>Issue 5: the 2D rebar details (J06-J15, J33), from behind the licence check, on a 30 x 30 cm column seen in
+    /// <summary>The 2D rebar details, from behind the licence check, on a 30 x 30 cm column seen in
     /// a section of its XZ plane: an L bar (the first rebar), a bar across the column and one up it, all three in the
     /// view's plane, and one edge-on to the view.</summary>
     public class RebarDetailTests : IDisposable
@@ -54,7 +54,7 @@ namespace Simplicity.Tests
             edgeOn = StraightBar(doc, column, d16, new XYZ(Cm(11), 0, Cm(5)), new XYZ(Cm(11), 0, Cm(295)), XYZ.BasisX);
         }
 
-        /// <summary>Puts back the shared parameter file (J07 adds the bars' parameters to it) and the switches tests turn.</summary>
+        /// <summary>Puts back the shared parameter file (adding a detail adds the bars' parameters to it) and the switches tests turn.</summary>
         public void Dispose()
         {
             File.WriteAllText(CS_FileUtility.GetSharedParameterFile(), sharedParameters);

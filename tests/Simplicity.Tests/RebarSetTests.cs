@@ -10,7 +10,7 @@ using static Simplicity.Tests.TestModel;
 
 namespace Simplicity.Tests
 {
-    /// <summary>Rebar sets, clones, freeze and solid view (issue 6), behind the licence check.</summary>
+    /// <summary>Rebar sets, clones, freeze and solid view, behind the licence check.</summary>
     public class RebarSetTests
     {
         /// <summary>Straight 22 cm bars of 16 mm along X in the column (laid out if not yet), at y = -11 cm, at the given heights (cm).</summary>

@@ -12,7 +12,7 @@ using static Simplicity.Tests.TestModel;
 
 namespace Simplicity.Tests
 {
-    /// <summary>Issue 7: 3D rebars of beams, columns and foundations through their forms, and the presets. The tests
+    /// <summary>3D rebars of beams, columns and foundations through their forms, and the presets. The tests
     /// begin behind the licence check, where CS_Add3DRebars opens the forms: a preset's OK then the form's OK is what
     /// sendPreset() runs when the preset dialog answers OK.</summary>
     public class Rebars3DTests
@@ -358,8 +358,8 @@ namespace Simplicity.Tests
                 BarTypes(s.Doc);
                 FamilyInstance column = Column(s.Doc);
                 FamilyInstance footing = Footing(s.Doc, new XYZ(Cm(500), 0, 0), Cm(200), Cm(150), Cm(50), Cm(5));
-                string clm = Path.Combine(CS_FileUtility.GetPresetDirectory(), "issue7 test.clm");
-                string fnd = Path.Combine(CS_FileUtility.GetPresetDirectory(), "issue7 test.fnd");
+                string clm = Path.Combine(CS_FileUtility.GetPresetDirectory(), "column test.clm");
+                string fnd = Path.Combine(CS_FileUtility.GetPresetDirectory(), "footing test.fnd");
                 try
                 {
                     var (cForm, cPreset) = ColumnForms(s.Doc, column);

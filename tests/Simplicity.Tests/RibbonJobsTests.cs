@@ -14,7 +14,7 @@ using View = Autodesk.Revit.DB.View;
 
 namespace Simplicity.Tests
 {
-    /// <summary>Issue 10: the jobs behind the ribbon's utility buttons (tags, links, clean-up, checks, images, schedule,
+    /// <summary>The jobs behind the ribbon's utility buttons (tags, links, clean-up, checks, images, schedule,
     /// families, detail and rebar-set updates, licence dialogs), from behind the licence check.</summary>
     public class RibbonJobsTests
     {

@@ -12,7 +12,7 @@ using static Simplicity.Tests.TestModel;
 
 namespace Simplicity.Tests
 {
-    /// <summary>Parameter scripts and rebar filters (issue 6), behind the licence check.</summary>
+    /// <summary>Parameter scripts and rebar filters, behind the licence check.</summary>
     public class ScriptFilterTests
     {
         /// <summary>Binds text parameters ScriptCCP_1.. to the project information and a length "Output" to the rebars,
