@@ -157,20 +157,7 @@ namespace Simplicity.Tests
 
                     // a name in brackets that is no load case: the dialog's message, and the combinations stay
                     expressionQ.Text = "{0.5[Q]}|[X]";
-                    string said = null;
-                    var timer = new Timer { Interval = 100 };
-                    timer.Tick += (o, e) =>
-                    {
-                        Form message = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                        if (message == null) return;
-                        timer.Stop();
-                        said = RevitSession.Field<string>(message, "msgbox_text");
-                        message.Close();
-                    };
-                    timer.Start();
-                    RevitSession.Invoke(dialog, "btnOK_Click");
-                    timer.Dispose();
-                    Assert.Equal("Pay attention: wrong expression", said);
+                    Assert.Equal("Pay attention: wrong expression", RevitSession.MessageBoxText(() => RevitSession.Invoke(dialog, "btnOK_Click")));
                 }
 
                 Assert.Equal(new[] { "G", "Q", "SLU1", "SLU2", "SLU3", "SLU4" }, loads.lstAzioni.Select(lc => lc.name));

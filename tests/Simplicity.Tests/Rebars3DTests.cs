@@ -170,21 +170,11 @@ namespace Simplicity.Tests
                     Assert.True((bool)Call(form, "ExportFileFnn", fnd, true));
                     for (int k = 0; k < 2; k++)              // the second time the row counters already show the file's counts
                     {
-                        string said = null;
-                        var timer = new Timer { Interval = 100 };
-                        timer.Tick += (o, e) =>
+                        Assert.Null(RevitSession.MessageBoxText(() =>
                         {
-                            Form message = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                            if (message == null) return;
-                            timer.Stop();
-                            said = Field<string>(message, "msgbox_text");
-                            message.Close();
-                        };
-                        timer.Start();
-                        using (Stream stream = File.OpenRead(fnd))
-                            form.importFileFnd(stream);
-                        timer.Dispose();
-                        Assert.Null(said);
+                            using (Stream stream = File.OpenRead(fnd))
+                                form.importFileFnd(stream);
+                        }));
                         Assert.Equal(2, Field<DataGridView>(form, "dtGrid1").RowCount);
                         Assert.Equal(2, Field<DataGridView>(form, "dtGrid2").RowCount);
                     }

@@ -51,6 +51,28 @@ namespace Simplicity.Tests
             return writer.ToString();
         }
 
+        /// <summary>The text of the WinForms message box that the action showed (closed at once), or null.</summary>
+        internal static string MessageBoxText(Action action)
+        {
+            string said = null;
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += (o, e) =>
+                {
+                    System.Windows.Forms.Form message = null;
+                    foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+                        if (form.GetType().Name == "MessageBoxForm") message = form;
+                    if (message == null) return;
+                    timer.Stop();
+                    said = Field<string>(message, "msgbox_text");
+                    message.Close();
+                };
+                timer.Start();
+                action();
+            }
+            return said;
+        }
+
         internal static T Field<T>(object owner, string name) =>
             (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
 
