@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using Xunit;
 
@@ -47,7 +48,8 @@ namespace Simplicity.Tests
         {
             using (var session = new RevitSession())
             {
-                session.UIDoc.ActiveView = ColumnSchedule(session.Doc);
+                ViewSchedule schedule = ColumnSchedule(session.Doc);
+                session.UIDoc.ActiveView = schedule;
                 Result result = Result.Failed;
                 string output = RevitSession.Output(() => result = new CMD_ExportSchedule().Export(session.UIDoc));
                 Assert.Equal(Result.Succeeded, result);
@@ -55,6 +57,30 @@ namespace Simplicity.Tests
                 Assert.Contains("Table 4 x 4:\n| Type Comments | Bar diameter | Rebar quantity | Shape image |\n|  |  |  |  |\n"
                     + "| C30/37 | 16 | 4 | [picture: /images/shape 11.png] |\n| C30/37 | 20 | 8 | [picture: /images/shape 11.png] |",
                     output.Replace("\r", ""));
+
+                // sorted by quantity, largest first: each row keeps the values that the schedule shows in it
+                using (var t = new Transaction(session.Doc, "sort"))
+                {
+                    t.Start();
+                    schedule.Definition.AddSortGroupField(new ScheduleSortGroupField(schedule.Definition.GetField(3).FieldId, ScheduleSortOrder.Descending));
+                    t.Commit();
+                }
+                output = RevitSession.Output(() => new CMD_ExportSchedule().Export(session.UIDoc)).Replace("\r", "");
+                Assert.Contains("|  |  |  |  |\n| C30/37 | 20 | 8 | shape 11.png |\n| C30/37 | 16 | 4 |", output);
+
+                // a schedule of bars, which are no family instances
+                Element column = new FilteredElementCollector(session.Doc).OfClass(typeof(FamilyInstance)).First();
+                Rebar bar = TestModel.StraightBar(session.Doc, column, TestModel.BarTypes(session.Doc), new XYZ(0, 0, 1), new XYZ(0, 0, 5), XYZ.BasisX);
+                using (var t = new Transaction(session.Doc, "mark"))
+                {
+                    t.Start();
+                    bar.get_Parameter(BuiltInParameter.REBAR_ELEM_SCHEDULE_MARK).Set("A1");
+                    t.Commit();
+                }
+                session.UIDoc.ActiveView = ViewSchedule.CreateOfCategory(session.Doc, "Bars", BuiltInCategory.OST_Rebar, new ElementId(BuiltInParameter.REBAR_ELEM_SCHEDULE_MARK));
+                output = RevitSession.Output(() => new CMD_ExportSchedule().Export(session.UIDoc)).Replace("\r", "");
+                Assert.Contains("Document created successfully !", output);
+                Assert.Contains("Table 3 x 1:\n| Schedule Mark |\n|  |\n| A1 |", output);
             }
         }
 

@@ -162,6 +162,9 @@ namespace Simplicity
 
                 IList<Element> vsElements = vvsfec.ToElements();
 
+                // the rows under the headings are the collected elements, one each, only in an unsorted schedule of family instances
+                bool rowsAreElements = vs.Definition.GetSortGroupFieldCount() == 0 && vsElements.Count == nRows - 2 && vsElements.All(el => el is FamilyInstance);
+
                 // the table's columns are the schedule's visible fields
                 IList<ScheduleField> visibleFields = Enumerable.Range(0, vs.Definition.GetFieldCount()).Select(i => vs.Definition.GetField(i)).Where(f => !f.IsHidden).ToList();
 
@@ -190,6 +193,10 @@ namespace Simplicity
                             {
                                 // ignored
                             }
+                        }
+                        else if (!rowsAreElements)
+                        {
+                            Column.Range.Text = section.GetCellText(Row.Index - 1, Column.ColumnIndex - 1);
                         }
                         else
                         {

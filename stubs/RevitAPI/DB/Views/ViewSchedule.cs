@@ -1,5 +1,5 @@
 // Stand-in for Autodesk Revit's API (RevitAPI.dll): views part. A schedule lists the elements of its category
-// that pass its filters, one row each, with a column per visible field. Only what Simplicity calls.
+// that pass its filters, one row each in the order of its sorting fields, with a column per visible field. Only what Simplicity calls.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -40,7 +40,7 @@ namespace Autodesk.Revit.DB
             && (Definition.CategoryId == ElementId.InvalidElementId || element.Category.Id == Definition.CategoryId)
             && Definition.Passes(element);
 
-        internal IList<Element> Rows() => Document.AllElements.Where(Shows).ToList();
+        internal IList<Element> Rows() => Definition.Sorted(Document.AllElements.Where(Shows)).ToList();
 
         internal override View NewCopy()
         {
@@ -64,6 +64,7 @@ namespace Autodesk.Revit.DB
         private readonly ViewSchedule schedule;
         private List<ScheduleField> fields = new List<ScheduleField>();
         private List<ScheduleFilter> filters = new List<ScheduleFilter>();
+        private readonly List<ScheduleSortGroupField> sortGroupFields = new List<ScheduleSortGroupField>();
 
         internal ScheduleDefinition(ViewSchedule schedule, ElementId categoryId)
         {
@@ -122,6 +123,28 @@ namespace Autodesk.Revit.DB
             filters.Add(filter);
         }
 
+        public void AddSortGroupField(ScheduleSortGroupField sortGroupField)
+        {
+            if (sortGroupField == null || !fields.Any(f => f.FieldId == sortGroupField.FieldId))
+                throw new Exceptions.ArgumentException("The sorting field is not in the schedule.");
+            schedule.Document.CheckModifiable();
+            sortGroupFields.Add(sortGroupField);
+        }
+
+        public int GetSortGroupFieldCount() => sortGroupFields.Count;
+
+        /// <summary>The elements in the order of the sorting fields' values (numbers by value, texts by text).</summary>
+        internal IEnumerable<Element> Sorted(IEnumerable<Element> elements)
+        {
+            foreach (ScheduleSortGroupField sort in Enumerable.Reverse(sortGroupFields))
+            {
+                ScheduleField field = fields.First(f => f.FieldId == sort.FieldId);
+                object key(Element e) => double.TryParse(field.CellText(e), out double number) ? (object)number : field.CellText(e);
+                elements = sort.SortOrder == ScheduleSortOrder.Descending ? elements.OrderByDescending(key).ToList() : elements.OrderBy(key).ToList();
+            }
+            return elements;
+        }
+
         internal IList<ScheduleField> VisibleFields() => fields.Where(f => !f.IsHidden).ToList();
 
         internal bool Passes(Element element) =>
@@ -136,6 +159,21 @@ namespace Autodesk.Revit.DB
             fields = s.Item1.Items.Select(f => f.Item1.Owned(this, f.Item2)).ToList();
             filters = s.Item2.Items.ToList();
         }
+    }
+
+    public enum ScheduleSortOrder { Ascending, Descending }
+
+    /// <summary>A field that a schedule's rows are sorted by.</summary>
+    public partial class ScheduleSortGroupField
+    {
+        public ScheduleSortGroupField(ScheduleFieldId fieldId, ScheduleSortOrder sortOrder)
+        {
+            FieldId = fieldId;
+            SortOrder = sortOrder;
+        }
+
+        public ScheduleFieldId FieldId { get; }
+        public ScheduleSortOrder SortOrder { get; }
     }
 
     public partial class ScheduleFieldId
