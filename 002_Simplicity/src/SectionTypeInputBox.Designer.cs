@@ -70,7 +70,7 @@ namespace Simplicity
             closeALl = ckClose.Checked;
             viewGroup = ckGroup.Checked ? txtGrop.Text : "";
 
-            Close();
+            DialogResult = System.Windows.Forms.DialogResult.OK;
         }
 
         private void ckGroup_CheckedChanged(object sender, System.EventArgs e)

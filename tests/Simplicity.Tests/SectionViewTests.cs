@@ -64,6 +64,7 @@ namespace Simplicity.Tests
                     RevitSession.Field<TextBox>(form, "txtViewSuffix").Text = "C1-";
                     RevitSession.Field<TextBox>(form, "txtGrop").Text = "Column C1";
                     RevitSession.Invoke(form, "button1_Click");
+                    Assert.Equal(DialogResult.OK, form.DialogResult); // only OK goes on to the sections, closing is a cancel
                     Commands.CreaSezioni(session.UIDoc, host, form.viewName, form.ViewFamilySectionType, form.ViewTemplate, form.closeALl, form.viewGroup);
                 }
 

@@ -50,7 +50,7 @@ namespace Simplicity
 
 
                 FRM_SectionTypeInputBox form = new FRM_SectionTypeInputBox(Cs_Filtri.getViewFamilySectionTypeList(doc), Cs_Filtri.getViewTeplateList(doc));
-                form.ShowDialog();
+                if (form.ShowDialog() != System.Windows.Forms.DialogResult.OK) return Result.Cancelled;
 
 
 
