@@ -189,6 +189,7 @@ namespace Simplicity
                 icoRec = new System.Drawing.RectangleF((float)(xybarra.X / f), (float)((xybarra.Y) / f), icoDim, icoDim);
                 buffer2d.DrawImage(ico, icoRec);
 
+                buffer2d.Dispose();
                 return bmp;
             }
             catch (Exception)
@@ -213,7 +214,9 @@ namespace Simplicity
             try
             {
                 Graphics buffer2d = pn.CreateGraphics();
-                buffer2d.DrawImage((bufferedImage == null ? getImage(pn_grafica) : bufferedImage), new System.Drawing.PointF(0, 0));
+                Image image = bufferedImage == null ? getImage(pn_grafica) : bufferedImage;
+                buffer2d.DrawImage(image, new System.Drawing.PointF(0, 0));
+                if (image != bufferedImage) image.Dispose();
                 setGraphicToCenter(buffer2d);
                 if (snapPoint != null)
                 {
@@ -234,6 +237,7 @@ namespace Simplicity
 
                 if (tmpLev != null)
                     buffer2d.DrawLine(new Pen(System.Drawing.Color.Orange), -pn.Width / 2, (int)(tmpLev.hFittizio / f), pn.Width / 2, (int)(tmpLev.hFittizio / f));
+                buffer2d.Dispose();
             }
             catch (Exception) { }
         }
@@ -243,7 +247,9 @@ namespace Simplicity
             try
             {
                 Graphics buffer2d = pn.CreateGraphics();
-                buffer2d.DrawImage((bufferedImageStaffe == null ? getImageStaffe(pn) : bufferedImageStaffe), new System.Drawing.PointF(0, 0));
+                Image image = bufferedImageStaffe == null ? getImageStaffe(pn) : bufferedImageStaffe;
+                buffer2d.DrawImage(image, new System.Drawing.PointF(0, 0));
+                if (image != bufferedImageStaffe) image.Dispose();
                 setGraphicToCenterStaffe(buffer2d);
                 if (snapPoint != null)
                 {
@@ -261,6 +267,7 @@ namespace Simplicity
                             buffer2d.DrawLine(pen, (float)((l.GetEndPoint(0).X + dxyOrigin.X) / f), (float)((l.GetEndPoint(0).Y + dxyOrigin.Y) / f), (float)((l.GetEndPoint(1).X + dxyOrigin.X) / f), (float)((l.GetEndPoint(1).Y + dxyOrigin.Y) / f));
                         }
                 }
+                buffer2d.Dispose();
             }
             catch (Exception) { }
         }
@@ -365,6 +372,7 @@ namespace Simplicity
                     }
                 }
 
+                buffer2d.Dispose();
                 return bmp;
             }
             catch (Exception)

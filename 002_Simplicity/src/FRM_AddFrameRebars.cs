@@ -897,6 +897,7 @@ namespace Simplicity
                     g2d.ScaleTransform((float)(1 / f1), (float)(-1 / f1));
                     lstStaffeSpacingRecs.Add(new RectangleF((float)((val0 / 2 + val1 / 2)- 30*f1), y - (float)(25 * f1), (float)(100*f1), (float)(25*f1)));
                 }
+                g2d.Dispose();
                 ret = img;
             }
             catch (Exception ex) { ret = null; }
@@ -917,7 +918,9 @@ namespace Simplicity
             try
             {
                 Graphics g2d = pn.CreateGraphics();
-                g2d.DrawImage(bufferedImage == null ? getImage(pn_grafica) : bufferedImage, new PointF(0, 0));
+                Image image = bufferedImage == null ? getImage(pn_grafica) : bufferedImage;
+                g2d.DrawImage(image, new PointF(0, 0));
+                if (image != bufferedImage) image.Dispose();
                 setGraphicToCenter(g2d);
 
                 if (this.snapPoint != null)
@@ -941,6 +944,7 @@ namespace Simplicity
                 {
                     g2d.DrawLine(new Pen(Color.Orange), (float)(tmpGrid.getCoordinate() / f1), (float)(pn.Height / 4), (float)(tmpGrid.getCoordinate() / f1), (float)(-pn.Height / 4));
                 }
+                g2d.Dispose();
             }
             catch (Exception ex)
             {
@@ -952,7 +956,9 @@ namespace Simplicity
             try
             {
                 Graphics g2d = pn.CreateGraphics();
-                g2d.DrawImage(bufferedImageStaffe == null ? getImageStaffe(pn) : bufferedImageStaffe, new PointF(0, 0));
+                Image image = bufferedImageStaffe == null ? getImageStaffe(pn) : bufferedImageStaffe;
+                g2d.DrawImage(image, new PointF(0, 0));
+                if (image != bufferedImageStaffe) image.Dispose();
                 setGraphicToCenterStaffe(g2d);
 
                 if (this.snapPoint != null)
@@ -972,6 +978,7 @@ namespace Simplicity
                         }
                     }
                 }
+                g2d.Dispose();
             }
             catch (Exception ex)
             {
@@ -1091,6 +1098,7 @@ namespace Simplicity
                     }
                 }
 
+                g2d.Dispose();
                 ret = img;
             }
             catch (Exception ex)
