@@ -157,6 +157,8 @@ namespace Simplicity.Tests
 
                     // a name in brackets that is no load case: the dialog's message, and the combinations stay
                     expressionQ.Text = "{0.5[Q]}|[X]";
+                    dialog.Show();
+                    Assert.Equal("Pay attention: wrong expression", RevitSession.MessageBoxText(() => RevitSession.Field<Button>(dialog, "btnCHECK").PerformClick()));
                     Assert.Equal("Pay attention: wrong expression", RevitSession.MessageBoxText(() => RevitSession.Invoke(dialog, "btnOK_Click")));
                 }
 

@@ -80,7 +80,7 @@ namespace RCSection.Dialog
             // btnCHECK
             // 
             this.btnCHECK.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnCHECK.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.btnCHECK.Click += new System.EventHandler(this.btnCHECK_Click);
             this.btnCHECK.Location = new System.Drawing.Point(924, 566);
             this.btnCHECK.Name = "btnCHECK";
             this.btnCHECK.Size = new System.Drawing.Size(75, 23);

@@ -344,6 +344,22 @@ namespace RCSection.Dialog
             this.Visible = false;
         }
 
+        private void btnCHECK_Click(object sender, EventArgs e)
+        {
+            foreach (GroupBox grp in split.Panel1.Controls.OfType<GroupBox>())
+            {
+                TextBox textExpression = grp.Controls.OfType<TextBox>().ToList().Where(tx => tx.Name.StartsWith("txt_Expression")).FirstOrDefault();
+                CheckBox ckExclude = grp.Controls.OfType<CheckBox>().ToList().Where(tx => tx.Name.StartsWith("ckEsclude")).FirstOrDefault();
+                String errorString;
+                if (!validateTextExpression(textExpression.Text, out errorString) || (!ckExclude.Checked && getLoadGroupAndFactors(textExpression.Text) == null))
+                {
+                    MessageBox.Show("Pay attention: wrong expression", errorString);
+                    return;
+                }
+            }
+            MessageBox.Show("The expressions are right");
+        }
+
         private static bool validateTextExpression(string expression, out string errorText)
         {
             errorText = "";
